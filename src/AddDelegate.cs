@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AddDelegate : MonoBehaviour
+{
+	void Start ()
+	{
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TreeFallScript : MonoBehaviour
+{
+    void Start()
+    {
+        AudioSource audioData = GetComponent<AudioSource>();
+        audioData.Play();
+    }
+}

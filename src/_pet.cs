@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class _pet : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
