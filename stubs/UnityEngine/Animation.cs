@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine, written from the game's calls (not Unity's code).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal string state;
+        public bool IsName(string name) => state == name;
+    }
+
+    // Keeps parameters and the state last played; it animates nothing and fires no events.
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+        string state;
+
+        public float speed = 1f;
+
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
+        public void SetInteger(string name, int value) => ints[name] = value;
+        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
+        public void SetTrigger(string name) => triggers.Add(name);
+        public void ResetTrigger(string name) => triggers.Remove(name);
+
+        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName, int layer) => state = stateName;
+        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public bool isPlaying { get; private set; }
+        public string lastPlayed;
+
+        public bool Play() { isPlaying = true; lastPlayed = clip?.name; return true; }
+        public bool Play(string animation) { isPlaying = true; lastPlayed = animation; return true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+}

@@ -1,0 +1,294 @@
+// Stand-in for the Unity engine, written from the game's calls (not Unity's code).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        internal int instanceId = ++nextId;
+        internal bool destroyed;
+        string objName = "";
+
+        public string name { get => GetName(); set => SetName(value); }
+        internal virtual string GetName() => objName;
+        internal virtual void SetName(string value) { objName = value; }
+        public int GetInstanceID() => instanceId;
+        internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.instanceId = ++nextId; return o; }
+
+        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
+        public static bool operator ==(Object a, Object b)
+        {
+            if (a is null && b is null) return true;
+            if (b is null) return a.destroyed;
+            if (a is null) return b.destroyed;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other)
+        {
+            if (other == null) return destroyed;
+            return other is Object o && this == o;
+        }
+        public override int GetHashCode() => instanceId;
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, false, default, default);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, false, default, default);
+        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
+            (T)Engine.Clone(original, parent, instantiateInWorldSpace, false, default, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Engine.Clone(original, null, false, true, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)Engine.Clone(original, parent, false, true, position, rotation);
+
+        public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0);
+        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (!(go is null)) go.transform.root.gameObject.keep = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var go in Engine.objects.ToArray())
+                if (go.activeInHierarchy)
+                    foreach (var c in go.comps)
+                        if (c is T t) return t;
+            return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var list = new List<T>();
+            foreach (var go in Engine.objects.ToArray())
+                if (go.activeInHierarchy)
+                    foreach (var c in go.comps)
+                        if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+
+        public GameObject gameObject => go;
+        public Transform transform => go.transform;
+        public string tag { get => go.tag; set => go.tag = value; }
+        internal override string GetName() => go.name;
+        internal override void SetName(string value) { go.name = value; }
+
+        public bool CompareTag(string t) => go.tag == t;
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public T GetComponentInParent<T>(bool includeInactive) => go.GetComponentInParent<T>(includeInactive);
+        public void SendMessage(string methodName) => go.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledFlag = true;
+
+        public bool enabled
+        {
+            get => enabledFlag;
+            set { if (enabledFlag == value) return; enabledFlag = value; Engine.EnabledChanged(this); }
+        }
+        public bool isActiveAndEnabled => enabledFlag && go.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, enableCalled;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName, false, null);
+        public Coroutine StartCoroutine(string methodName, object value) => Engine.StartCoroutine(this, methodName, true, value);
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.method == methodName);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
+
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, 0);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
+        public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == (object)this);
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> comps = new List<Component>();
+        internal bool activeSelfFlag = true;
+        internal bool keep;
+
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            comps.Add(new RectTransform { go = this });
+            Engine.objects.Add(this);
+        }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public Transform transform => (Transform)comps[0];
+        public GameObject gameObject => this;
+        public bool activeSelf => activeSelfFlag;
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || !activeSelfFlag) return false;
+                Transform p = transform.parentT;
+                return p is null || p.go.activeInHierarchy;
+            }
+        }
+        public void SetActive(bool value) => Engine.SetActive(this, value);
+        public bool CompareTag(string t) => tag == t;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType)) return transform;
+            var c = (Component)Activator.CreateInstance(componentType, true);
+            c.go = this;
+            comps.Add(c);
+            if (c is MonoBehaviour mb) Engine.Activate(mb);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (var c in comps) if (c is T t) return t;
+            return default;
+        }
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (var c in comps) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            foreach (var g in Engine.Subtree(this))
+                if (includeInactive || g.activeInHierarchy)
+                    foreach (var c in g.comps) if (c is T t) return t;
+            return default;
+        }
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            foreach (var g in Engine.Subtree(this))
+                if (includeInactive || g.activeInHierarchy)
+                    foreach (var c in g.comps) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            for (Transform tr = transform; !(tr is null); tr = tr.parentT)
+                if (includeInactive || tr.go.activeInHierarchy)
+                    foreach (var c in tr.go.comps) if (c is T t) return t;
+            return default;
+        }
+
+        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, false, null);
+        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, true, value);
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains('/'))
+            {
+                bool rootOnly = name.StartsWith("/");
+                string[] parts = name.TrimStart('/').Split('/', 2);
+                foreach (var go in Engine.objects.ToArray())
+                {
+                    if (go.name != parts[0] || rootOnly && !(go.transform.parentT is null)) continue;
+                    Transform t = go.transform.Find(parts[1]);
+                    if (!(t is null) && t.go.activeInHierarchy) return t.go;
+                }
+                return null;
+            }
+            foreach (var go in Engine.objects.ToArray())
+                if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in Engine.objects.ToArray())
+                if (go.tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag) =>
+            Engine.objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal string method;
+        internal bool done;
+        internal int lastFrame;
+        internal double waitUntil;
+        internal Coroutine waitFor;
+        internal AsyncOperation waitOp;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
+}
