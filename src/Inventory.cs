@@ -448,7 +448,7 @@ public class Inventory : MonoBehaviour
                 GameObject spawnedPickup = GameObject.Instantiate(InventoryManager.Instance.dropItem, playerRef.transform.position - posFinal, Quaternion.identity); //no # off y axis for floor test
 
                 spawnedPickup.AddComponent<ItemScript>();
-                spawnedPickup.GetComponent<ItemScript>().Item = InventoryManager.Instance.From.Items[j].Item;
+                spawnedPickup.GetComponent<ItemScript>().Item = InventoryManager.Instance.From.Items.ToArray()[j].Item;
 
                 if (InventoryManager.Instance.From.GetComponent<_uniqueItem>() != null)
                 {
@@ -874,9 +874,10 @@ public class Inventory : MonoBehaviour
     }
     public void _removeItem(String _item)
     {
-
-
-
+        foreach (Slot temp in Inventory_Script.Instance.inventorySlots)
+        {
+            if (!temp.IsEmpty && temp.CurrentItem.Item.ItemName == _item) { temp.RemoveItem(); break; }
+        }
     }
     public void countEmpty()
     {
@@ -1009,7 +1010,7 @@ public class Inventory : MonoBehaviour
                         GameObject spawnedPickup = GameObject.Instantiate(InventoryManager.Instance.dropItem, playerPos - posFinal, Quaternion.identity);
 
                         spawnedPickup.AddComponent<ItemScript>();
-                        spawnedPickup.GetComponent<ItemScript>().Item = InventoryManager.Instance.From.Items[j].Item;
+                        spawnedPickup.GetComponent<ItemScript>().Item = InventoryManager.Instance.From.Items.ToArray()[j].Item;
 
                         if (InventoryManager.Instance.From.GetComponent<_uniqueItem>() != null)
                         {

@@ -728,11 +728,11 @@ public class Player : MonoBehaviour {
         _ebowAtk = bowAtk;
         _edef = _def;
         _eatkSpd = atkspd;
-        _ecritRate = hp;
-        _ecritDmg = eva;
-        _emaxHp = acc;
-        _eevs = crate;
-        _eacc = cdmg;
+        _emaxHp = hp;
+        _eevs = eva;
+        _eacc = acc;
+        _ecritRate = crate;
+        _ecritDmg = cdmg;
 
         _forestryBonus = _for;
         _miningBonus = _min;
