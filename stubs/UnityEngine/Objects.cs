@@ -202,7 +202,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             foreach (var g in Engine.Subtree(this))
-                if (includeInactive || g.activeInHierarchy)
+                if (includeInactive || g == this || g.activeInHierarchy)
                     foreach (var c in g.comps) if (c is T t) return t;
             return default;
         }
@@ -211,7 +211,7 @@ namespace UnityEngine
         {
             var list = new List<T>();
             foreach (var g in Engine.Subtree(this))
-                if (includeInactive || g.activeInHierarchy)
+                if (includeInactive || g == this || g.activeInHierarchy)
                     foreach (var c in g.comps) if (c is T t) list.Add(t);
             return list.ToArray();
         }
