@@ -1,0 +1,81 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Small helpers for the scene builders: make objects, add components, set what the inspector would set.
+// Inside MapScene/RoomScene the method Build() hides this class's name: write `using static Build;` and call Make(...), Txt(...) directly.
+public static class Build
+{
+    static GameObject prefabs;
+
+    // A prefab: an object under the inactive root "Prefabs" of the current scene, so it never wakes itself;
+    // Instantiate(prefab, parent) gives an active copy.
+    public static GameObject Prefab(string name)
+    {
+        if (prefabs == null) prefabs = Make("Prefabs", null, false);
+        return Make(name, prefabs);
+    }
+
+    // A new GameObject under parent (or a root when parent is null), active unless told otherwise.
+    public static GameObject Make(string name, GameObject parent = null, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        if (!active) go.SetActive(false);
+        return go;
+    }
+
+    public static T Add<T>(GameObject go) where T : Component
+    {
+        return go.AddComponent<T>();
+    }
+
+    // A new GameObject with one component of type T.
+    public static T Make<T>(string name, GameObject parent = null, bool active = true) where T : Component
+    {
+        return Make(name, parent, active).AddComponent<T>();
+    }
+
+    public static Text Txt(string name, GameObject parent, string text = "")
+    {
+        Text t = Make<Text>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    // An Image with a blank sprite named after the object.
+    public static Image Img(string name, GameObject parent)
+    {
+        Image i = Make<Image>(name, parent);
+        i.sprite = Blank(name);
+        return i;
+    }
+
+    // A button object: Image + Button, and a child Text "Text" with the label.
+    public static Button Btn(string name, GameObject parent, string label = "")
+    {
+        Image i = Img(name, parent);
+        Button b = i.gameObject.AddComponent<Button>();
+        Txt("Text", i.gameObject, label);
+        return b;
+    }
+
+    // An input field object: Image + InputField, and a child Text "Text".
+    public static InputField Field(string name, GameObject parent)
+    {
+        Image i = Img(name, parent);
+        InputField f = i.gameObject.AddComponent<InputField>();
+        Txt("Text", i.gameObject);
+        return f;
+    }
+
+    // Blank art, loaded as the game would load it.
+    public static Sprite Blank(string name) { return Resources.Load<Sprite>(name); }
+    public static AudioClip Clip(string name) { return Resources.Load<AudioClip>(name); }
+
+    // A private [SerializeField] field, set as the inspector would.
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+}
