@@ -201,19 +201,25 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            foreach (var g in Engine.Subtree(this))
-                if (includeInactive || g == this || g.activeInHierarchy)
-                    foreach (var c in g.comps) if (c is T t) return t;
+            foreach (var g in Searched(includeInactive))
+                foreach (var c in g.comps) if (c is T t) return t;
             return default;
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            foreach (var g in Engine.Subtree(this))
-                if (includeInactive || g == this || g.activeInHierarchy)
-                    foreach (var c in g.comps) if (c is T t) list.Add(t);
+            foreach (var g in Searched(includeInactive))
+                foreach (var c in g.comps) if (c is T t) list.Add(t);
             return list.ToArray();
+        }
+        // The object itself always, then depth first each child that is active itself (all of them with includeInactive).
+        List<GameObject> Searched(bool includeInactive)
+        {
+            var list = new List<GameObject>();
+            void Walk(GameObject g) { list.Add(g); foreach (var c in g.transform.children.ToArray()) if (includeInactive || c.go.activeSelf) Walk(c.go); }
+            Walk(this);
+            return list;
         }
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive)
