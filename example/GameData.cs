@@ -72,6 +72,6 @@ public static class GameData
         new Room("_11", "Home Valley", 1, 0, 1, 5, 0, 0),
         new Room("_12", "Birch Forest", 5, 1, 3, 10, 6, 8),
         new Room("_13", "Flint Hills", 10, 1, 8, 15, -12, 5),
-        new Room("_00", "Small Clearing", 1, 2, 1, 3, 3, -4),
+        new Room("_00", "Small Clearing", 1, 2, 1, 3, 0, -4),   // due south of home
     };
 }

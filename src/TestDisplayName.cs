@@ -59,6 +59,7 @@ public class TestDisplayName : MonoBehaviour {
 				if(curScriptData.GetInt("Flag").HasValue)
 				{
 					int myCurFlag = curScriptData.GetInt("Flag").Value;
+					CurFlag = myCurFlag;
 					FlagPic.sprite = Resources.Load<Sprite>("FlagIcons/"+myCurFlag);
 					LB_FOR.GetComponent<LB_FOR>().FlagN = myCurFlag;
 				}
@@ -66,6 +67,7 @@ public class TestDisplayName : MonoBehaviour {
 				if(curScriptData.GetInt("myKey").HasValue)
 				{
 					int myPro = curScriptData.GetInt("myKey").Value;
+					CurPic = myPro;
 
 					if(myPro == 1)
 					{

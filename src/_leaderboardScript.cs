@@ -103,7 +103,7 @@ public class _leaderboardScript : MonoBehaviour {
 			
 				_playerExperience.text = _gamesparksGO.GetComponent<GameSparksManager>()._ctgdata[_type]._skillExp.ToString();
 
-				_playerLevel.text = GUIManager.instance.GetComponent<_lvData> ()._returnLv (_gamesparksGO.GetComponent<GameSparksManager>()._ctgdata[_type]._skillExp).ToString();
+				_playerLevel.text = (GUIManager.instance.GetComponent<_lvData> ()._returnLv (_gamesparksGO.GetComponent<GameSparksManager>()._ctgdata[_type]._skillExp) + 1).ToString();
 
 
 				_playerUnit.SetActive (false);

@@ -117,8 +117,8 @@ public class _tyrell : MonoBehaviour {
 			string _newtimeString = string.Format("{0}:{1}:{2}", (int)_ts.TotalHours, _ts.Minutes, _ts.Seconds);
 			_NEWTIMERTEXT.text = _newtimeString;
 			_time.text = _newtimeString;
-			if (transform.position.x != corners[corners.Length -1].x && transform.position.z != corners[corners.Length -1].z) {
-				if (transform.position.x != corners[_currentCorner].x && transform.position.z != corners[_currentCorner].z) {
+			if (transform.position.x != corners[corners.Length -1].x || transform.position.z != corners[corners.Length -1].z) {
+				if (transform.position.x != corners[_currentCorner].x || transform.position.z != corners[_currentCorner].z) {
 					Vector3 position = Vector3.MoveTowards(transform.localPosition, corners[_currentCorner], _retrievedTravelSpeed * Time.deltaTime);
 					GetComponent<Rigidbody>().MovePosition(position);
 					_lineRenderer.enabled = true;
