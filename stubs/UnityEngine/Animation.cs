@@ -21,7 +21,7 @@ namespace UnityEngine
         public float speed = 1f;
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+        public bool GetBool(string name) => (bools.TryGetValue(name, out var v) && v) || triggers.Contains(name);   // a set trigger reads as true, as in Unity
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetInteger(string name, int value) => ints[name] = value;

@@ -1,0 +1,544 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameSparks.Core;
+using GameSparks.StandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// Sections G (progress), H (market) and I (windows, sound, camera, small scripts), each run in the example's scenes.
+public class ProgressMarketMiscJobsTests
+{
+    static PlayerStats Stats => PlayerStats.instance;
+
+    // A save with the given exp by save key.
+    static Dictionary<string, object> Save(params (string key, object value)[] values)
+    {
+        Dictionary<string, object> save = ServerData.NewPlayerSave();
+        foreach (var v in values) save[v.key] = v.value;
+        return save;
+    }
+
+    static bool Unlocked(GameObject button) => button.GetComponent<Button>().enabled && button.GetComponentsInChildren<Image>()[1].color == Color.white;
+
+    [Fact]
+    public void G01_LevelsAtLoad()
+    {
+        World.Room(Save(("_INV", 1200), ("_KNA", 350), ("THELL", 75.5f)));
+
+        Assert.Equal(5, Stats.CurrentLevelsI[20]);
+        Assert.Equal("Lv. 5", Stats.CurrentLevelsT[20].text);
+        Assert.Equal("1200  /  1500", Stats.States[20].text);
+        Assert.Equal(0.4f, Stats.ExpBars[20].fillAmount, 3);
+        Assert.Equal(3, Stats.CurrentLevelsI[6]);
+        Assert.Equal("75.5", Stats._thellCoinsText.text);
+        Assert.True(Unlocked(RoomScene.Gui._knappingBtn));
+        Assert.False(Unlocked(RoomScene.Gui._fishingBtn));
+        Assert.False(Unlocked(RoomScene.Gui._craftingBtn));
+    }
+
+    // The shown (active) children of an object, e.g. pooled copies under their controller.
+    static GameObject[] Active(Component parent) => parent.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
+
+    static GameObject Boar() => GameObject.FindGameObjectsWithTag("Enemy").First(e => e.GetComponent<_rex>() != null);
+
+    // The texts of the shown pooled objects under a controller.
+    static string[] Shown(Component controller) => controller.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+
+    // The requests sent with this event key, as "attribute:attribute".
+    static string[] Sent(string key, string a, string b) => StandInBackend.Sent.Where(r => r.EventKey == key).Select(r => r.Attributes[a] + ":" + r.Attributes[b]).ToArray();
+
+    [Fact]
+    public void G02_GainExpAndLevelUp()
+    {
+        World.Room();
+        StandInBackend.Sent.Clear();
+
+        Stats.Experience = 250;
+        Stats.AddExperience(6);
+
+        Assert.Equal(2, Stats.CurrentLevelsI[6]);
+        Assert.Equal("250  /  300", Stats.States[6].text);
+        Assert.Equal(0.75f, Stats.ExpBars[6].fillAmount, 3);
+        Assert.Contains("+250", Shown(_expPopUpController.instance));
+        Assert.Contains("+62", Shown(_expPopUpController.instance));
+        Assert.Contains("You have reached level 2 Knapping", Shown(_lvlUpScript.instance));
+        Assert.Same(_clickSounds.instance._sounds[4], _clickSounds.instance.GetComponent<AudioSource>().lastPlayed);
+        Assert.True(Player.instance._levelUp.activeSelf);
+        Assert.Equal(62.5f, Stats.CurrentExperiences[20]);
+        Assert.Equal(new[] { "20:62", "6:250" }, Sent("_addBasicExp", "_ctgNmb", "_ctgExp"));
+        Assert.Equal(250, GameSparksManager.instance._ctgdata[6]._skillExp);
+    }
+
+    static string Sheet(string stat) => _equipmentScript.Instance._statTexts.First(t => t.name == stat).text;
+
+    [Fact]
+    public void G03_PlayerStats()
+    {
+        // Combat level 5 (Human base: vitality 10, toughness 5) and a chest piece with defence 3.
+        World.Room(Save(("_COM", 1200), ("Equipment", ";;Boar Chest Piece I.,1")));
+        Player p = Player.instance;
+
+        Assert.Equal(5, p._lv);
+        Assert.Equal(175, p._maxHp);   // 10 * (10 + 5) + 5 * 5
+        Assert.Equal(10, p._def);      // (int)(0.5 * (5 + 5) + 0.5 * 5) + 3
+        Assert.Equal("175", Sheet("MaxHp"));
+        Assert.Equal("10", Sheet("Defense"));
+        Assert.Equal("15", Sheet("Vitality"));
+        Assert.Equal("HP 175 / 175", p._unitHealthText.text);
+    }
+
+    static int Bag(string item) { return Inventory_Script.Instance.countResource(item); }
+
+    [Fact]
+    public void G04_TestGrants()
+    {
+        World.Room();
+        Player p = Player.instance;
+        GameObject tree = GameObject.FindGameObjectsWithTag("Tree")[0];
+        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", tree.GetComponent<Collider>());
+
+        Stats._testAddforestryexp(150);
+        Stats._testAddcraftingexp(50);
+        p._getWoodTest("Oak Wood");
+        p._inputField.text = "Herbs";
+        p._getConsumable();
+        p._getCard("Boar Card");
+
+        Assert.Equal(2, Stats.CurrentLevelsI[5]);
+        Assert.Equal(50f, Stats.CurrentExperiences[4]);
+        Assert.Equal(new[] { "5:150" }, Sent("_addExp", "_categoryType", "_categoryExp"));
+        Assert.Equal(tree.name, World.LastSent("_addExp").Attributes["_objectNmb"].ToString());
+        Assert.Contains("4:50", Sent("_addBasicExp", "_ctgNmb", "_ctgExp"));
+        Assert.Equal(1, Bag("Oak Wood"));
+        Assert.Equal(1, Bag("Herbs"));
+        Assert.Contains("Boar Card,1,Boar Card,Bonnie,2450,", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
+    }
+
+    static GSData Data(params object[] kv)
+    {
+        Dictionary<string, object> d = new Dictionary<string, object>();
+        for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+        return new GSData(d);
+    }
+
+    static _marketTest Market => _marketTest.instance;
+
+    // Opens the bag and the market (the bazaar button) with this listing, and lets both fade in.
+    static void OpenMarket(params (string item, int qty)[] listing)
+    {
+        StandInBackend.SetEventReply("_retrieveMarketList",
+            Data("_market", listing.Select(l => Data("_itemName", l.item, "_itemQty", l.qty)).ToList()));
+        StandInBackend.SetEventReply("_itemPriceCheck", Data("_minValue", 10, "_maxValue", 30, "_itemQty", 500));
+        Inventory_Script.Instance.Open();
+        Market.GetComponent<_marketInv>().Open();
+        StandInHost.RunSeconds(1);
+    }
+
+    static GameObject[] Tiles() => Active(Market._panelTab.transform);
+
+    static float Coins => GameSparksManager.instance._thellCoins;
+
+    // Picks up the first bag slot and releases it over the open market.
+    static void DragToMarket()
+    {
+        Inventory_Script bag = Inventory_Script.Instance;
+        _marketInv market = Market.GetComponent<_marketInv>();
+        GameObject slot = bag.inventorySlots[0].gameObject;
+        bag.PointerEnter();
+        bag.MoveItem(slot);
+        bag.PointerExit();
+        market.PointerEnter();
+        market.PointerEnter1();
+        bag.Inspector(slot);
+    }
+
+    [Fact]
+    public void H01_Listing()
+    {
+        World.Room();
+        OpenMarket(("Flint", 1500), ("Oak Wood", 12));
+
+        GameObject[] tiles = Tiles();
+        Assert.Equal(new[] { "Flint", "Oak Wood" }, tiles.Select(t => t.name));
+        Assert.Equal(new[] { "1.5K", "12" }, tiles.Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.Equal("Flint", tiles[0].GetComponent<Image>().sprite.name);
+        Assert.Equal(1f, Market._canvasGroup.alpha);
+    }
+
+    [Fact]
+    public void H02_Sell()
+    {
+        World.Room(Save(("Inventory", "Flint,5"), ("THELL", 10f)));
+        OpenMarket();
+        DragToMarket();
+
+        Assert.Equal(0, Bag("Flint"));
+        Assert.True(Market._popUpSell.activeSelf);
+        Assert.Equal("6", Market._itemPrice.text);   // 30 % of 30 - (30 - 10) * 500 / 1000
+        Assert.Equal("30", Market._profit.text);
+        Market._sliderGO.value = 3;
+        Market._updateQuantity();
+        Assert.Equal("18", Market._profit.text);
+        StandInBackend.Sent.Clear();
+        Market._sellItemEnd();
+
+        Assert.Equal(new[] { "Flint:3" }, Sent("_putItemInStore", "_itemName", "_itemQty"));
+        Assert.Equal(2, Bag("Flint"));
+        Assert.Equal(28f, Coins);
+        Assert.Equal("28", Stats._thellCoinsText.text);
+        Assert.Equal("28", World.LastSent("UPDCOINS").Attributes["THELLS"].ToString());
+        Assert.StartsWith("Flint,2;", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
+        Assert.False(Market._popUpSell.activeSelf);
+    }
+
+    [Fact]
+    public void H02_ReturnItemGivesItBack()
+    {
+        World.Room(Save(("Inventory", "Flint,5")));
+        OpenMarket();
+        DragToMarket();
+        Assert.Equal(0, Bag("Flint"));
+
+        Market._returnItem();
+
+        Assert.Equal(5, Bag("Flint"));
+        Assert.Null(World.LastSent("_putItemInStore"));
+    }
+
+    [Fact]
+    public void H03_Buy()
+    {
+        World.Room(Save(("THELL", 100f)));
+        OpenMarket(("Flint", 500));
+        StandInBackend.SetEventReply("_buyItem", Data("_status", 1));
+
+        Market._priceCheck(Tiles()[0]);
+        Assert.True(Market._popUpBuy.activeSelf);
+        Assert.Equal("20", Market._itemPriceBuy.text);   // 30 - (30 - 10) * 500 / 1000
+        Market._sliderBuyGO.value = 3;
+        Market._updateBuySlider();
+        Assert.Equal("60", Market._priceBuy.text);
+        StandInBackend.Sent.Clear();
+        Market._buyItem();
+
+        Assert.Equal(new[] { "Flint:3" }, Sent("_buyItem", "_itemName", "_itemQty"));
+        Assert.Equal(3, Bag("Flint"));
+        Assert.Equal(40f, Coins);
+        Assert.Equal("40", World.LastSent("UPDCOINS").Attributes["THELLS"].ToString());
+        Assert.StartsWith("Flint,3;", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
+        Assert.False(Market._popUpBuy.activeSelf);
+    }
+
+    [Fact]
+    public void H03_NotEnoughCoinsShowsErrorAndSendsNothing()
+    {
+        World.Room(Save(("THELL", 50f)));
+        OpenMarket(("Flint", 500));
+        Market._priceCheck(Tiles()[0]);
+        Market._sliderBuyGO.value = 3;
+        StandInBackend.Sent.Clear();
+
+        Market._buyItem();
+
+        Assert.Equal("not enough thell coins", _errorScript.instance._errorText.text);
+        Assert.True(_errorScript.instance._errorMessage.activeSelf);
+        Assert.Empty(StandInBackend.Sent);
+        Assert.Equal(50f, Coins);
+        Assert.Equal(0, Bag("Flint"));
+    }
+
+    // The tint of a library row (its second Image) under the window of a category.
+    static Color Tint(_openingSkillCategory opening, int cat, string row) => opening._categoriesskills[cat]._categoryWindow.transform.Find("Library/" + row).GetComponentsInChildren<Image>()[1].color;
+
+    [Fact]
+    public void I01_SkillWindows()
+    {
+        World.Room(Save(("_KNA", 350), ("_FOR", 20000)));   // knapping level 3, forestry level 20
+        _openingSkillCategory opening = Object.FindObjectOfType<_openingSkillCategory>();
+
+        opening._openWindow(5);
+        opening._openWindow(6);
+        opening._openWindow(10);
+
+        Assert.True(opening._mainPanel.GetComponent<Image>().enabled);
+        Assert.True(opening._categoriesskills[5]._categoryWindow.activeSelf);
+        Assert.Equal(Color.white, Tint(opening, 5, "Content/Rows/Level10"));
+        Assert.Equal(Color.black, Tint(opening, 5, "Content/Rows/Level30"));
+        Assert.True(opening._categoriesskills[6]._categoryWindow.transform.Find("Library/KnappingLibrary/Panel0").gameObject.activeSelf);
+        Assert.Equal(Color.white, Tint(opening, 6, "KnappingLibrary/Panel0/Entries/Level1"));
+        Assert.Equal(Color.black, Tint(opening, 6, "KnappingLibrary/Panel0/Entries/Level10"));
+        Assert.True(opening._categoriesskills[10]._categoryWindow.transform.Find("Library/HuntingLibrary/Panel1").gameObject.activeSelf);
+        Assert.Equal(Color.white, Tint(opening, 10, "HuntingLibrary/Panel1/Entries/Level1"));
+        Assert.Equal(Color.black, Tint(opening, 10, "HuntingLibrary/Panel1/Entries/Level10"));
+    }
+
+    [Fact]
+    public void I02_ErrorMessages()
+    {
+        World.Room();
+        _errorScript error = _errorScript.instance;
+
+        error._sendError("cannot eat while running");
+        Assert.True(error._errorMessage.activeSelf);
+        Assert.Equal("cannot eat while running", error._errorText.text);
+
+        StandInHost.RunSeconds(2.1f);   // the message's animation length
+        Assert.False(error._errorMessage.activeSelf);
+    }
+
+    static AudioClip Heard(Component c) => c.GetComponent<AudioSource>().lastPlayed;
+
+    [Fact]
+    public void I03_Sounds()
+    {
+        World.Room(Save(("Inventory", "Flint,1")));
+        StandInHost.RunSeconds(5);
+
+        _walkingSounds walk = _walkingSounds.instance;
+        RoomScene.PlayerObject.SendMessage("_step");
+        Assert.Contains(walk.source.lastPlayed, walk._sounds.Take(3));
+        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("Water").GetComponent<Collider>());
+        RoomScene.PlayerObject.SendMessage("_step");
+        Assert.Contains(walk.source.lastPlayed, walk._sounds.Skip(3));
+
+        _combatSounds combat = _dmgParticlesController.instance.GetComponent<_combatSounds>();
+        _dmgParticlesController.instance.Hit(Vector3.zero);
+        Assert.Contains(combat.source.lastPlayed, combat._sounds.Take(3));
+
+        Inventory_Script.Instance.Open();
+        Inventory_Script.Instance.MoveItem(Inventory_Script.Instance.inventorySlots[0].gameObject);
+        Assert.Same(_clickSounds.instance._sounds[0], Heard(_clickSounds.instance));
+
+        AudioSource ambience = Object.FindObjectOfType<_ambienceSounds>().GetComponent<AudioSource>();
+        Assert.Equal("Ambience_11", ambience.clip.name);
+        Assert.True(ambience.isPlaying && ambience.loop);
+
+        _songScript song = _spawningScript.instance.GetComponent<_songScript>();
+        Assert.Equal("Song01_11", song._source.clip.name);
+        Assert.True(song._source.isPlaying);
+
+        SoundScript button = Object.FindObjectOfType<SoundScript>();
+        button.PlaySound();
+        Assert.Same(button.sound, Heard(button));
+
+        // A felled tree: its AudioSource plays when it appears.
+        GameObject felled = new GameObject("FelledTree");
+        felled.SetActive(false);
+        AudioSource fall = felled.AddComponent<AudioSource>();
+        fall.playOnAwake = false;
+        fall.clip = Resources.Load<AudioClip>("TreeFall");
+        felled.AddComponent<TreeFallScript>();
+        felled.SetActive(true);
+        StandInHost.RunFrames(1);
+        Assert.True(fall.isPlaying);
+    }
+
+    [Fact]
+    public void I04_Camera()
+    {
+        World.Room();
+        Transform cam = Camera.main.transform, player = RoomScene.PlayerObject.transform;
+        Vector3 offset = cam.position - player.position;
+        VirtualJoystick stick = Player.instance.joystick;
+
+        stick.OnPointerDown(new PointerEventData { position = (Vector2)stick.transform.position + new Vector2(100, 0) });
+        StandInHost.RunSeconds(1);
+        stick.OnPointerUp(new PointerEventData());
+        StandInHost.RunFrames(1);
+
+        Assert.True(player.position.x > 3);
+        Assert.Equal(offset, cam.position - player.position);
+
+        Player.instance._shakeCamera();
+        StandInHost.RunFrames(1);
+        Assert.NotEqual(offset, cam.position - player.position);
+        StandInHost.RunSeconds(0.3f);
+        Assert.Equal(offset, cam.position - player.position);
+
+        // Touch pan (one finger) and pinch zoom (two fingers spreading) on a view object.
+        GameObject view = new GameObject("TouchView");
+        view.AddComponent<Example_1>();
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 500), deltaPosition = new Vector2(40, 0) });
+        StandInHost.RunFrames(1);
+        Assert.Equal(-1f, view.transform.position.x, 3);
+        Vector3 before = cam.position;
+        StandInHost.Touches.Clear();
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 0) });
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(320, 0), deltaPosition = new Vector2(20, 0) });
+        StandInHost.RunFrames(1);
+        Assert.Equal(1f, Vector3.Distance(before, cam.position), 3);   // 20 px wider * 0.05 along the view
+        StandInHost.Touches.Clear();
+
+        // A field-of-view trigger the player walks into.
+        GameObject zone = new GameObject("ViewZone");
+        zone.tag = "Trigger Out";
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        zone.AddComponent<Example>();
+        zone.SendMessage("OnTriggerEnter", RoomScene.PlayerObject.GetComponent<Collider>());
+        Assert.Equal(64f, Camera.main.fieldOfView, 3);
+    }
+
+    [Fact]
+    public void I05_PopUpsAndHitFeedback()
+    {
+        World.Room();
+        GameObject boar = Boar();
+        _itemsPopUpController items = _itemsPopUpController.instance;
+
+        _lvlUpScript.instance._setPopUpLevel("You have reached level 2 Knapping");
+        items.SetPopUpItemBasic("Flint", 0);
+        items.SetPopUpItemWeapons("Flint Blade");
+        _dmgTextController.instance._dmgToEnemyCrit(12, boar.transform);
+        _dmgTextController.instance._missToEnemy(boar.transform);
+        _dmgParticlesController.instance.Hit(new Vector3(2, 0, 3));
+
+        Assert.Equal("You have reached level 2 Knapping", Active(_lvlUpScript.instance).Single().GetComponentInChildren<Text>().text);
+        GameObject[] shown = Active(items);
+        Assert.Equal(new[] { "+1       Flint", "+1       Flint Blade" }, shown.Select(o => o.GetComponentInChildren<Text>().text));
+        Assert.Equal(new[] { "Flint", "Flint Blade" }, shown.Select(o => o.GetComponentInChildren<Image>().sprite.name));
+        Assert.Same(items._posItem, Heard(items));
+        Assert.Equal(new[] { "12", "Miss" }, Active(_dmgTextController.instance).Select(o => o.GetComponent<Text>().text).OrderBy(t => t));
+        Assert.All(Active(_dmgTextController.instance), o => Assert.Equal(boar.transform.position, o.transform.position));
+        Assert.Equal(new Vector3(2, -1.55f, 3), Active(_dmgParticlesController.instance).Single().transform.localPosition);
+
+        StandInHost.RunSeconds(3.1f);
+        Assert.Empty(Active(_lvlUpScript.instance));
+        Assert.Empty(Active(items));
+        Assert.Empty(Active(_dmgTextController.instance));
+        Assert.Empty(Active(_dmgParticlesController.instance));
+    }
+
+    static T Put<T>(string name, GameObject parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void I06_DisplayHelpers()
+    {
+        World.Room();
+        GameObject boar = Boar();
+
+        // Scripts a prototype scene would hold, wired on objects of the room.
+        Put<FPSDisplay>("FPS");
+        Gradient gradient = Put<Image>("Banner", RoomScene.Canvas).gameObject.AddComponent<Gradient>();
+        GameObject stone = new GameObject("Stone");
+        MeshRenderer part = Put<MeshRenderer>("Part", stone);
+        part.material.SetColor("_Color", Color.red);
+        StoneScript hover = stone.AddComponent<StoneScript>();
+        hover.parts = new[] { part.gameObject };
+        _randomTestScript follow = Put<Image>("Marker", RoomScene.Canvas).gameObject.AddComponent<_randomTestScript>();
+        follow.worldObject = boar.transform;
+        _fixRotationIcon icon = Put<_fixRotationIcon>("MapIcon", boar);
+        icon.transform.rotation = Quaternion.Euler(0, 45, 0);
+        SelectAvatar avatars = Put<SelectAvatar>("Avatars", RoomScene.Canvas);
+        avatars.Paleolithic = new GameObject("Paleolithic");
+        avatars.Paleolithic.SetActive(false);
+        _lerpExample lerp = Put<Image>("LerpLayer", RoomScene.Canvas).gameObject.AddComponent<_lerpExample>();
+        lerp._speed = 0.5f; lerp._maxHealth = 1000; lerp._actualHp = 1000;
+        _skillBarsController bars = Put<_skillBarsController>("SkillBars", RoomScene.Canvas);
+        bars._pooledObject = new GameObject("SkillBar");
+        bars.pooledAmount = 3;
+        detectHit hit = Put<detectHit>("Weapon", RoomScene.PlayerObject);
+        hit.animator = Player.instance.animator;
+        hit.healthbar = Put<Slider>("EnemyHealth", RoomScene.Canvas);
+        hit.healthbar.maxValue = 100; hit.healthbar.value = 100;
+        GameObject probe = new GameObject("Probe");
+        probe.transform.position = new Vector3(2, 0, 5);
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { probe.AddComponent<_testTransformToLocal>(); StandInHost.RunFrames(100); }
+        finally { System.Console.SetOut(console); }
+
+        Assert.Equal("20.0 ms (50 fps)", GUI.lastLabel);
+
+        VertexHelper vh = new VertexHelper();
+        foreach (float y in new[] { 0f, 10f, 5f }) vh.AddVert(new UIVertex { position = new Vector3(0, y, 0) });
+        vh.AddTriangle(0, 1, 2);
+        gradient.ModifyMesh(vh);
+        List<UIVertex> verts = new List<UIVertex>();
+        vh.GetUIVertexStream(verts);
+        Assert.Equal(new byte[] { 0, 255, 127 }, verts.Select(v => v.color.r));
+
+        FarmingWindowAnimation farmClose = Object.FindObjectOfType<FarmingWindowAnimation>();
+        Object.FindObjectOfType<FarmingScript>()._openSeedsSelection();
+        farmClose.StartCo();
+        StandInHost.RunSeconds(0.6f);
+        Assert.False(farmClose.GameObject.activeSelf);
+
+        _openingSkillCategory opening = Object.FindObjectOfType<_openingSkillCategory>();
+        opening._openWindow(8);
+        TamingWindowAnimation tamingClose = opening._categoriesskills[8]._categoryWindow.GetComponent<TamingWindowAnimation>();
+        tamingClose.StartCo();
+        StandInHost.RunSeconds(0.6f);
+        Assert.False(tamingClose.GameObject.activeSelf);
+
+        hover.OnMouseEnter();
+        Assert.Equal(Color.white, part.material.GetColor("_Color"));
+        hover.OnMouseExit();
+        Assert.Equal(Color.red, part.material.GetColor("_Color"));
+
+        Assert.Equal(boar.transform.position, follow.transform.position);
+        Assert.Equal(Quaternion.Euler(90, 0, 0).ToString(), icon.transform.rotation.ToString());
+        Assert.Contains("(2.00, 0.00, 5.00)", log.ToString());
+
+        avatars._openPaleolithic();
+        Assert.True(avatars.Paleolithic.activeSelf);
+
+        RoomScene.PlayerObject.GetComponent<_naomiScript>().DecreaseHealth(500);
+        lerp._calculateDmg(500);
+        StandInHost.RunFrames(1);
+        Assert.Equal(0.75f, lerp.GetComponent<Image>().fillAmount, 3);
+
+        GameObject bar = bars.GetPooledObject();
+        Assert.False(bar.activeSelf);
+        Assert.Same(bars.transform, bar.transform.parent);
+
+        GameObject wolf = new GameObject("Wolf");
+        wolf.tag = "enemy";
+        Player.instance.animator.Play("Attack");
+        hit.gameObject.SendMessage("OnTriggerEnter", wolf.AddComponent<BoxCollider>());
+        Assert.Equal(80f, hit.healthbar.value);
+    }
+
+    [Fact]
+    public void I07_PrototypeMovers()
+    {
+        World.Room();
+        VirtualJoystick stick = Player.instance.joystick;
+        _player mover = Put<_player>("Prototype");
+        mover.animator = mover.gameObject.AddComponent<Animator>();
+        mover.joystick = stick;
+        mover.moveSpeed = 5;
+        trevor runner = Put<trevor>("Trevor");
+        runner.animator = runner.gameObject.AddComponent<Animator>();
+        runner.joystick = stick;
+        runner.moveSpeed = 4;
+        PointerEventData up = new PointerEventData { position = (Vector2)stick.transform.position + new Vector2(0, 100) };
+
+        stick.OnPointerDown(up);
+        mover.UsingJoystick = true;
+        StandInHost.RunSeconds(1);
+
+        Assert.Equal(5f, mover.transform.position.z, 1);      // straight up on the stick: forward, 5 units a second
+        Assert.True(mover.animator.GetBool("Running"));
+        Assert.Equal(4f, runner.transform.position.z, 1);
+        Assert.True(runner.animator.GetBool("Moving") && runner.animator.GetBool("Running"));
+
+        stick.OnPointerUp(up);
+        mover.UsingJoystick = false;
+        StandInHost.RunFrames(1);
+        Assert.False(mover.animator.GetBool("Running"));
+        Assert.False(runner.animator.GetBool("Moving"));
+
+        mover._startCast();
+        Assert.True(mover.animator.GetBool("Cast"));
+        runner.setbethune();
+        Assert.True(runner.bethune);
+    }
+}
