@@ -262,6 +262,7 @@ public class Inventory : MonoBehaviour
             float yPos = slot.transform.position.y;
 
             InventoryManager.Instance.tooltipObject.transform.position = new Vector2(xPos, yPos);
+            InventoryManager.Instance.tooltipObject.SetActive(true);
         }
     }
     //hide tooltips
@@ -331,7 +332,7 @@ public class Inventory : MonoBehaviour
                 if (temp.IsEmpty)
                 {
                     temp.AddItem(item);
-                    temp.transform.parent.gameObject.AddComponent<_uniqueItem>();
+                    temp.gameObject.AddComponent<_uniqueItem>();
                     temp.GetComponentInParent<_uniqueItem>()._cardName = Card._cardName;
                     temp.GetComponentInParent<_uniqueItem>()._gameName = Card._gameName;
 
@@ -1017,6 +1018,7 @@ public class Inventory : MonoBehaviour
                             spawnedPickup.AddComponent<_uniqueItem>();
                             spawnedPickup.GetComponent<_uniqueItem>()._cardName = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._cardName;
                             spawnedPickup.GetComponent<_uniqueItem>()._gameName = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._gameName;
+                            spawnedPickup.GetComponent<_uniqueItem>()._exp = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._exp;
                             spawnedPickup.GetComponent<_uniqueItem>()._strength = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._strength;
                             spawnedPickup.GetComponent<_uniqueItem>()._quickness = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._quickness;
                             spawnedPickup.GetComponent<_uniqueItem>()._vitality = InventoryManager.Instance.From.GetComponent<_uniqueItem>()._vitality;
@@ -1031,9 +1033,9 @@ public class Inventory : MonoBehaviour
                             Destroy(InventoryManager.Instance.From.GetComponent<_uniqueItem>());
                         }
 
-                        SaveInventory();
                     }
                     InventoryManager.Instance.From.ClearSlot();
+                    SaveInventory();
                     _hoverObject.instance._hoverPrefab.SetActive(false);
                     _usingHover = false;
                     InventoryManager.Instance.To = null;
