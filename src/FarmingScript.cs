@@ -308,6 +308,7 @@ public class FarmingScript : MonoBehaviour {
 			{
 				//remove 1 seed
 				Inventory_Script.Instance._removeItem(_selectedSeeds);
+				Inventory_Script.Instance.SaveInventory();
 				//will now grow -> matches the replanting item
 				_growingTime = _seedsamount [i]._growingTime;
 				//add exp for planting

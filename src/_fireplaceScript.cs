@@ -680,7 +680,7 @@ public class _fireplaceScript : MonoBehaviour {
 			}
 		}
 		_duration = _duration / 10;
-		_fireDuration = _firetype[_fireTechNmb]._setDuration * 60 * _duration;
+		_fireDuration = _firetype.Find(x => x._typeGOVisual == _selectedForm)._setDuration * 60 * _duration;
 		int _levelBonus = 0;
 		if(TEST.instance.GamesparksLive){
 			_levelBonus = _firetech[_fireTechNmb]._fireLvReq - PlayerStats.instance._returnLv(GameSparksManager.instance._ctgdata[2]._skillExp);
@@ -963,6 +963,7 @@ public class _fireplaceScript : MonoBehaviour {
 				break;
 			}
 		}
+		Inventory_Script.Instance.SaveInventory();
 		string[] _build = _buildStg.Split('/');
 		string _bX = _build[1];
 		int _bY = int.Parse(_build[2]);
@@ -1016,7 +1017,7 @@ public class _fireplaceScript : MonoBehaviour {
 			_fireGO.SetActive(true);
 			_targID = _targID - 1;
 			_fireGO.transform.localScale = new Vector3(_firetype[_targID].fireSize, _firetype[_targID].fireSize, _firetype[_targID].fireSize);
-			PlayerStats.instance.Experience = _firetech[_targID]._techExp;
+			PlayerStats.instance.Experience = _firetech.Find(x => x._techName == _selTechText.text)._techExp;
 			PlayerStats.instance.AddExperience(2);
 			_targID = _targID + 1;
 			GameSparksManager.instance._getServerTime();

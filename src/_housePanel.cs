@@ -675,7 +675,7 @@ public class _housePanel : MonoBehaviour {
 
 		for (int i = 0; i < 1; i++) {
 			//remove item
-			Inventory_Script.Instance._removeItem("Barley Flour");
+			Inventory_Script.Instance._removeItem("Barley");
 		}
 
 		GameObject obj = Instantiate(InventoryManager.Instance.itemObject);

@@ -100,7 +100,7 @@ public class _knapping : MonoBehaviour
 
 	public GameObject _stoneSelTab;
 	public GameObject _typeSelTab;
-	public int _reqLv;
+	public int _reqLv { get { return _reqKnappLv; } }
 
 	void Awake ()
 	{

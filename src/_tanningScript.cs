@@ -238,18 +238,18 @@ public class _tanningScript : MonoBehaviour {
 		_itemsPopUpController.instance.SetPopUpItemEquipment(_craftedItem);
 		_back();
 
-		if(_craftedItem.Contains("I."))
+		if(_craftedItem.Contains(" I."))
 		{
 			PlayerStats.instance.Experience = 105;
 			PlayerStats.instance.AddExperience(4);
 		}
-		if(_craftedItem.Contains("II."))
+		if(_craftedItem.Contains(" II."))
 		{
 			PlayerStats.instance.Experience = 165;
 			PlayerStats.instance.AddExperience(4);
 		}
 
-		if(_craftedItem.Contains("III."))
+		if(_craftedItem.Contains(" III."))
 		{
 			PlayerStats.instance.Experience = 225;
 			PlayerStats.instance.AddExperience(4);
