@@ -550,7 +550,7 @@ public class AI : MonoBehaviour
                 }
                 else
                 {
-                    int damage2 = damage1 - Player.GetComponent<_rex>()._def;
+                    int damage2 = damage1 - _attackTarget.GetComponent<_rex>()._def;
                     if (damage2 < 0)
                     {
                         damage2 = 0;
@@ -1328,7 +1328,6 @@ public class AI : MonoBehaviour
         _animator.SetBool("_moving", false);
         _animator.SetBool("Death", true);
         GetComponent<BoxCollider>().size = new Vector3(1, 1, 1);
-        StartCoroutine("_waitDeath");
     }
 
 

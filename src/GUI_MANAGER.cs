@@ -128,6 +128,7 @@ public class GUI_MANAGER : MonoBehaviour
     public void _setDeath()
     {
         GameSparksManager.instance._setDeath();
+        GameSparksManager.instance._deathStatus = 2;
 
         Player.instance._inactiveGO.GetComponent<_inactiveScript>()._deathTime = _deathWaitSec;
         Player.instance._inactiveGO.GetComponent<_inactiveScript>()._timeText = _deathTime;

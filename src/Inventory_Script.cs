@@ -36,6 +36,7 @@ public class Inventory_Script : Inventory
     public override void LoadInventory()
     {
         _loadSlots(inventorySlots, LoadItems);
+        _actionsCheck();
     }
 
     //one entry per slot, in slot order, joined by ';': empty, or "name,count", or for a pet card

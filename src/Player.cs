@@ -3081,7 +3081,7 @@ public class Player : MonoBehaviour {
                             int _ref = 0;
                             int _rag = 0;
                             int _exp = 0;
-                            this._pet.name = this._pet.GetComponent<ObjectScript>().name;
+                            this._pet.name = this._pet.GetComponent<ObjectScript>()._objectName;
                             for (int j2 = 0; j2 < _spawningScript.instance._animals.Count; j2++)
                             {
                                 if (_spawningScript.instance._animals[j2]._Name.Contains(this._pet.GetComponent<ObjectScript>()._objectName))

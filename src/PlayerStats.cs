@@ -921,6 +921,8 @@ public class PlayerStats : MonoBehaviour
         // One level per call; the self-call below handles the rest.
         if (ExpBar >= ExpReq)                                                  // jak wiekszy od wymaganego exp
         {
+            // kolejny level
+            _petScript.instance._currentLevel++;
 
 
 
@@ -992,8 +994,6 @@ public class PlayerStats : MonoBehaviour
 
 
 
-            // kolejny level
-            _petScript.instance._currentLevel++;
             // Recompute the bounds and both bars for the new level.
             EndExp = LvData[_petScript.instance._currentLevel];                 // sprawdz level exp energy np. od 100 do 200 w gore
             StartExp = LvData[_petScript.instance._currentLevel - 1];
