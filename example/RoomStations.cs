@@ -451,29 +451,11 @@ public static partial class RoomScene
             GameObject library = Make("Library", window);
             if (cat == 6)
             {
-                OpenKnappingScript knapping = Make<OpenKnappingScript>("KnappingLibrary", library);
-                for (int i = 0; i < 2; i++)
-                {
-                    OpenKnappingScript._panelList entry = new OpenKnappingScript._panelList();
-                    entry._panelGO = Make("Panel" + i, knapping.gameObject);
-                    StRows(Make("Entries", entry._panelGO), 1);
-                    entry._titleGO = Txt("Title" + i, knapping.gameObject).gameObject;
-                    entry._sliderGO = Make<Slider>("Slider" + i, knapping.gameObject).gameObject;
-                    entry._scrollbarGO = Make("Scrollbar" + i, knapping.gameObject);
-                    knapping._panellist.Add(entry);
-                }
+                StLibrary(Make<OpenKnappingScript>("KnappingLibrary", library), new[] { 6, 6 });
             }
             else if (cat == 10)
             {
-                _openHuntingScript hunting = Make<_openHuntingScript>("HuntingLibrary", library);
-                int[] levelCategories = { 9, 10 };
-                for (int i = 0; i < 2; i++)
-                {
-                    GameObject panel = Make("Panel" + i, hunting.gameObject);
-                    StRows(Make("Entries", panel), 1);
-                    hunting._panellist.Add(new _openHuntingScript._panelList(panel, Txt("Title" + i, hunting.gameObject).gameObject,
-                        Make<Slider>("Slider" + i, hunting.gameObject).gameObject, Make("Scrollbar" + i, hunting.gameObject), levelCategories[i]));
-                }
+                StLibrary(Make<_openHuntingScript>("HuntingLibrary", library), new[] { 9, 10 });
             }
             else
             {
@@ -481,6 +463,18 @@ public static partial class RoomScene
                 StRows(rows, cat == 9 ? 2 : 1);
                 Txt("TimeHeader", rows, "Time");
             }
+        }
+    }
+
+    // A library (hunting, knapping): one panel of rows per entry, tinted by the level of its category.
+    static void StLibrary(_openHuntingScript script, int[] levelCategories)
+    {
+        for (int i = 0; i < levelCategories.Length; i++)
+        {
+            GameObject panel = Make("Panel" + i, script.gameObject);
+            StRows(Make("Entries", panel), 1);
+            script._panellist.Add(new _openHuntingScript._panelList(panel, Txt("Title" + i, script.gameObject).gameObject,
+                Make<Slider>("Slider" + i, script.gameObject).gameObject, Make("Scrollbar" + i, script.gameObject), levelCategories[i]));
         }
     }
 
