@@ -78,4 +78,30 @@ public static class Build
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
+
+    // Profile (TestDisplayName), as both scenes hold it: name, id, dates, picture and flag texts and images,
+    // pictures 1..10 (blank), the first-time name panel and its empty-name pop-up.
+    public static TestDisplayName Profile(GameObject canvas)
+    {
+        TestDisplayName profile = Make<TestDisplayName>("Profile", canvas);
+        profile.LB_FOR = Make("LB_FOR", profile.gameObject);
+        Add<LB_FOR>(profile.LB_FOR);
+        profile.DisplayNameText = Txt("DisplayName", profile.gameObject);
+        profile.DisplayName1 = Txt("DisplayNameHud", canvas);
+        profile.PlayerID = Txt("PlayerID", profile.gameObject);
+        profile.CreationDate = Txt("CreationDate", profile.gameObject);
+        profile.TimeText = Txt("ServerTime", profile.gameObject);
+        profile.ProfilePic = Img("ProfilePic", profile.gameObject);
+        profile.ProfilePic1 = Img("ProfilePicHud", canvas);
+        profile.FlagPic = Img("FlagPic", profile.gameObject);
+        profile.ProPic1 = Blank("ProPic1"); profile.ProPic2 = Blank("ProPic2"); profile.ProPic3 = Blank("ProPic3");
+        profile.ProPic4 = Blank("ProPic4"); profile.ProPic5 = Blank("ProPic5"); profile.ProPic6 = Blank("ProPic6");
+        profile.ProPic7 = Blank("ProPic7"); profile.ProPic8 = Blank("ProPic8"); profile.ProPic9 = Blank("ProPic9");
+        profile.ProPic10 = Blank("ProPic10");
+        profile.SetDisplayName = Make("SetDisplayName", canvas, false);
+        profile.DisplayName2 = Field("NameInput", profile.SetDisplayName);
+        profile.PopUpEmpty = Make("PopUpEmpty", canvas, false);
+        Txt("Text", profile.PopUpEmpty, "Please enter a name");
+        return profile;
+    }
 }

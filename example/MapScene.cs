@@ -112,25 +112,8 @@ public static class MapScene
         board._playerFlag = Img("Flag", board._playerUnit);
 
         // Profile: name, id, dates, picture and flag from the account; first-time name panel; flag buttons.
-        TestDisplayName profile = Make<TestDisplayName>("Profile", canvas);
-        profile.LB_FOR = Make("LB_FOR", profile.gameObject);
-        Add<LB_FOR>(profile.LB_FOR);
-        profile.DisplayNameText = Txt("DisplayName", profile.gameObject);
-        profile.DisplayName1 = Txt("DisplayNameHud", canvas);
-        profile.PlayerID = Txt("PlayerID", profile.gameObject);
-        profile.CreationDate = Txt("CreationDate", profile.gameObject);
-        profile.TimeText = Txt("ServerTime", profile.gameObject);
-        profile.ProfilePic = Img("ProfilePic", profile.gameObject);
-        profile.ProfilePic1 = Img("ProfilePicHud", canvas);
-        profile.FlagPic = Img("FlagPic", profile.gameObject);
-        Sprite[] pics = Pictures();
-        profile.ProPic1 = pics[0]; profile.ProPic2 = pics[1]; profile.ProPic3 = pics[2]; profile.ProPic4 = pics[3]; profile.ProPic5 = pics[4];
-        profile.ProPic6 = pics[5]; profile.ProPic7 = pics[6]; profile.ProPic8 = pics[7]; profile.ProPic9 = pics[8]; profile.ProPic10 = pics[9];
-        profile.SetDisplayName = Make("SetDisplayName", canvas, false);
-        profile.DisplayName2 = Field("NameInput", profile.SetDisplayName);
+        TestDisplayName profile = Profile(canvas);
         Btn("SaveName", profile.SetDisplayName, "OK");                     // onClick: TestDisplayName.SetDisplayName1
-        profile.PopUpEmpty = Make("PopUpEmpty", canvas, false);
-        Txt("Text", profile.PopUpEmpty, "Please enter a name");
         GameObject flags = Make("Flags", profile.gameObject);
         for (int k = 1; k <= FlagCount; k++)
             Add<FlagButton>(Btn(k.ToString(), flags).gameObject);
