@@ -28,6 +28,7 @@ public class _sceneManager : MonoBehaviour
     public void _respawn()
     {
         GameSparksManager.instance._roomSet = 0;
+        GameSparksManager.instance._mapobjects.Clear();
         StartCoroutine(LoadAsynchronouslyHome());
     }
 

@@ -170,6 +170,7 @@ public class RoomItemJobsTests
         Assert.Equal("_11", Gsm._currentPosition);
         Assert.Equal("Home Valley", GUI_MANAGER.instance._locationName.text);
         Assert.True(Sent("_roomCreation") > created);
+        Assert.Equal(Sent("_roomCreation") - created, Gsm._mapobjects.Count);   // the new home only, not the old room too
     }
 
     [Fact]
