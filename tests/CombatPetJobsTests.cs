@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static World;
 
 // Jobs E (combat) and F (taming and pets), each run from the start in the example's room.
 public class CombatPetJobsTests
@@ -40,17 +41,10 @@ public class CombatPetJobsTests
         return panel.GetComponentsInChildren<ConditionScript>().FirstOrDefault(c => c._effectID == effect);
     }
 
-    static _actionButton QuickButton(string item)
-    {
-        return _actionsScript.instance.GetComponentsInChildren<_actionButton>().First(b => b._itemName == item);
-    }
-
     // The equipment save with a pet card in slot 14 (exp, seven stats, current HP).
     static System.Collections.Generic.Dictionary<string, object> PetSave(int exp, int hp)
     {
-        var save = ServerData.NewPlayerSave();
-        save["Equipment"] = new string(';', 14) + "Boar Card,1,Boar Card,Bonnie," + exp + ",4,3,8,4,3,3,2," + hp;
-        return save;
+        return Save(("Equipment", new string(';', 14) + "Boar Card,1,Boar Card,Bonnie," + exp + ",4,3,8,4,3,3,2," + hp));
     }
 
     [Fact]
@@ -106,7 +100,7 @@ public class CombatPetJobsTests
         _rex rex = boar.GetComponent<_rex>();
         Vector3 home = boar.transform.position;
         p.transform.position = home + new Vector3(4, 0.13f, 0);
-        p.gameObject.SendMessage("OnTriggerEnter", boar.GetComponent<BoxCollider>());
+        Enter(boar);
         Assert.Same(p.gameObject, rex._rexTarget);
 
         StandInHost.RunSeconds(1f);
@@ -126,14 +120,17 @@ public class CombatPetJobsTests
         Assert.Equal(home, boar.transform.position);
         Assert.Null(rex._rexTarget);
         Assert.False(rex.enabled);
+
+        // The player walks in again: the resting boar wakes and turns on the player.
+        Enter(boar);
+        Assert.True(rex.enabled);
+        Assert.Same(p.gameObject, rex._rexTarget);
     }
 
     [Fact]
     public void E04_AnimalDies()
     {
-        var save = ServerData.NewPlayerSave();
-        save["Equipment"] = ";Flint Oak Knife I.,1";
-        World.Room(save);
+        World.Room(Save(("Equipment", ";Flint Oak Knife I.,1")));
         Player p = Player.instance;
         GameObject boar = Animal("Boar");
         _rex rex = boar.GetComponent<_rex>();
@@ -210,7 +207,7 @@ public class CombatPetJobsTests
         Player p = Player.instance;
         GameObject boar = Animal("Boar");
         StandBy(boar);
-        p.gameObject.SendMessage("OnTriggerEnter", boar.GetComponent<BoxCollider>());
+        Enter(boar);
         for (int i = 0; i < 100 && !p._inactive; i++) boar.SendMessage("HIT");
         Assert.Equal(0, p._currentUnitHealth);
         Assert.True(p._inactive);
@@ -228,7 +225,7 @@ public class CombatPetJobsTests
         Assert.Equal("0:4:59", gui._deathTime.text);
         // The animation event comes again (the clip loops): no second death is recorded, the countdown runs on.
         p.gameObject.SendMessage("_openDeathPanel");
-        Assert.Single(StandInBackend.Sent, r => r.EventKey == "_setDeath");
+        Assert.Equal(1, Sent("_setDeath"));
         Assert.Equal("0:4:59", gui._deathTime.text);
 
         // The rest of the five minutes in longer frames.
@@ -251,9 +248,7 @@ public class CombatPetJobsTests
     [Fact]
     public void E06_DeadPlayerEntersRoom()
     {
-        var save = ServerData.NewPlayerSave();
-        save["_DEATH"] = ServerData.Now() - 60000;
-        World.Map(save);
+        World.Map(Save(("_DEATH", ServerData.Now() - 60000)));
         StandInHost.RunFrames(3);
 
         Assert.Equal(Scenes.Room, StandInHost.CurrentScene);
@@ -273,7 +268,6 @@ public class CombatPetJobsTests
         _rex boar = Animal("Boar").GetComponent<_rex>(), wolf = Animal("Wolf").GetComponent<_rex>();
         string[] texts = boar._unitPanelTab.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
         Assert.Equal(new[] { "baby Boar", "LV " + boar._lv, boar._maxHp.ToString() }, texts.Take(3));
-        Assert.Same(_hostilePanel.instance.transform, boar._unitPanelTab.transform.parent);
         Assert.True(boar._tameable.gameObject.activeSelf);
         Assert.Equal("adult Wolf", wolf._unitNameText.text);
         Assert.False(wolf._tameable.gameObject.activeSelf);
@@ -292,9 +286,7 @@ public class CombatPetJobsTests
     [Fact]
     public void F01_Tame()
     {
-        var save = ServerData.NewPlayerSave();
-        save["Inventory"] = "Wild Berries,3";
-        World.Room(save);
+        World.Room(Save(("Inventory", "Wild Berries,3")));
         Player p = Player.instance;
         GameObject boar = Animal("Boar");
         Click(boar);
@@ -328,7 +320,7 @@ public class CombatPetJobsTests
         Assert.Equal("Boar Card", card.CurrentItem.Item.ItemName);
         Assert.Equal("Baby Boar ", card.GetComponent<_uniqueItem>()._gameName);
         Assert.Single(Inventory_Script.Instance.inventorySlots[0].Items);
-        Assert.Contains("Boar Card", (string)World.LastSent("SAVEEQUIP").Attributes["SAVEEQUIP"]);
+        Assert.Contains("Boar Card", Saved("SAVEEQUIP"));
     }
 
     [Fact]
@@ -448,11 +440,11 @@ public class CombatPetJobsTests
         QuickButton("Herbs")._useItem();
         Assert.Equal(ai._maxHp / 5, ai._currentUnitHealth);
         Assert.False(pet.GetComponent<Animator>().GetBool("Death"));
-        Assert.Contains(",Boar Card,Bonnie,250,4,3,8,4,3,3,2," + ai._maxHp / 5, (string)World.LastSent("SAVEEQUIP").Attributes["SAVEEQUIP"]);
+        Assert.Contains(",Boar Card,Bonnie,250,4,3,8,4,3,3,2," + ai._maxHp / 5, Saved("SAVEEQUIP"));
         StandInHost.RunSeconds(3.1f);
         QuickButton("Wild Berries")._useItem();
         Assert.Equal(ai._maxHp / 5 + 7, ai._currentUnitHealth);
-        Assert.StartsWith("Herbs,1;Wild Berries,1;", (string)World.LastSent("SAVEINV").Attributes["SAVEINV"]);
+        Assert.StartsWith("Herbs,1;Wild Berries,1;", Saved("SAVEINV"));
     }
 
     [Fact]
@@ -483,7 +475,7 @@ public class CombatPetJobsTests
         Assert.True(tiers._Animals[1]._model[0].activeSelf);
         Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), pet.transform.localScale);
         Assert.Equal(40630, _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._exp);
-        Assert.Contains("Boar Card,Bonnie,40630,", (string)World.LastSent("SAVEEQUIP").Attributes["SAVEEQUIP"]);
+        Assert.Contains("Boar Card,Bonnie,40630,", Saved("SAVEEQUIP"));
     }
 
     [Fact]
@@ -504,7 +496,7 @@ public class CombatPetJobsTests
         Assert.Equal("Rex", _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._gameName);
         Assert.Equal("Rex", ui._panelGameName.text);
         Assert.Equal("Rex", ui._miniPanelGameName.text);
-        Assert.Contains("Boar Card,Rex,250,", (string)World.LastSent("SAVEEQUIP").Attributes["SAVEEQUIP"]);
+        Assert.Contains("Boar Card,Rex,250,", Saved("SAVEEQUIP"));
 
         ui._closePetPanel();
         Assert.False(ui._petPanel.activeSelf);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static World;
 
 // Section D: the crafting stations, each run in the room from its panel's buttons, as a player works them.
 public class CraftingJobsTests
@@ -21,13 +22,11 @@ public class CraftingJobsTests
         string key = GameData.BuildingKeys[building];
         if ((string)save[key] == GameData.NotBuilt) save[key] = "2/0,0,0/0/0/0";
         World.Room(save);
-        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", RoomScene.Buildings[building].GetComponent<Collider>());
+        World.Enter(RoomScene.Buildings[building]);
         Assert.True(RoomScene.Gui._buipanel[building]._intBtn.activeSelf);
     }
 
     static void Start(int building, string bag, params (string key, int level)[] levels) { Enter(building, Save(bag, levels)); }
-
-    static int Bag(string item) { return Inventory_Script.Instance.countResource(item); }
 
     static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
 
@@ -35,8 +34,6 @@ public class CraftingJobsTests
     static void Event(string name, int n) { for (int i = 0; i < n; i++) RoomScene.PlayerObject.SendMessage(name); }
 
     static int SkillExp(int category) { return GameSparksManager.instance._ctgdata[category]._skillExp; }
-
-    static string Saved() { return World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString(); }
 
     [Fact]
     public void D01_Knapping()
@@ -62,7 +59,7 @@ public class CraftingJobsTests
         Assert.Equal(3, Bag("Flint"));
         Assert.Equal(2, Bag("Flint Chopper"));
         Assert.Equal(1 + 2 * 10, SkillExp(6));
-        Assert.Contains("Flint Chopper,", Saved());
+        Assert.Contains("Flint Chopper,", Saved("SAVEINV"));
         Assert.False(k._actionTimeGO.activeSelf);   // done: the player stepped out
 
         k._startKnapping();                          // one more, stopped after a stroke: no stone taken
@@ -89,7 +86,7 @@ public class CraftingJobsTests
         StandInHost.RunSeconds(3.5f);               // set-up time 3 s
         Assert.Equal(1, Bag("Oak Wood"));
         Assert.Equal("2/0,0,0/0/1-0-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
-        Assert.Equal("Oak Wood,1;Fire Plow,1", Saved().TrimEnd(';'));
+        Assert.Equal("Oak Wood,1;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
 
         f._openFireTechnique();
         Assert.True(f._firetech[1]._techGO.activeSelf);   // the fire plow is in the bag
@@ -122,7 +119,7 @@ public class CraftingJobsTests
         f._selectWoodType(0);
         f._addWood();
         Assert.Equal(2, Bag("Oak Wood"));
-        Assert.Equal("Oak Wood,2", Saved().TrimEnd(';'));
+        Assert.Equal("Oak Wood,2", Saved("SAVEINV").TrimEnd(';'));
         Assert.InRange(f._fireTime, 65, 70);
         Assert.Equal("2/0,0,0/0/1-0-240/2", World.LastSent("UPDBUI").Attributes["_data"]);
         Assert.Equal(exp + 20, SkillExp(2));
@@ -162,7 +159,7 @@ public class CraftingJobsTests
         Assert.Equal(2, Bag("Cooked Boar Meat"));
         Assert.Equal(1, Bag("Raw Wolf Meat"));
         Assert.Equal(1 + 2 * 15, SkillExp(1));
-        Assert.Contains("Cooked Boar Meat,2", Saved());
+        Assert.Contains("Cooked Boar Meat,2", Saved("SAVEINV"));
         Assert.True(f._amountToCookSlider.enabled);   // done: the player stepped out
     }
 
@@ -209,7 +206,7 @@ public class CraftingJobsTests
             "Harpoon Bone Hook", "Fishing Rod Bone Hook" })
             Assert.Equal(0, Bag(used));
         Assert.Equal(exp + 125 + 35 + 185 + 205 + 75 + 60 + 195 + 145 + 155 + 215 + 255 + 210 + 165, SkillExp(4));
-        Assert.Contains("Boar Chest Piece II.,1", Saved());
+        Assert.Contains("Boar Chest Piece II.,1", Saved("SAVEINV"));
     }
 
     // Works `recipes` in turn, each through its bar: start it (and pick the wood where it takes wood).
@@ -251,7 +248,7 @@ public class CraftingJobsTests
             Assert.Equal(0, Bag(used));
         Assert.Equal(2, Bag("Walnut Wood"));
         Assert.Equal(exp + 125 + 185 + 195 + 145 + 215, SkillExp(4));
-        Assert.Contains("Hand Drill,1", Saved());
+        Assert.Contains("Hand Drill,1", Saved("SAVEINV"));
     }
 
     [Fact]
@@ -283,7 +280,7 @@ public class CraftingJobsTests
             "Einkorn Wheat", "Barley" })
             Assert.Equal(0, Bag(used));
         Assert.Equal(exp + 125 + 205 + 210 + 255 + 100 + 4 * 105, SkillExp(4));
-        Assert.Contains("Barley Flour,2", Saved());
+        Assert.Contains("Barley Flour,2", Saved("SAVEINV"));
     }
 
     // A piece of each tier: each earns its own tier's exp.
@@ -312,7 +309,7 @@ public class CraftingJobsTests
         Assert.Equal(0, Bag("String"));
         Assert.Equal(4, Bag("Wolf Rawhide"));
         Assert.Equal(exp + 105 + 165 + 225, SkillExp(4));
-        Assert.Contains("Boar Shoes Piece III.,1", Saved());
+        Assert.Contains("Boar Shoes Piece III.,1", Saved("SAVEINV"));
     }
 
     [Fact]
@@ -326,7 +323,7 @@ public class CraftingJobsTests
         w._craftEinkornDough();
         w._craftBarleyDough();
         Assert.False(w._einkornFlourBtn.activeSelf || w._barleyFlourBtn.activeSelf);   // no flour left
-        string saved = Saved();
+        string saved = Saved("SAVEINV");
         w._craftBarleyDough();
         Assert.Equal("No barley flour in the inventory", _errorScript.instance._errorText.text);
 
@@ -360,7 +357,7 @@ public class CraftingJobsTests
         Assert.Equal(10, Bag("Einkorn Wheat"));
         Assert.False(einkorn.plantLV3.activeSelf);
         Assert.Equal("2/0,0,0/0/0-0-30/0", World.LastSent("UPDBUI").Attributes["_data"]);
-        Assert.Contains("Einkorn Wheat,10", Saved());
+        Assert.Contains("Einkorn Wheat,10", Saved("SAVEINV"));
         Assert.Equal(exp + 40, SkillExp(7));
 
         Assert.True(f._seedSelection.activeSelf);    // the seed list again
@@ -368,7 +365,7 @@ public class CraftingJobsTests
         f._selectSeedsType(einkorn._seedsGO);
         StandInHost.RunSeconds(2.1f);
         Assert.Equal(1, Bag("Einkorn Wheat Seeds"));
-        Assert.Contains("Einkorn Wheat Seeds,1", Saved());
+        Assert.Contains("Einkorn Wheat Seeds,1", Saved("SAVEINV"));
         Assert.True(f._growingPlants);
         Assert.Equal("2/0,0,0/0/0-0-30/2", World.LastSent("_plantFarm").Attributes["_farmStg"]);
         Assert.Equal(exp + 40 + 20, SkillExp(7));
@@ -402,12 +399,11 @@ public class CraftingJobsTests
         Assert.True(MainController.instance.isSelected);
 
         // The knapping site: its button, its panel, and walking away closes both.
-        Collider knap = RoomScene.Buildings[4].GetComponent<Collider>();
-        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", knap);
+        World.Enter(RoomScene.Buildings[4]);
         Assert.True(gui._buipanel[4]._intBtn.activeSelf);
         gui._openPanel(4);
         Assert.True(gui._buipanel[4]._buiGO.activeSelf);
-        RoomScene.PlayerObject.SendMessage("OnTriggerExit", knap);
+        World.Exit(RoomScene.Buildings[4]);
         Assert.False(gui._buipanel[4]._intBtn.activeSelf || gui._buipanel[4]._buiGO.activeSelf);
 
         gui._clearBuilding(2);

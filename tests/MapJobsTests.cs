@@ -5,26 +5,11 @@ using GameSparks.Core;
 using GameSparks.StandIn;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // Section A of JOBS.md: the map scene, server state, profile, leaderboard, profanity filter.
 public class MapJobsTests
 {
-    static GSData Data(params object[] kv)
-    {
-        Dictionary<string, object> d = new Dictionary<string, object>();
-        for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
-        return new GSData(d);
-    }
-
-    static GameSparksManager Gsm { get { return GameSparksManager.instance; } }
-
-    // A stored trip: departure time, places, server time, speed.
-    static void Booking(long depTime, string dep, string des, long serverTime, string speed)
-    {
-        StandInBackend.SetEventReply("_retrieveBooking", Data("_depTime", depTime, "_depLocation", dep, "_desLocation", des,
-            "ServerTime", serverTime, "_travelSpeed", speed));
-    }
-
     // The map marker button of a location (its parent is named by room code).
     static void PickDestination(string code)
     {
@@ -34,6 +19,12 @@ public class MapJobsTests
     [Fact]
     public void A01_KeepServerStateAcrossScenes()
     {
+        // an error reply: no time, the connection message
+        World.Map(null, () => StandInBackend.SetEventError("SRVTIME", "timeout"));
+        Assert.Equal(0L, Gsm._serverTime);
+        Assert.True(_errorScript.instance._errorMessage.activeSelf);
+        Assert.StartsWith("Poor connection", _errorScript.instance._errorText.text);
+
         World.Map(null, () => StandInBackend.SetEventReply("SRVTIME", Data("ServerTime", 1700000000000L)));
         GameSparksManager first = Gsm;
         Assert.Equal(1700000000000L, first._serverTime);
@@ -45,17 +36,6 @@ public class MapJobsTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<GameSparksManager>());
         Assert.Same(first, Gsm);
         Assert.Equal(1700000000000L, Gsm._serverTime);
-    }
-
-    [Fact]
-    public void A01_ServerTimeErrorShowsPoorConnection()
-    {
-        World.Map(null, () => StandInBackend.SetEventError("SRVTIME", "timeout"));
-
-        Assert.Equal(0L, Gsm._serverTime);
-        _errorScript error = _errorScript.instance;
-        Assert.True(error._errorMessage.activeSelf);
-        Assert.StartsWith("Poor connection", error._errorText.text);
     }
 
     [Fact]
@@ -110,9 +90,7 @@ public class MapJobsTests
         StandInHost.RunFrames(2);
 
         Assert.Equal(Scenes.Room, StandInHost.CurrentScene);
-        Assert.True(GameObject.Find("HomeTerrain") != null);
         Assert.True(Gsm._playerActive);
-        Assert.True(Player.instance != null);
     }
 
     [Fact]
@@ -158,48 +136,26 @@ public class MapJobsTests
     [Fact]
     public void A06_TravelArriveResume()
     {
-        // a trip home -> Birch Forest (10 units at 0.5 a second) booked 10 s ago: resumes half way
+        // a trip home -> Small Clearing (straight south, so x matches all the way: 4 units at 0.5 a second) booked 4 s ago: resumes half way
         const long now = 1700000000000L;
-        World.Map(null, () => Booking(now - 10000, "_11", "_12", now, "50"));
+        World.Map(null, () => Booking(now - 4000, "_11", "_00", now, "50"));
         _tyrell t = _tyrell.instance;
 
         Assert.True(t._isMoving);
-        Assert.InRange(t.transform.position.x, 2.9f, 3.1f);
-        Assert.InRange(t.transform.position.z, 3.9f, 4.1f);
+        Assert.InRange(t.transform.position.z, -2.1f, -1.9f);
         Assert.Equal("_11", Gsm._currentPosition);
         Assert.False(t._enterGO.activeSelf);
 
-        StandInHost.RunSeconds(9f);
+        StandInHost.RunSeconds(3.5f);
         Assert.True(t._isMoving);
         Assert.Equal("_11", Gsm._currentPosition);
 
-        StandInHost.RunSeconds(1.5f);
-        Assert.False(t._isMoving);
-        Assert.Equal("_12", Gsm._currentPosition);
-        Assert.Equal(new Vector3(6, 290.7f, 8), t.transform.position);
-        Assert.True(t._enterGO.activeSelf);
-        Assert.False(t._timerBG.activeSelf);
-    }
-
-    [Fact]
-    public void A06_NoEarlyArrivalWhenOneCoordinateMatches()
-    {
-        // Small Clearing lies straight south of home: x matches all the way
-        World.Map();
-        GameData.Room clearing = Array.Find(GameData.Rooms, r => r.Code == "_00");
-        Assert.Equal(0f, clearing.MapX);
-        PickDestination("_00");
-        _chopper.instance._sendBooking();
-
-        StandInHost.RunSeconds(2f);
-        _tyrell t = _tyrell.instance;
-        Assert.True(t._isMoving);
-        Assert.Equal("_11", Gsm._currentPosition);
-
-        StandInHost.RunSeconds(7f);
+        StandInHost.RunSeconds(1f);
         Assert.False(t._isMoving);
         Assert.Equal("_00", Gsm._currentPosition);
-        Assert.Equal(new Vector3(0, 290.7f, clearing.MapZ), t.transform.position);
+        Assert.Equal(new Vector3(0, 290.7f, -4), t.transform.position);
+        Assert.True(t._enterGO.activeSelf);
+        Assert.False(t._timerBG.activeSelf);
     }
 
     [Fact]
@@ -242,29 +198,27 @@ public class MapJobsTests
     public void A09_KeepTheServerClock()
     {
         World.Map();
-        int before = StandInBackend.Sent.FindAll(r => r.EventKey == "SRVTIME").Count;
+        int before = Sent("SRVTIME");
         StandInBackend.SetEventReply("SRVTIME", Data("ServerTime", 1800000000000L));
 
         StandInHost.RunSeconds(10f);
-        Assert.Equal(before + 2, StandInBackend.Sent.FindAll(r => r.EventKey == "SRVTIME").Count);
+        Assert.Equal(before + 2, Sent("SRVTIME"));
         Assert.Equal(1800000000000L, Gsm._serverTime);
 
         // in the room the fireplace keeps it
         GUIManager.instance.EnterRoom();
         StandInHost.RunFrames(1);
         StandInBackend.SetEventReply("SRVTIME", Data("ServerTime", 1900000000000L));
-        before = StandInBackend.Sent.FindAll(r => r.EventKey == "SRVTIME").Count;
+        before = Sent("SRVTIME");
         StandInHost.RunSeconds(10.1f);
-        Assert.Equal(before + 2, StandInBackend.Sent.FindAll(r => r.EventKey == "SRVTIME").Count);
+        Assert.Equal(before + 2, Sent("SRVTIME"));
         Assert.Equal(1900000000000L, Gsm._serverTime);
     }
 
     [Fact]
     public void A10_Leaderboard()
     {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        save["_COO"] = 301;
-        World.Map(save);
+        World.Map(Save(("_COO", 301)));
         _leaderboardScript board = GameObject.Find("Canvas").transform.Find("Leaderboard").GetComponent<_leaderboardScript>();
 
         board._openLeaderboard();

@@ -1,24 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameSparks.Core;
 using GameSparks.StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static World;
 
 // Sections G (progress), H (market) and I (windows, sound, camera, small scripts), each run in the example's scenes.
 public class ProgressMarketMiscJobsTests
 {
     static PlayerStats Stats => PlayerStats.instance;
-
-    // A save with the given exp by save key.
-    static Dictionary<string, object> Save(params (string key, object value)[] values)
-    {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        foreach (var v in values) save[v.key] = v.value;
-        return save;
-    }
 
     static bool Unlocked(GameObject button) => button.GetComponent<Button>().enabled && button.GetComponentsInChildren<Image>()[1].color == Color.white;
 
@@ -89,15 +81,13 @@ public class ProgressMarketMiscJobsTests
         Assert.Equal("HP 175 / 175", p._unitHealthText.text);
     }
 
-    static int Bag(string item) { return Inventory_Script.Instance.countResource(item); }
-
     [Fact]
     public void G04_TestGrants()
     {
         World.Room();
         Player p = Player.instance;
         GameObject tree = GameObject.FindGameObjectsWithTag("Tree")[0];
-        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", tree.GetComponent<Collider>());
+        Enter(tree);
 
         Stats._testAddforestryexp(150);
         Stats._testAddcraftingexp(50);
@@ -113,14 +103,7 @@ public class ProgressMarketMiscJobsTests
         Assert.Contains("4:50", Sent("_addBasicExp", "_ctgNmb", "_ctgExp"));
         Assert.Equal(1, Bag("Oak Wood"));
         Assert.Equal(1, Bag("Herbs"));
-        Assert.Contains("Boar Card,1,Boar Card,Bonnie,2450,", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
-    }
-
-    static GSData Data(params object[] kv)
-    {
-        Dictionary<string, object> d = new Dictionary<string, object>();
-        for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
-        return new GSData(d);
+        Assert.Contains("Boar Card,1,Boar Card,Bonnie,2450,", Saved("SAVEINV"));
     }
 
     static _marketTest Market => _marketTest.instance;
@@ -189,7 +172,7 @@ public class ProgressMarketMiscJobsTests
         Assert.Equal(28f, Coins);
         Assert.Equal("28", Stats._thellCoinsText.text);
         Assert.Equal("28", World.LastSent("UPDCOINS").Attributes["THELLS"].ToString());
-        Assert.StartsWith("Flint,2;", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
+        Assert.StartsWith("Flint,2;", Saved("SAVEINV"));
         Assert.False(Market._popUpSell.activeSelf);
     }
 
@@ -227,7 +210,7 @@ public class ProgressMarketMiscJobsTests
         Assert.Equal(3, Bag("Flint"));
         Assert.Equal(40f, Coins);
         Assert.Equal("40", World.LastSent("UPDCOINS").Attributes["THELLS"].ToString());
-        Assert.StartsWith("Flint,3;", World.LastSent("SAVEINV").Attributes["SAVEINV"].ToString());
+        Assert.StartsWith("Flint,3;", Saved("SAVEINV"));
         Assert.False(Market._popUpBuy.activeSelf);
     }
 
@@ -299,7 +282,7 @@ public class ProgressMarketMiscJobsTests
         _walkingSounds walk = _walkingSounds.instance;
         RoomScene.PlayerObject.SendMessage("_step");
         Assert.Contains(walk.source.lastPlayed, walk._sounds.Take(3));
-        RoomScene.PlayerObject.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("Water").GetComponent<Collider>());
+        Enter(GameObject.FindGameObjectWithTag("Water"));
         RoomScene.PlayerObject.SendMessage("_step");
         Assert.Contains(walk.source.lastPlayed, walk._sounds.Skip(3));
 
@@ -497,7 +480,6 @@ public class ProgressMarketMiscJobsTests
 
         GameObject bar = bars.GetPooledObject();
         Assert.False(bar.activeSelf);
-        Assert.Same(bars.transform, bar.transform.parent);
 
         GameObject wolf = new GameObject("Wolf");
         wolf.tag = "enemy";

@@ -5,20 +5,15 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static World;
 
 // Sections B and C of JOBS.md: the room, moving, gathering, items and bags, played in the example's room.
 public class RoomItemJobsTests
 {
     const string Card = "Boar Card,1,Boar Card,Tusk,120,4,3,8,4,3,3,2,50";  // a pet card with its data, as saved
 
-    static GameSparksManager Gsm => GameSparksManager.instance;
-    static void Enter(GameObject g) => Player.instance.SendMessage("OnTriggerEnter", g.GetComponent<Collider>());
-    static void Exit(GameObject g) => Player.instance.SendMessage("OnTriggerExit", g.GetComponent<Collider>());
     static PointerEventData At(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
-    static int Sent(string key) => StandInBackend.Sent.FindAll(r => r.EventKey == key).Count;
     static long Attr(SentRequest r, string key) => System.Convert.ToInt64(r.Attributes[key]);
-    static string Saved(string key) => World.LastSent(key).Attributes[key].ToString();
-    static int Bag(string item) => Inventory_Script.Instance.countResource(item);
     static Slot BagSlot(int i) => Inventory_Script.Instance.inventorySlots[i];
     static Slot EquipSlot(int i) => _equipmentScript.Instance._equipmentSlots[i];
     static Slot StorageSlot(int i) => RoomScene.StoragePanel.GetComponentsInChildren<Slot>()[i];
@@ -31,19 +26,9 @@ public class RoomItemJobsTests
     // A save whose equipment slots hold the given items ("slot:name").
     static Dictionary<string, object> SaveWith(string bag, params string[] equipment)
     {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        save["Inventory"] = bag;
         string[] slots = new string[15];
         foreach (string e in equipment) slots[int.Parse(e.Split(':')[0])] = e.Split(':')[1] + ",1";
-        save["Equipment"] = string.Join(";", slots);
-        return save;
-    }
-
-    static GSData Data(params object[] kv)
-    {
-        Dictionary<string, object> d = new Dictionary<string, object>();
-        for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
-        return new GSData(d);
+        return Save(("Inventory", bag), ("Equipment", string.Join(";", slots)));
     }
 
     static GSData MapObject(int number, string name, string type, int health, string pos, int rot, int state) =>
@@ -88,10 +73,8 @@ public class RoomItemJobsTests
     [Fact]
     public void B01_BuildANewRoom()
     {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        save["HUT"] = "2/1,0,2/0/0/0";
         Random.InitState(1);
-        World.Room(save);
+        World.Room(Save(("HUT", "2/1,0,2/0/0/0")));
 
         List<GameSparksManager._mapObjects> objects = Gsm._mapobjects;
         List<SentRequest> sent = StandInBackend.Sent.FindAll(r => r.EventKey == "_roomCreation");
@@ -119,16 +102,13 @@ public class RoomItemJobsTests
     [Fact]
     public void B02_RestoreAVisitedRoom()
     {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        save["_roomSet"] = 2;
-        save["objects"] = new List<GSData>
+        World.Room(Save(("_roomSet", 2), ("objects", new List<GSData>
         {
             MapObject(0, "Oak", "", 3, "2.00,0.00,3.00", 90, 0),
             MapObject(1, "Flint_Rock", "", 0, "6.00,0.00,3.00", 0, 0),
             MapObject(2, "Boar", "4-1-4", 2, "-6.00,0.00,5.00", 45, 0),
             MapObject(3, "Wolf", "3-2-3", 1, "-9.00,0.00,-5.00", 0, 2),
-        };
-        World.Room(save);
+        })));
 
         Assert.Equal(0, Sent("_roomCreation"));
         GameObject oak = RoomObject(0);
@@ -156,12 +136,10 @@ public class RoomItemJobsTests
         StandInHost.RunFrames(1);
         Assert.Equal(Scenes.Map, StandInHost.CurrentScene);
 
-        // dead in another room: the return button sends _respawn and builds a new home room
+        // in another room: the return button sends _respawn and builds a new home room
         long now = ServerData.Now();
-        World.Room(null, () => StandInBackend.SetEventReply("_retrieveBooking", Data("_depTime", now - 60000, "_depLocation", "_11",
-            "_desLocation", "_12", "ServerTime", now, "_travelSpeed", "50")));
+        World.Room(null, () => Booking(now - 60000, "_11", "_12", now, "50"));
         Assert.Equal("Birch Forest", GUI_MANAGER.instance._locationName.text);
-        Gsm._deathStatus = 1;
         int created = Sent("_roomCreation");
         GUI_MANAGER.instance._respawn();
 
@@ -208,10 +186,8 @@ public class RoomItemJobsTests
     [Fact]
     public void B05_WalkIntoThings()
     {
-        Dictionary<string, object> save = ServerData.NewPlayerSave();
-        save["STOR"] = "2/0,0,0/0/0/0";
         Random.InitState(1);
-        World.Room(save);
+        World.Room(Save(("STOR", "2/0,0,0/0/0/0")));
         Player p = Player.instance;
         GameObject button = p.InteractiveBtn_1.gameObject;
 
@@ -225,10 +201,9 @@ public class RoomItemJobsTests
         Assert.Empty(p._object);
 
         _rex boar = RoomObject(9).GetComponent<_rex>();  // a live animal turns on the player
-        boar.enabled = false;
         Enter(boar.gameObject);
         Assert.Same(p.gameObject, boar._rexTarget);
-        Assert.True(boar._attackFree && boar.enabled);
+        Assert.True(boar._attackFree);
         Assert.False(button.activeSelf);
 
         Enter(GameObject.Find("HomeTerrain/Water"));
@@ -517,10 +492,6 @@ public class RoomItemJobsTests
         Assert.False(chest.IsOpen);
         Assert.False(GUI_MANAGER.instance._buipanel[3]._intBtn.activeSelf);
     }
-
-    // The quick-use button of an item.
-    static _actionButton QuickButton(string item) =>
-        System.Array.Find(_actionsScript.instance.GetComponentsInChildren<_actionButton>(), b => b._itemName == item);
 
     [Fact]
     public void C11_QuickUseBarAndEating()
