@@ -2,7 +2,8 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Small helpers for the scene builders: make objects, add components, set what the inspector would set.
+// Small helpers for the scene builders: make objects, add components, set what the inspector would set;
+// and the pieces both scenes hold (error message, server manager, profile).
 // Inside MapScene/RoomScene the method Build() hides this class's name: write `using static Build;` and call Make(...), Txt(...) directly.
 public static class Build
 {
@@ -73,10 +74,45 @@ public static class Build
     public static Sprite Blank(string name) { return Resources.Load<Sprite>(name); }
     public static AudioClip Clip(string name) { return Resources.Load<AudioClip>(name); }
 
+    public static AnimationClip AnimClip(string name, float length)
+    {
+        return new AnimationClip { name = name, length = length };
+    }
+
+    // An object that hides itself (_destroyMessage) when its animation of the given length has run.
+    public static GameObject SelfHiding(GameObject go, float length)
+    {
+        Add<Animation>(go).clip = AnimClip(go.name, length);
+        Add<_destroyMessage>(go);
+        return go;
+    }
+
     // A private [SerializeField] field, set as the inspector would.
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    // Error message on the canvas: shown by _errorScript, hides itself.
+    // Made first in both scenes: the server manager's first reply may already need it.
+    public static void ErrorMessage(GameObject canvas)
+    {
+        _errorScript error = Add<_errorScript>(canvas);
+        error._errorMessage = SelfHiding(Make("ErrorMessage", canvas, false), 2f);
+        error._errorText = Txt("ErrorText", error._errorMessage);
+    }
+
+    // Server state (GameSparksManager, tag "Gamesparks"): the map's copy keeps itself across scenes (Awake),
+    // the room's copy destroys itself when the map's lives on.
+    public static void ServerManager()
+    {
+        GameSparksManager gsm = Make<GameSparksManager>("GameSparksManager");
+        gsm.gameObject.tag = "Gamesparks";
+        gsm._currentPosition = GameData.Home;
+        foreach (GameData.Skill s in GameData.Skills)
+            gsm._ctgdata.Add(new GameSparksManager._ctgData(s.Name, 0, Color.white, s.LeaderboardCode));
+        for (int i = 0; i < GameData.BuildingNames.Length; i++)
+            gsm._buildlist.Add(new GameSparksManager._buildList(GameData.BuildingNames[i], GameData.NotBuilt));
     }
 
     // Profile (TestDisplayName), as both scenes hold it: name, id, dates, picture and flag texts and images,
@@ -101,7 +137,6 @@ public static class Build
         profile.SetDisplayName = Make("SetDisplayName", canvas, false);
         profile.DisplayName2 = Field("NameInput", profile.SetDisplayName);
         profile.PopUpEmpty = Make("PopUpEmpty", canvas, false);
-        Txt("Text", profile.PopUpEmpty, "Please enter a name");
         return profile;
     }
 }

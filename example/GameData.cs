@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // Plain data shared by the map and room builders, and by ServerData.
 public static class GameData
 {
@@ -18,33 +16,32 @@ public static class GameData
     public class Skill
     {
         public string Key, Name, LeaderboardCode;
-        public Color Color;
-        public Skill(string key, string name, Color color) { Key = key; Name = name; Color = color; LeaderboardCode = "LB" + key; }
+        public Skill(string key, string name) { Key = key; Name = name; LeaderboardCode = "LB" + key; }
     }
 
     public static readonly Skill[] Skills =
     {
-        new Skill("_FIS", "Fishing", new Color(0.2f, 0.5f, 0.9f, 1f)),
-        new Skill("_COO", "Cooking", new Color(0.9f, 0.5f, 0.2f, 1f)),
-        new Skill("_FIR", "Firemaking", new Color(0.9f, 0.2f, 0.1f, 1f)),
-        new Skill("_MIN", "Mining", new Color(0.5f, 0.5f, 0.5f, 1f)),
-        new Skill("_CRA", "Crafting", new Color(0.7f, 0.6f, 0.4f, 1f)),
-        new Skill("_FOR", "Forestry", new Color(0.2f, 0.6f, 0.2f, 1f)),
-        new Skill("_KNA", "Knapping", new Color(0.4f, 0.4f, 0.6f, 1f)),
-        new Skill("_FAR", "Farming", new Color(0.6f, 0.8f, 0.2f, 1f)),
-        new Skill("_TAM", "Taming", new Color(0.8f, 0.6f, 0.8f, 1f)),
-        new Skill("_SKI", "Skinning", new Color(0.7f, 0.3f, 0.3f, 1f)),
-        new Skill("_RAW", "Unarmed", new Color(0.9f, 0.8f, 0.6f, 1f)),
-        new Skill("_CHO", "Chopper", new Color(0.6f, 0.6f, 0.5f, 1f)),
-        new Skill("_KNI", "Knife", new Color(0.7f, 0.7f, 0.7f, 1f)),
-        new Skill("_AXE", "Axe", new Color(0.5f, 0.4f, 0.3f, 1f)),
-        new Skill("_SPE", "Spear", new Color(0.6f, 0.5f, 0.3f, 1f)),
-        new Skill("_CLU", "Club", new Color(0.4f, 0.3f, 0.2f, 1f)),
-        new Skill("_MAL", "Mallet", new Color(0.5f, 0.3f, 0.2f, 1f)),
-        new Skill("_BOW", "Bow", new Color(0.3f, 0.5f, 0.3f, 1f)),
-        new Skill("_CLO", "Clothing", new Color(0.8f, 0.7f, 0.5f, 1f)),
-        new Skill("_COM", "Combat", new Color(0.8f, 0.1f, 0.1f, 1f)),
-        new Skill("_INV", "Invention", new Color(0.9f, 0.9f, 0.3f, 1f)),
+        new Skill("_FIS", "Fishing"),
+        new Skill("_COO", "Cooking"),
+        new Skill("_FIR", "Firemaking"),
+        new Skill("_MIN", "Mining"),
+        new Skill("_CRA", "Crafting"),
+        new Skill("_FOR", "Forestry"),
+        new Skill("_KNA", "Knapping"),
+        new Skill("_FAR", "Farming"),
+        new Skill("_TAM", "Taming"),
+        new Skill("_SKI", "Skinning"),
+        new Skill("_RAW", "Unarmed"),
+        new Skill("_CHO", "Chopper"),
+        new Skill("_KNI", "Knife"),
+        new Skill("_AXE", "Axe"),
+        new Skill("_SPE", "Spear"),
+        new Skill("_CLU", "Club"),
+        new Skill("_MAL", "Mallet"),
+        new Skill("_BOW", "Bow"),
+        new Skill("_CLO", "Clothing"),
+        new Skill("_COM", "Combat"),
+        new Skill("_INV", "Invention"),
     };
 
     // Buildings by number (GameSparksManager._buildlist[1..9]); entry 0 is the unused slot with an empty name.
@@ -57,11 +54,11 @@ public static class GameData
     public class Room
     {
         public string Code, Name;
-        public int LevelReq, Type, MinLv, MaxLv;
+        public int LevelReq, MinLv, MaxLv;
         public float MapX, MapZ;     // position on the world map (travel at speed 50 covers 0.5 units a second)
-        public Room(string code, string name, int levelReq, int type, int minLv, int maxLv, float mapX, float mapZ)
+        public Room(string code, string name, int levelReq, int minLv, int maxLv, float mapX, float mapZ)
         {
-            Code = code; Name = name; LevelReq = levelReq; Type = type; MinLv = minLv; MaxLv = maxLv; MapX = mapX; MapZ = mapZ;
+            Code = code; Name = name; LevelReq = levelReq; MinLv = minLv; MaxLv = maxLv; MapX = mapX; MapZ = mapZ;
         }
     }
 
@@ -69,9 +66,9 @@ public static class GameData
 
     public static readonly Room[] Rooms =
     {
-        new Room("_11", "Home Valley", 1, 0, 1, 5, 0, 0),
-        new Room("_12", "Birch Forest", 5, 1, 3, 10, 6, 8),
-        new Room("_13", "Flint Hills", 10, 1, 8, 15, -12, 5),
-        new Room("_00", "Small Clearing", 1, 2, 1, 3, 0, -4),   // due south of home
+        new Room("_11", "Home Valley", 1, 1, 5, 0, 0),
+        new Room("_12", "Birch Forest", 5, 3, 10, 6, 8),
+        new Room("_13", "Flint Hills", 10, 8, 15, -12, 5),
+        new Room("_00", "Small Clearing", 1, 1, 3, 0, -4),   // due south of home
     };
 }

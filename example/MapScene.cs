@@ -12,22 +12,8 @@ public static class MapScene
         GameObject canvas = Make("Canvas");
         Add<Canvas>(canvas);
 
-        // Error message: shown by _errorScript, hidden by _destroyMessage when its animation has run.
-        // Made first: the server manager's first reply may already need it.
-        _errorScript error = Add<_errorScript>(canvas);
-        error._errorMessage = Make("ErrorMessage", canvas, false);
-        Add<Animation>(error._errorMessage).clip = new AnimationClip { name = "_errorMessage", length = 2f };
-        Add<_destroyMessage>(error._errorMessage);
-        error._errorText = Txt("ErrorText", error._errorMessage);
-
-        // Server state; the first copy keeps itself across scenes (Awake), a later copy destroys itself.
-        GameSparksManager gsm = Make<GameSparksManager>("GameSparksManager");
-        gsm.gameObject.tag = "Gamesparks";
-        gsm._currentPosition = GameData.Home;
-        foreach (GameData.Skill s in GameData.Skills)
-            gsm._ctgdata.Add(new GameSparksManager._ctgData(s.Name, 0, s.Color, s.LeaderboardCode));
-        for (int i = 0; i < GameData.BuildingNames.Length; i++)
-            gsm._buildlist.Add(new GameSparksManager._buildList(GameData.BuildingNames[i], GameData.NotBuilt));
+        ErrorMessage(canvas);
+        ServerManager();
 
         // Map manager with the level table.
         GUIManager gui = Make<GUIManager>("GUIManager");
@@ -43,7 +29,7 @@ public static class MapScene
             loc.tag = "Location";
             loc.transform.position = new Vector3(r.MapX, r.MapZ, 0);
             Add<_mapMarker>(Btn("Marker", loc).gameObject);
-            chopper._rooms.Add(new _chopper._Rooms(r.Code, r.Name, Color.white, Blank("Room" + r.Code), r.LevelReq, r.Type, 0, 0, Vector3.zero));
+            chopper._rooms.Add(new _chopper._Rooms(r.Code, r.Name, Color.white, Blank("Room" + r.Code), r.LevelReq, 0, 0, 0, Vector3.zero));
         }
         // Destination panel.
         chopper._mask = Img("Mask", canvas).gameObject;
@@ -51,7 +37,6 @@ public static class MapScene
         chopper._roomPanel = Make("RoomPanel", canvas, false);
         chopper._roomName = Txt("RoomName", chopper._roomPanel);
         chopper._roomLvReq = Txt("RoomLvReq", chopper._roomPanel);
-        chopper._roomType = Txt("RoomType", chopper._roomPanel);
         chopper._roomImage = Img("RoomImage", chopper._roomPanel);
         chopper._roomDistance = Txt("RoomDistance", chopper._roomPanel);
         chopper._travelButton = Btn("TravelButton", chopper._roomPanel, "Travel").gameObject;
@@ -80,8 +65,6 @@ public static class MapScene
         tyrell._currency = Txt("Currency", canvas);
         tyrell._spendEnergyGO = Make("SpendEnergy", canvas, false);
         tyrell._energyRequiredGO = Txt("EnergyRequired", tyrell._spendEnergyGO);
-        tyrell._energyPointsGO = Txt("EnergyPoints", tyrell._spendEnergyGO);
-        Btn("SpeedUpButton", tyrell._spendEnergyGO, "Speed up");          // onClick: _tyrell._speedUp
         GameObject loading = Make("LoadingPanel", canvas, false);
         tyrell._loadingPanelImage = Img("LoadingImage", loading);
 
@@ -104,16 +87,11 @@ public static class MapScene
         entry.ProPics = Pictures();
         board._unitPrefab = row;
         board._playerUnit = Make("PlayerRow", board._panel);
-        board._playerRank = Txt("Rank", board._playerUnit);
-        board._playerDisplayName = Txt("Name", board._playerUnit);
         board._playerExperience = Txt("Exp", board._playerUnit);
         board._playerLevel = Txt("Level", board._playerUnit);
-        board._playerImage = Img("Picture", board._playerUnit);
-        board._playerFlag = Img("Flag", board._playerUnit);
 
         // Profile: name, id, dates, picture and flag from the account; first-time name panel; flag buttons.
         TestDisplayName profile = Profile(canvas);
-        Btn("SaveName", profile.SetDisplayName, "OK");                     // onClick: TestDisplayName.SetDisplayName1
         GameObject flags = Make("Flags", profile.gameObject);
         for (int k = 1; k <= FlagCount; k++)
             Add<FlagButton>(Btn(k.ToString(), flags).gameObject);

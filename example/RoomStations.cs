@@ -34,22 +34,10 @@ public static partial class RoomScene
         panels[8] = StFarm(canvas, bag);
         panels[9] = StWell(canvas, bag);
 
-        // Construction menu: era locks and one button per building, with the materials it takes.
+        // Construction menu: era locks and one button per building.
         _consPanel cons = Add<_consPanel>(ConstructionPanel);
         cons._mesolithicButton = Btn("MesolithicButton", ConstructionPanel, "Mesolithic").gameObject;
         cons._neolithicButton = Btn("NeolithicButton", ConstructionPanel, "Neolithic").gameObject;
-        Btn("CloseButton", ConstructionPanel, "Close");
-        string[][] materials =
-        {
-            new string[0], new[] { "Sandstone" }, new[] { "Oak Wood", "Fiber" }, new[] { "Oak Wood", "String" },
-            new[] { "Basalt", "Oak Wood" }, new[] { "Oak Wood", "String" }, new[] { "Oak Wood", "String" },
-            new[] { "Walnut Wood", "Limestone" }, new[] { "Oak Wood", "Fiber" }, new[] { "Limestone" },
-        };
-        int[][] amounts =
-        {
-            new int[0], new[] { 5 }, new[] { 10, 5 }, new[] { 8, 2 }, new[] { 4, 2 }, new[] { 6, 4 },
-            new[] { 15, 5 }, new[] { 20, 10 }, new[] { 5, 5 }, new[] { 12 },
-        };
 
         Gui._buipanel.Clear();
         for (int i = 0; i < 10; i++)
@@ -57,9 +45,6 @@ public static partial class RoomScene
             GameObject intBtn = Btn("IntBtn" + i, canvas, GameData.BuildingNames[i]).gameObject;
             intBtn.SetActive(false);
             GameObject consBtn = Btn("ConsBtn" + i, ConstructionPanel, GameData.BuildingNames[i]).gameObject;
-            _consMaterial mat = Add<_consMaterial>(consBtn);
-            mat.material = materials[i];
-            mat.materialAmount = amounts[i];
             if (i == 0) consBtn.SetActive(false);
             Gui._buipanel.Add(new GUI_MANAGER._buiPanel(GameData.BuildingNames[i], panels[i], intBtn, consBtn));
         }
@@ -73,15 +58,6 @@ public static partial class RoomScene
         StSkillWindows(canvas);
     }
 
-    // A building window shown and hidden through its CanvasGroup.
-    static CanvasGroup StPanel(string name, GameObject parent)
-    {
-        CanvasGroup group = Make<CanvasGroup>(name, parent);
-        group.alpha = 0;
-        group.blocksRaycasts = false;
-        return group;
-    }
-
     // A progress bar: hidden object with a fill Image and a percentage Text.
     static GameObject StBar(string name, GameObject parent, out Image fill, out Text percentage)
     {
@@ -92,7 +68,7 @@ public static partial class RoomScene
         return bar;
     }
 
-    // A pooled list button (Image, Button and a child Text), copied by the panel's Start.
+    // A pooled list button (Image, Button and a child Text), copied by its panel.
     static GameObject StTemplate(string name)
     {
         GameObject template = Prefab(name);
@@ -104,13 +80,11 @@ public static partial class RoomScene
 
     static GameObject StFireplace(GameObject canvas)
     {
-        CanvasGroup group = StPanel("FireplacePanel", canvas);
+        CanvasGroup group = Hidden(Make("FireplacePanel", canvas));
         GameObject p = group.gameObject;
         _fireplaceScript f = Add<_fireplaceScript>(p);
         f._canvasGroup = group;
         f._cookButton = Btn("CookButton", p, "Cook").gameObject;
-        f._fireButton = Btn("FireButton", p, "Fire").gameObject;
-        f._returnButton = Btn("ReturnButton", p, "Return").gameObject;
 
         // Fire tab: wood, form, set-up, technique, ignition, burning.
         f._fireplacePanel = Make("FirePanel", p);
@@ -139,8 +113,6 @@ public static partial class RoomScene
         f._setUpGO = Btn("SetUpButton", b, "Set up").gameObject;
         f._setUpGO.SetActive(false);
         f._setUpSliderGO = StBar("SetUpSlider", b, out f._setUpSlider, out f._setUpPercentage);
-        f._setUpTimeText = Txt("SetUpTime", f._setUpSliderGO);
-        f._setFirePanel = Make("SetFirePanel", b);
         f._fireWoodMask = Make("FireWoodMask", b, false);
         f._fireTypeMask = Make("FireTypeMask", b);
         f._fireTechMask = Make("FireTechMask", b);
@@ -151,7 +123,6 @@ public static partial class RoomScene
             f._firetech.Add(new _fireplaceScript._fireTech(techs[i], Btn(techs[i], f._fireTechPanel, techs[i]).gameObject, 1 + 5 * i, 30 + 10 * i, 0, 3 + i));
         f._firetechReturnBtn = Btn("FireTechReturn", b, "Return").gameObject;
         f._firetechReturnBtn.SetActive(false);
-        f._selTechImage = Img("SelTechImage", b);
         f._selTechText = Txt("SelTechText", b);
         f._igniteGO = Btn("IgniteButton", b, "Ignite").gameObject;
         f._igniteGO.SetActive(false);
@@ -169,9 +140,6 @@ public static partial class RoomScene
         // Cooking tab: food lists, then the cooking panel with the amount slider.
         f._cookMainPanel = Make("CookMainPanel", p, false);
         f._typeSelectionPanel = Make("TypeSelectionPanel", f._cookMainPanel);
-        Btn("MeatButton", f._typeSelectionPanel, "Meat");
-        Btn("FishButton", f._typeSelectionPanel, "Fish");
-        Btn("OtherButton", f._typeSelectionPanel, "Other");
         f._meatSelection = Make("MeatSelection", f._cookMainPanel, false);
         f._fishSelection = Make("FishSelection", f._cookMainPanel, false);
         f._otherSelection = Make("OtherSelection", f._cookMainPanel, false);
@@ -191,18 +159,16 @@ public static partial class RoomScene
         f._selFoodTypeNameText = Txt("SelFoodTypeName", c);
         f._amountToCookText = Txt("AmountToCook", c, "1");
         f._amountToCookSlider = Make<Slider>("AmountToCookSlider", c);
-        Btn("StartCookingButton", c, "Cook");
         f._cookCyclesFactor = 5;
         f._cookCycleCoeff = 1;
 
         f._landPanel = Make("LandPanel", p, false);
-        Btn("ClearBuildingButton", f._landPanel, "Clear building");
         return p;
     }
 
     static GameObject StShelter(GameObject canvas, Inventory bag)
     {
-        CanvasGroup group = StPanel("ShelterPanel", canvas);
+        CanvasGroup group = Hidden(Make("ShelterPanel", canvas));
         GameObject p = group.gameObject;
         _shelterScript s = Add<_shelterScript>(p);
         s._canvasGroup = group;
@@ -210,10 +176,9 @@ public static partial class RoomScene
         s._mesolithicButton = Btn("MesolithicButton", p, "Mesolithic").gameObject;
         s._neolithicButton = Btn("NeolithicButton", p, "Neolithic").gameObject;
 
-        s._equipmentPanel = Make("EquipmentPanel", p);
-        s._equipmentPaleoPanel = Make("PaleolithicPanel", s._equipmentPanel);
-        s._equipmentMesoPanel = Make("MesolithicPanel", s._equipmentPanel, false);
-        s._equipmentNeoPanel = Make("NeolithicPanel", s._equipmentPanel, false);
+        s._equipmentPaleoPanel = Make("PaleolithicPanel", p);
+        s._equipmentMesoPanel = Make("MesolithicPanel", p, false);
+        s._equipmentNeoPanel = Make("NeolithicPanel", p, false);
         s._stringPanel = Make("StringPanel", p, false);
         s._netPanel = Make("NetPanel", p, false);
         s._needlePanel = Make("NeedlePanel", p, false);
@@ -243,7 +208,7 @@ public static partial class RoomScene
 
     static GameObject StHut(GameObject canvas, Inventory bag)
     {
-        CanvasGroup group = StPanel("HutPanel", canvas);
+        CanvasGroup group = Hidden(Make("HutPanel", canvas));
         GameObject p = group.gameObject;
         _hutPanel h = Add<_hutPanel>(p);
         h._canvasGroup = group;
@@ -264,7 +229,7 @@ public static partial class RoomScene
 
     static GameObject StHouse(GameObject canvas, Inventory bag)
     {
-        CanvasGroup group = StPanel("HousePanel", canvas);
+        CanvasGroup group = Hidden(Make("HousePanel", canvas));
         GameObject p = group.gameObject;
         _housePanel h = Add<_housePanel>(p);
         h._canvasGroup = group;
@@ -285,17 +250,16 @@ public static partial class RoomScene
 
     static GameObject StTanning(GameObject canvas, Inventory bag)
     {
-        CanvasGroup group = StPanel("TanningPanel", canvas);
+        CanvasGroup group = Hidden(Make("TanningPanel", canvas));
         GameObject p = group.gameObject;
         _tanningScript t = Add<_tanningScript>(p);
         t._canvasGroup = group;
         t.DeluxeInventory = bag;
         t._mesolithicButton = Btn("MesolithicButton", p, "Mesolithic").gameObject;
         t._neolithicButton = Btn("NeolithicButton", p, "Neolithic").gameObject;
-        t._equipmentPanel = Make("EquipmentPanel", p);
-        t._equipmentPaleoPanel = Make("PaleolithicPanel", t._equipmentPanel);
-        t._equipmentMesoPanel = Make("MesolithicPanel", t._equipmentPanel, false);
-        t._equipmentNeoPanel = Make("NeolithicPanel", t._equipmentPanel, false);
+        t._equipmentPaleoPanel = Make("PaleolithicPanel", p);
+        t._equipmentMesoPanel = Make("MesolithicPanel", p, false);
+        t._equipmentNeoPanel = Make("NeolithicPanel", p, false);
         t._hideSelection = Make("HideSelection", p, false);
         foreach (string hide in StHides)
             t._hideamount.Add(new _tanningScript._hideAmount(hide + " Rawhide", 0, Btn(hide, t._hideSelection, "0").gameObject));
@@ -318,7 +282,7 @@ public static partial class RoomScene
 
     static GameObject StFarm(GameObject canvas, Inventory bag)
     {
-        CanvasGroup group = StPanel("FarmPanel", canvas);
+        CanvasGroup group = Hidden(Make("FarmPanel", canvas));
         GameObject p = group.gameObject;
         FarmingScript f = Add<FarmingScript>(p);
         f._canvasGroup = group;
@@ -362,7 +326,6 @@ public static partial class RoomScene
         k._typeTick = Img("TypeTick", p).gameObject;
         k._stoneSelMask = Make("StoneSelMask", p);
         k._typeSelMask = Make("TypeSelMask", p);
-        k._selectedButton = Blank("SelectedButton");
         k._unselectedButton = Blank("UnselectedButton");
 
         // Stone list: one button per stone, named as the stone item.
@@ -374,17 +337,14 @@ public static partial class RoomScene
 
         // Products by era; the menus hold one group per stone, whose buttons are named as the items they make.
         k._typeSelTab = Make("TypeSelTab", p, false);
-        k._paleolithicBtn = Btn("PaleolithicButton", k._typeSelTab, "Paleolithic").gameObject;
-        k._mesolithicBtn = Btn("MesolithicButton", k._typeSelTab, "Mesolithic").gameObject;
-        k._neolithicBtn = Btn("NeolithicButton", k._typeSelTab, "Neolithic").gameObject;
-        k._mesolithicButton = k._mesolithicBtn;
-        k._neolithicButton = k._neolithicBtn;
-        foreach (GameObject tab in new[] { k._paleolithicBtn, k._mesolithicBtn, k._neolithicBtn })
+        GameObject paleolithic = Btn("PaleolithicButton", k._typeSelTab, "Paleolithic").gameObject;
+        k._mesolithicButton = Btn("MesolithicButton", k._typeSelTab, "Mesolithic").gameObject;
+        k._neolithicButton = Btn("NeolithicButton", k._typeSelTab, "Neolithic").gameObject;
+        foreach (GameObject tab in new[] { paleolithic, k._mesolithicButton, k._neolithicButton })
             k._palselection.Add(new _knapping._palSelection(tab));
-        k._knappingSelection = Make("KnappingSelection", k._typeSelTab);
-        k._paleolithicSelection = Make("PaleolithicSelection", k._knappingSelection);
-        k._mesolithicSelection = Make("MesolithicSelection", k._knappingSelection, false);
-        k._neolithicSelection = Make("NeolithicSelection", k._knappingSelection, false);
+        k._paleolithicSelection = Make("PaleolithicSelection", k._typeSelTab);
+        k._mesolithicSelection = Make("MesolithicSelection", k._typeSelTab, false);
+        k._neolithicSelection = Make("NeolithicSelection", k._typeSelTab, false);
         k._oldowan = Make("Oldowan", k._paleolithicSelection);
         k._acheulian = Make("Acheulian", k._paleolithicSelection, false);
         k._mousterian = Make("Mousterian", k._paleolithicSelection, false);
@@ -397,7 +357,7 @@ public static partial class RoomScene
         foreach (string product in StKnappProducts)
             Btn(product, flintProducts, product);
 
-        // The knapping tab: product, amount slider, start and stop.
+        // The knapping tab: product and amount slider.
         k._knappTab = Make("KnappTab", p, false);
         k._knappObjName = Txt("KnappObjName", k._knappTab);
         k._materialAmount = Txt("MaterialAmount", k._knappTab);
@@ -406,8 +366,6 @@ public static partial class RoomScene
         k._guideText = Txt("GuideText", k._knappTab);
         k._knappAmountSlider = Make<Slider>("KnappAmountSlider", k._knappTab);
         k._knappAmountText = Txt("KnappAmount", k._knappTab);
-        Btn("StartButton", k._knappTab, "Knapp");
-        Btn("StopButton", k._knappTab, "Stop");
         k._actionTimeGO = Make("ActionTime", p, false);
         k._knappCycleCoeff = 1;
 
@@ -432,17 +390,12 @@ public static partial class RoomScene
         for (int cat = 0; cat < GameData.Skills.Length; cat++)
         {
             GameObject window = Make("SkillWindow" + cat, canvas, false);
-            Button close = Btn("CloseButton", window, "Close");
             opening._categoriesskills.Add(new _openingSkillCategory._categoriesSkills(GameData.Skills[cat].Name, cat, window));
             if (cat == 8)
             {
                 TamingWindowAnimation closing = Add<TamingWindowAnimation>(window);
                 closing.Animation = Add<Animation>(window);
                 closing.GameObject = window;
-                TamingObserve observe = Add<TamingObserve>(window);
-                observe.myCanvas = window;
-                observe.currentButton = close;
-                observe.newSprite = Blank("TamingObserve");
                 continue;
             }
             if (cat == 18) continue;

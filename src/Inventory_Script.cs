@@ -60,7 +60,7 @@ public class Inventory_Script : Inventory
 
     public static void _loadSlots(Slot[] _slots, string _data)
     {
-        string[] _entries = (_data ?? string.Empty).Split(';');
+        string[] _entries = _data.Split(';');
         for (int i = 0; i < _slots.Length; i++)
         {
             if (!_slots[i].IsEmpty) { _slots[i].ClearSlot(); }
@@ -86,7 +86,7 @@ public class Inventory_Script : Inventory
     {
         ItemContainer c = InventoryManager.Instance.ItemContainer;
         foreach (List<Item> list in new List<Item>[] { c.Resources, c.Consumables, c.Others, c.Equipment, c.Weapons, c.Tools, c.GeneralTools,
-            c.WeaponParts, c.ToolParts, c.GeneralToolParts, c.Projectiles, c.Pets })
+            c.WeaponParts, c.ToolParts, c.GeneralToolParts, c.Pets })
         {
             Item item = list.Find(x => x.ItemName == _name);
             if (item != null) { return item; }
@@ -147,7 +147,7 @@ public class Inventory_Script : Inventory
     //the shelter and the tanning panel share this; the open one is filled
     public void _countResources_HideShelter()
     {
-        if (_tanningScript.instance != null && _tanningScript.instance._canvasGroup.alpha > 0)
+        if (_tanningScript.instance._canvasGroup.alpha > 0)
         {
             foreach (var h in _tanningScript.instance._hideamount) { h._hideNmb = countResource(h._hideName); }
             _tanningScript.instance._setHideAmount();

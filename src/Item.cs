@@ -1,7 +1,7 @@
 /*
  * Base of every item kind: the seven values an item is made of, an empty Use and the tooltip head
  * (name coloured by quality, then the description) that the subclasses add their lines to. Items
- * are read from the item database by XmlSerializer, so the subclasses are declared here.
+ * are read from the item database by XmlSerializer, so the subclasses it holds are declared here.
  */
 using System.Xml.Serialization;
 using UnityEngine;
@@ -11,7 +11,6 @@ using UnityEngine;
 [XmlInclude(typeof(GeneralTool))]
 [XmlInclude(typeof(ToolParts))]
 [XmlInclude(typeof(GeneralToolParts))]
-[XmlInclude(typeof(Projectile))]
 [XmlInclude(typeof(Pet))]
 [XmlInclude(typeof(Resource))]
 [XmlInclude(typeof(Other))]

@@ -17,11 +17,7 @@ public class VirtualJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
 		nejc = true;
 		OnDrag (eventData);
-
-		// the stick is also used in scenes without Player
-		if (Player.instance != null) {
-			Player.instance.UsingJoystick = true;
-		}
+		Player.instance.UsingJoystick = true;
 	}
 
 	public void OnDrag(PointerEventData eventData){
@@ -38,10 +34,7 @@ public class VirtualJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
 		nejc = false;
 		_input = new Vector2 (0f, 0f);
-
-		if (Player.instance != null) {
-			Player.instance.UsingJoystick = false;
-		}
+		Player.instance.UsingJoystick = false;
 	}
 
 	public float Horizontal(){

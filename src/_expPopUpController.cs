@@ -22,23 +22,22 @@ public class _expPopUpController : MonoBehaviour {
 
 		instance = this;
 
-		pooledObjects = new List<GameObject>();
+		pooledObjects = MakePool (_pooledObject, pooledAmount);
+		pooledObjectsInv = MakePool (_pooledObjectInv, pooledAmountInv);
+	}
 
-		for (int i = 0; i < pooledAmount; i++)
+	List<GameObject> MakePool(GameObject _prefab, int _amount)
+	{
+		List<GameObject> _pool = new List<GameObject>();
+
+		for (int i = 0; i < _amount; i++)
 		{
-			GameObject obj = Instantiate(_pooledObject, transform);
+			GameObject obj = Instantiate(_prefab, transform);
 			obj.SetActive(false);
-			pooledObjects.Add(obj);
+			_pool.Add(obj);
 		}
 
-		pooledObjectsInv = new List<GameObject>();
-
-		for (int i = 0; i < pooledAmountInv; i++)
-		{
-			GameObject obj = Instantiate(_pooledObjectInv, transform);
-			obj.SetActive(false);
-			pooledObjectsInv.Add(obj);
-		}
+		return _pool;
 	}
 
 	GameObject GetPooledObject(List<GameObject> _pool)
