@@ -15,8 +15,6 @@ namespace GameSparks.Core
 
 		public GSData(IDictionary<string, object> data) { this.data = new Dictionary<string, object>(data); }
 
-		public Dictionary<string, object> BaseData { get { return data; } }
-
 		public string JSON { get { return JsonSerializer.Serialize(Plain(data)); } }
 
 		public override string ToString() { return JSON; }

@@ -7,8 +7,6 @@ namespace GameSparks.Core
 
 		public GSTypedResponse(GSData response) { this.response = response; }
 
-		public GSData BaseData { get { return response; } }
-
 		public bool HasErrors { get { return Errors != null; } }
 
 		public GSData Errors { get { return response.GetGSData("error"); } }

@@ -31,11 +31,6 @@ namespace GameSparks.StandIn
 			replies[typeof(TRequest).Name] = responseData;
 		}
 
-		public static void SetError<TRequest>(string error)
-		{
-			replies[typeof(TRequest).Name] = ErrorReply(error);
-		}
-
 		internal static GSData Answer(string type, string eventKey, Dictionary<string, object> attributes)
 		{
 			Sent.Add(new SentRequest { Type = type, EventKey = eventKey, Attributes = new Dictionary<string, object>(attributes) });

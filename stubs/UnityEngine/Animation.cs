@@ -18,19 +18,13 @@ namespace UnityEngine
         readonly HashSet<string> triggers = new HashSet<string>();
         string state;
 
-        public float speed = 1f;
-
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => (bools.TryGetValue(name, out var v) && v) || triggers.Contains(name);   // a set trigger reads as true, as in Unity
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
 
         public void Play(string stateName) => state = stateName;
-        public void Play(string stateName, int layer) => state = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
     }
@@ -43,12 +37,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool isPlaying { get; private set; }
-        public string lastPlayed;
 
-        public bool Play() { isPlaying = true; lastPlayed = clip?.name; return true; }
-        public bool Play(string animation) { isPlaying = true; lastPlayed = animation; return true; }
-        public void Stop() { isPlaying = false; }
+        public bool Play(string animation) { return true; }
     }
 
     public class StateMachineBehaviour : ScriptableObject

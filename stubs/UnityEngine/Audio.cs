@@ -4,7 +4,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         internal AudioClip() { }
-        public float length { get; set; }
     }
 
     // Plays nothing; it records what would be heard.
@@ -13,16 +12,12 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
-        public float volume = 1f;
-        public float pitch = 1f;
         public bool isPlaying { get; private set; }
         public AudioClip lastPlayed;
 
         public void Play() { isPlaying = true; lastPlayed = clip; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { lastPlayed = oneShot; }
 
         // Called when its object becomes active, as Unity starts a playOnAwake source then.
         internal void AwakePlay()

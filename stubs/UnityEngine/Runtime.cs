@@ -10,8 +10,8 @@ namespace UnityEngine
     // The engine's inner workings: object registry, messages, activation, coroutines, invokes, destroys, scenes.
     internal static class Engine
     {
-        internal sealed class InvokeEntry { public MonoBehaviour owner; public string method; public double due; public float repeat; }
-        sealed class DestroyEntry { public Object obj; public double due; }
+        internal sealed class InvokeEntry { public MonoBehaviour owner; public string method; public double due; }
+        sealed class DestroyEntry { public Object obj; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -167,16 +167,10 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
+        internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original as Component)?.go;
-            if (srcRoot is null)
-            {
-                Object copy = original is Material m ? new Material(m) : original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(srcRoot, map);
             foreach (var pair in map.ToArray())
@@ -185,14 +179,12 @@ namespace UnityEngine
             Transform t = root.transform, st = srcRoot.transform;
             if (setPose)
             {
-                if (!(parent is null)) { t.parentT = parent; parent.children.Add(t); }
                 t.position = pos;
                 t.rotation = rot;
             }
             else if (!(parent is null))
             {
-                if (worldStays) { t.lp = st.position; t.lr = st.rotation; t.ls = st.lossyScale; t.SetParent(parent, true); }
-                else { t.parentT = parent; parent.children.Add(t); }
+                t.parentT = parent; parent.children.Add(t);
             }
             else
             {
@@ -307,8 +299,6 @@ namespace UnityEngine
         {
             co.lastFrame = frame;
             co.waitUntil = 0;
-            co.waitFor = null;
-            co.waitOp = null;
             bool more;
             try { more = co.routine.MoveNext(); }
             catch { co.done = true; throw; }
@@ -317,9 +307,6 @@ namespace UnityEngine
             switch (co.routine.Current)
             {
                 case WaitForSeconds w: co.waitUntil = time + w.seconds; break;
-                case Coroutine c: co.waitFor = c; break;
-                case IEnumerator e: co.waitFor = StartCoroutine(co.owner, e, null); break;
-                case AsyncOperation op: co.waitOp = op; break;
             }
         }
 
@@ -330,8 +317,6 @@ namespace UnityEngine
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.go.activeInHierarchy) { co.done = true; continue; }
                 if (co.lastFrame == frame) continue;
-                if (co.waitFor != null && !co.waitFor.done) continue;
-                if (co.waitOp != null && !co.waitOp.isDone) continue;
                 if (time + 1e-5 < co.waitUntil) continue;
                 Advance(co);
             }
@@ -340,8 +325,8 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat) =>
-            invokes.Add(new InvokeEntry { owner = mb, method = method, due = time + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay) =>
+            invokes.Add(new InvokeEntry { owner = mb, method = method, due = time + delay });
 
         static void RunInvokes()
         {
@@ -350,8 +335,7 @@ namespace UnityEngine
                 if (!invokes.Contains(inv)) continue;
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (time + 1e-5 < inv.due) continue;
-                if (inv.repeat > 0) inv.due += inv.repeat;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 var m = FindMethod(inv.owner.GetType(), inv.method, 0);
                 if (m == null) Console.WriteLine("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Call(m, inv.owner, null);
@@ -360,17 +344,16 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
             if (obj is null || obj.destroyed) return;
-            destroys.Add(new DestroyEntry { obj = obj, due = delay > 0 ? time + delay : double.MinValue });
+            destroys.Add(new DestroyEntry { obj = obj });
         }
 
         static void RunDestroys()
         {
             foreach (var d in destroys.ToArray())
             {
-                if (time + 1e-5 < d.due) continue;
                 destroys.Remove(d);
                 DestroyNow(d.obj, true);
             }
@@ -385,9 +368,6 @@ namespace UnityEngine
                 if (messages)
                 {
                     foreach (var g in sub) if (g.activeInHierarchy) DeactivateObject(g);
-                    foreach (var g in sub)
-                        foreach (var c in g.comps.ToArray())
-                            if (c is MonoBehaviour mb && mb.awoken) Message(mb, "OnDestroy");
                 }
                 go.transform.parentT?.children.Remove(go.transform);
                 go.transform.parentT = null;
@@ -404,7 +384,6 @@ namespace UnityEngine
                 if (messages && c is MonoBehaviour mb)
                 {
                     Deactivate(mb);
-                    if (mb.awoken) Message(mb, "OnDestroy");
                 }
                 c.go.comps.Remove(c);
                 Retire(c);
@@ -458,10 +437,9 @@ namespace UnityEngine
             var loads = pendingLoads.ToList();
             foreach (var load in loads)
             {
-                if (load.op != null && !load.op.allowSceneActivation) continue;
                 pendingLoads.Remove(load);
                 LoadSceneNow(load.index);
-                if (load.op != null) { load.op.isDone = true; load.op.progress = 1f; }
+                load.op.isDone = true; load.op.progress = 1f;
             }
         }
 

@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public static void RegisterScene(int index, Action build) => Engine.scenes[index] = build;
         public static void LoadScene(int index) => Engine.LoadSceneNow(index);
-        public static void Step() => Engine.Step();
 
         public static void RunFrames(int n)
         {

@@ -8,26 +8,19 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time => (float)Engine.time;
         public static float deltaTime => StandInHost.FrameTime;
         public static float fixedTime => (float)Engine.time;
-        public static float fixedDeltaTime => StandInHost.FrameTime;
-        public static int frameCount => Engine.frame;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine(message);
     }
 
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
     }
 
     public static class Resources
@@ -47,18 +40,16 @@ namespace UnityEngine
                 }
                 return null;
             }
-            if (typeof(GameObject).IsAssignableFrom(typeof(T)) || typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).IsAbstract) return null;
             var asset = (T)Activator.CreateInstance(typeof(T), true);
             asset.name = name;
             return asset;
         }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Moved = 1, Stationary = 2 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -69,10 +60,6 @@ namespace UnityEngine
         public static int touchCount => StandInHost.Touches.Count;
         public static Touch GetTouch(int index) => StandInHost.Touches[index];
         public static Vector3 mousePosition => StandInHost.MousePosition;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static float GetAxis(string axisName) => 0;
     }
 
     public static class Screen
@@ -86,8 +73,6 @@ namespace UnityEngine
         static readonly Dictionary<string, int> layers = new Dictionary<string, int>
             { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 } };
 
-        public int value;
-
         public static int NameToLayer(string layerName)
         {
             if (!layers.TryGetValue(layerName, out int i))
@@ -99,7 +84,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
@@ -116,7 +101,6 @@ namespace UnityEngine
     public static class GUI
     {
         public static string lastLabel;
-        public static void Label(Rect position, string text) => lastLabel = text;
         public static void Label(Rect position, string text, GUIStyle style) => lastLabel = text;
     }
 }
