@@ -231,7 +231,7 @@ public class _marketTest : MonoBehaviour
 					itemholder.AddComponent<ItemScript>();
 					ItemScript targetitem = itemholder.GetComponent<ItemScript>();
 
-					targetitem.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _player._itemName);
+					targetitem.Item = Inventory_Script._findItem(_player._itemName);
 
 					level.GetComponent<Image>().sprite = targetitem.spriteNeutral;
 
@@ -315,7 +315,7 @@ public class _marketTest : MonoBehaviour
 		ItemScript targetitem = itemholder.GetComponent<ItemScript>();
 
 
-		targetitem.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _savedItem);
+		targetitem.Item = Inventory_Script._findItem(_savedItem);
 
 		for (int i = 0; i < _savedAmount; i++)
 		{
@@ -399,7 +399,7 @@ public class _marketTest : MonoBehaviour
 			ItemScript targetitem = itemholder.GetComponent<ItemScript>();
 
 
-			targetitem.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _savedItem);
+			targetitem.Item = Inventory_Script._findItem(_savedItem);
 
 
 
@@ -612,7 +612,7 @@ public class _marketTest : MonoBehaviour
 		ItemScript targetitem = itemholder.GetComponent<ItemScript>();
 
 
-		targetitem.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _itemName);
+		targetitem.Item = Inventory_Script._findItem(_itemName);
 
 		for (int i = 0; i < _itemQuantity; i++)
 		{

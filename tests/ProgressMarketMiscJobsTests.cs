@@ -141,23 +141,24 @@ public class ProgressMarketMiscJobsTests
     public void H01_Listing()
     {
         World.Room();
-        OpenMarket(("Flint", 1500), ("Oak Wood", 12));
+        OpenMarket(("Flint", 1500), ("Oak Wood", 12), ("Herbs", 6));
 
         GameObject[] tiles = Tiles();
-        Assert.Equal(new[] { "Flint", "Oak Wood" }, tiles.Select(t => t.name));
-        Assert.Equal(new[] { "1.5K", "12" }, tiles.Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.Equal(new[] { "Flint", "Oak Wood", "Herbs" }, tiles.Select(t => t.name));
+        Assert.Equal(new[] { "1.5K", "12", "6" }, tiles.Select(t => t.GetComponentInChildren<Text>().text));
         Assert.Equal("Flint", tiles[0].GetComponent<Image>().sprite.name);
+        Assert.Equal("Herbs", tiles[2].GetComponent<Image>().sprite.name);
         Assert.Equal(1f, Market._canvasGroup.alpha);
     }
 
     [Fact]
     public void H02_Sell()
     {
-        World.Room(Save(("Inventory", "Flint,5"), ("THELL", 10f)));
+        World.Room(Save(("Inventory", "Herbs,5"), ("THELL", 10f)));
         OpenMarket();
         DragToMarket();
 
-        Assert.Equal(0, Bag("Flint"));
+        Assert.Equal(0, Bag("Herbs"));
         Assert.True(Market._popUpSell.activeSelf);
         Assert.Equal("6", Market._itemPrice.text);   // 30 % of 30 - (30 - 10) * 500 / 1000
         Assert.Equal("30", Market._profit.text);
@@ -167,26 +168,26 @@ public class ProgressMarketMiscJobsTests
         StandInBackend.Sent.Clear();
         Market._sellItemEnd();
 
-        Assert.Equal(new[] { "Flint:3" }, Sent("_putItemInStore", "_itemName", "_itemQty"));
-        Assert.Equal(2, Bag("Flint"));
+        Assert.Equal(new[] { "Herbs:3" }, Sent("_putItemInStore", "_itemName", "_itemQty"));
+        Assert.Equal(2, Bag("Herbs"));
         Assert.Equal(28f, Coins);
         Assert.Equal("28", Stats._thellCoinsText.text);
         Assert.Equal("28", World.LastSent("UPDCOINS").Attributes["THELLS"].ToString());
-        Assert.StartsWith("Flint,2;", Saved("SAVEINV"));
+        Assert.StartsWith("Herbs,2;", Saved("SAVEINV"));
         Assert.False(Market._popUpSell.activeSelf);
     }
 
     [Fact]
     public void H02_ReturnItemGivesItBack()
     {
-        World.Room(Save(("Inventory", "Flint,5")));
+        World.Room(Save(("Inventory", "Herbs,5")));
         OpenMarket();
         DragToMarket();
-        Assert.Equal(0, Bag("Flint"));
+        Assert.Equal(0, Bag("Herbs"));
 
         Market._returnItem();
 
-        Assert.Equal(5, Bag("Flint"));
+        Assert.Equal(5, Bag("Herbs"));
         Assert.Null(World.LastSent("_putItemInStore"));
     }
 
