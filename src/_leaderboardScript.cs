@@ -106,7 +106,7 @@ public class _leaderboardScript : MonoBehaviour {
 				_playerLevel.text = (GUIManager.instance.GetComponent<_lvData> ()._returnLv (_gamesparksGO.GetComponent<GameSparksManager>()._ctgdata[_type]._skillExp) + 1).ToString();
 
 
-				_playerUnit.SetActive (false);
+				_playerUnit.SetActive (true);
 
 				}
 

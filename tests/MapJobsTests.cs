@@ -235,6 +235,7 @@ public class MapJobsTests
         Assert.Equal("Lv 10", top._lvl.text);
         Assert.Equal("ProPic4", top._profilePic.sprite.name);
         Assert.Equal("12", top._flagPic.sprite.name);
+        Assert.False(board._playerUnit.activeSelf);   // no own exp in Fishing
 
         board._retrieveScore(1);
         StandInHost.RunFrames(1);
@@ -242,6 +243,7 @@ public class MapJobsTests
         Assert.Equal(3, board.entries.Count);
         Assert.Equal("301", board._playerExperience.text);
         Assert.Equal("3", board._playerLevel.text);
+        Assert.True(board._playerUnit.activeSelf);
 
         board._closeLeaderboard();
         Assert.False(board.gameObject.activeSelf);
