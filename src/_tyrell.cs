@@ -549,8 +549,7 @@ public class _tyrell : MonoBehaviour {
 	
 	public void _spendEnergy() {
 		//-- Calculate the total time travelled...
-		NavMesh.CalculatePath(_departureObject.transform.position, _arrivalObject.transform.position, groundMask, Path);
-		Vector3[] _pathCorners = Path.corners;
+		Vector3[] _pathCorners = corners;
 		float _pathDistance = 0;
 		for ( int i=0;i < _pathCorners.Length - 1;i++ ) {
 			float _distance = Vector3.Distance( _pathCorners[i], _pathCorners[i + 1] );
@@ -569,8 +568,7 @@ public class _tyrell : MonoBehaviour {
 
 
 		//-- Calculate the total time travelled...
-		NavMesh.CalculatePath(_departureObject.transform.position, _arrivalObject.transform.position, groundMask, Path);
-		Vector3[] _pathCorners = Path.corners;
+		Vector3[] _pathCorners = corners;
 		float _pathDistance = 0;
 		for ( int i=0;i < _pathCorners.Length - 1;i++ ) {
 			float _distance = Vector3.Distance( _pathCorners[i], _pathCorners[i + 1] );

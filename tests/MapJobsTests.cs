@@ -166,6 +166,7 @@ public class MapJobsTests
         _chopper.instance._sendBooking();
         StandInHost.RunFrames(2);
         _tyrell t = _tyrell.instance;
+        PickDestination("_13");   // only looked at: the cost stays the trip's
 
         t._spendEnergy();
         Assert.True(t._spendEnergyGO.activeSelf);
