@@ -313,6 +313,7 @@ public class _tyrell : MonoBehaviour {
 			if (_Rule) {
 				_positionPlayerFresh(_desLocation, _playerCurrentPosition);
 			} else {
+				_currentPosition = _depLocation;
 				_positionPlayer(_desLocation, _playerCurrentPosition);			
 			}
 			_Rule = false;

@@ -183,6 +183,13 @@ public class MapJobsTests
         StandInHost.RunSeconds(2f);
         Assert.Equal("_12", Gsm._currentPosition);
         Assert.True(t._enterGO.activeSelf);
+
+        // a stored trip _12 -> _00 left 2 min ago at speed 10, resumed: re-booked from its own departure
+        const long now = 1700000000000L;
+        World.Map(null, () => Booking(now - 120000, "_12", "_00", now, "10"));
+        _tyrell.instance._spendEnergy();
+        _tyrell.instance._speedUp();
+        Assert.Equal("_12", World.LastSent("_sendBooking").Attributes["_depLocation"]);
     }
 
     [Fact]
