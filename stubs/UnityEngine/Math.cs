@@ -63,6 +63,28 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
+    public struct Ray
+    {
+        internal readonly Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Vector3 GetPoint(float distance) => origin + direction * distance;
+    }
+
+    public struct Plane
+    {
+        readonly Vector3 normal, point;
+        public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; point = inPoint; }
+
+        // The distance along the ray to the plane; false when the ray runs parallel to it or away from it.
+        public bool Raycast(Ray ray, out float enter)
+        {
+            Vector3 d = point - ray.origin;
+            float along = normal.x * ray.direction.x + normal.y * ray.direction.y + normal.z * ray.direction.z;
+            enter = along == 0 ? 0 : (normal.x * d.x + normal.y * d.y + normal.z * d.z) / along;
+            return along != 0 && enter > 0;
+        }
+    }
+
     public struct Quaternion
     {
         public float x, y, z, w;

@@ -22,6 +22,8 @@ namespace UnityEngine
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position) => position;
+        // Screen and world points are the same here (as above): the ray goes straight down through that point.
+        public Ray ScreenPointToRay(Vector3 position) => new Ray(position + Vector3.up, new Vector3(0, -1, 0));
     }
 
     public class Canvas : Behaviour
