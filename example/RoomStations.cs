@@ -18,6 +18,20 @@ public static partial class RoomScene
         "Flint Axe Head I.", "Flint Pick Head I.", "Flint Adze Head I.",
     };
 
+    // What buildings 1-9 cost (_consMaterial on their construction buttons).
+    static readonly (string[] material, int[] amount)[] StCosts =
+    {
+        (new[] { "Sandstone", "Oak Wood" }, new[] { 4, 2 }),      // fireplace
+        (new[] { "Oak Wood", "Fiber" }, new[] { 6, 4 }),          // shelter
+        (new[] { "Oak Wood", "Fiber" }, new[] { 4, 2 }),          // storage
+        (new[] { "Flint", "Limestone" }, new[] { 2, 2 }),         // knapping place
+        (new[] { "Oak Wood", "String" }, new[] { 4, 2 }),         // tanning rack
+        (new[] { "Oak Wood", "Fiber" }, new[] { 10, 6 }),         // hut
+        (new[] { "Oak Wood", "Sandstone" }, new[] { 15, 10 }),    // house
+        (new[] { "Oak Wood", "Fiber" }, new[] { 3, 3 }),          // farm
+        (new[] { "Sandstone", "String" }, new[] { 8, 2 }),        // well
+    };
+
     static void BuildStations(GameObject canvas)
     {
         Inventory bag = PlayerObject.GetComponent<Player>().DeluxeInventory;
@@ -46,14 +60,20 @@ public static partial class RoomScene
             intBtn.SetActive(false);
             GameObject consBtn = Btn("ConsBtn" + i, ConstructionPanel, GameData.BuildingNames[i]).gameObject;
             if (i == 0) consBtn.SetActive(false);
+            else
+            {
+                _consMaterial cost = Add<_consMaterial>(consBtn);
+                cost.material = StCosts[i - 1].material;
+                cost.materialAmount = StCosts[i - 1].amount;
+            }
             Gui._buipanel.Add(new GUI_MANAGER._buiPanel(GameData.BuildingNames[i], panels[i], intBtn, consBtn));
         }
 
-        // Placing a building on the home terrain.
-        Make<MainController>("MainController");
-        GameObject placement = Make("Placement");
-        Add<BoxCollider>(placement);
-        Add<CollisionCheck>(placement);
+        // Placing a building on the home terrain: the place and cancel buttons.
+        MainController placing = Make<MainController>("MainController");
+        placing._placePanel = Make("PlacePanel", canvas, false);
+        Btn("PlaceButton", placing._placePanel, "Place");
+        Btn("CancelButton", placing._placePanel, "Cancel");
 
         StSkillWindows(canvas);
     }

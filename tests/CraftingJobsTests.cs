@@ -389,15 +389,6 @@ public class CraftingJobsTests
         gui._closeConsPanel();
         Assert.False(RoomScene.ConstructionPanel.activeSelf);
 
-        // Placing: the placement object overlaps another, is let go of, and is held.
-        GameObject placement = GameObject.Find("Placement");
-        placement.SendMessage("OnCollisionEnter", new Collision(RoomScene.Buildings[4]));
-        Assert.True(MainController.instance.isOverlap);
-        placement.SendMessage("OnCollisionExit", new Collision(RoomScene.Buildings[4]));
-        Assert.False(MainController.instance.isOverlap);
-        placement.GetComponent<CollisionCheck>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
-        Assert.True(MainController.instance.isSelected);
-
         // The knapping site: its button, its panel, and walking away closes both.
         World.Enter(RoomScene.Buildings[4]);
         Assert.True(gui._buipanel[4]._intBtn.activeSelf);
@@ -412,5 +403,48 @@ public class CraftingJobsTests
         Assert.False(RoomScene.Buildings[2].activeSelf || gui._buipanel[2]._intBtn.activeSelf);
         gui._openConsPanel();
         Assert.True(gui._buipanel[2]._consBtn.GetComponent<Button>().enabled);   // can be built again
+    }
+
+    // A new player builds a fireplace from the menu: a well (8 sandstone) is refused, the fireplace is dragged,
+    // refused while it touches the player, then placed.
+    [Fact]
+    public void D11_PlaceBuilding()
+    {
+        World.Room(Save("Sandstone,5;Oak Wood,2"));
+        GUI_MANAGER gui = RoomScene.Gui;
+        MainController m = MainController.instance;
+        GameObject fire = RoomScene.Buildings[1];
+        gui._openConsPanel();
+        m._selectBuilding(9);
+        Assert.Equal("Requires 8x Sandstone", _errorScript.instance._errorText.text);
+        Assert.True(RoomScene.ConstructionPanel.activeSelf);
+        Assert.False(RoomScene.Buildings[9].activeSelf || m._placePanel.activeSelf);
+
+        m._selectBuilding(1);
+        Assert.False(RoomScene.ConstructionPanel.activeSelf);
+        Assert.True(fire.activeSelf && m._placePanel.activeSelf);
+        fire.GetComponent<CollisionCheck>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
+        StandInHost.MousePosition = new Vector3(5, 0, 3);
+        StandInHost.RunFrames(1);
+        fire.GetComponent<CollisionCheck>().OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        Assert.Equal(new Vector3(5, 0, 3), fire.transform.position);
+
+        fire.SendMessage("OnCollisionEnter", new Collision(RoomScene.PlayerObject));
+        m._placeBuilding();
+        Assert.Equal("Not enough space to build here", _errorScript.instance._errorText.text);
+        Assert.Equal(0, Sent("UPDBUI"));
+        Assert.Equal(5, Bag("Sandstone"));
+
+        fire.SendMessage("OnCollisionExit", new Collision(RoomScene.PlayerObject));
+        m._placeBuilding();
+        Assert.Equal("1", World.LastSent("UPDBUI").Attributes["_type"].ToString());
+        Assert.Equal("2/5.00,0.00,3.00/0/0-0-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
+        Assert.Equal((1, 0), (Bag("Sandstone"), Bag("Oak Wood")));
+        Assert.Equal("Sandstone,1", Saved("SAVEINV").TrimEnd(';'));
+        Assert.True(fire.activeSelf && !m._placePanel.activeSelf);
+        World.Enter(fire);
+        Assert.True(gui._buipanel[1]._intBtn.activeSelf);
+        gui._openConsPanel();
+        Assert.False(gui._buipanel[1]._consBtn.GetComponent<Button>().enabled);
     }
 }
