@@ -408,7 +408,7 @@ public class CraftingJobsTests
     // A new player builds a fireplace from the menu: a well (8 sandstone) is refused, the fireplace is dragged,
     // refused while it touches the player, then placed.
     [Fact]
-    public void D11_PlaceBuilding()
+    public void D12_PlaceBuilding()
     {
         World.Room(Save("Sandstone,5;Oak Wood,2"));
         GUI_MANAGER gui = RoomScene.Gui;
