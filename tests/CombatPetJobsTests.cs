@@ -70,7 +70,8 @@ public class CombatPetJobsTests
     [Fact]
     public void E02_MeleeAttack()
     {
-        World.Room();
+        // A club with club skill 6 (LOADINV's _CLU): each skill level adds _atkLvBonus.
+        World.Room(Save(("Equipment", ";Flint Oak Club I.,1"), ("_CLU", 1600)));
         Player p = Player.instance;
         GameObject boar = Animal("Boar");
         _rex rex = boar.GetComponent<_rex>();
@@ -83,8 +84,8 @@ public class CombatPetJobsTests
         p.gameObject.SendMessage("Calculate");
         p.gameObject.SendMessage("HIT");
 
-        int dmg = ShownDamage();
-        Assert.InRange(dmg, 1, p._atk + 2 - rex._def);
+        int dmg = ShownDamage(), club = p._clubAtk + 6 * p._atkLvBonus - rex._def;
+        Assert.InRange(dmg, p._atk - 2 + club, p._atk + 1 + club);
         Assert.Equal(rex._maxHp - dmg, rex._currentUnitHealth);
         Assert.Equal((rex._maxHp - dmg).ToString(), rex._unitHealthText.text);
         Assert.True(rex._isAggravated);
@@ -157,6 +158,27 @@ public class CombatPetJobsTests
         Assert.True(boar.GetComponentInChildren<_selectionScript>() == null);
     }
 
+    // Bare hands at 50 combat exp: the boar's 60 give unarmed (10) exp and combat level 2 with its max HP at once.
+    [Fact]
+    public void E04_UnarmedKillLevelsUp()
+    {
+        World.Room(Save(("_COM", 50)));
+        Player p = Player.instance;
+        GameObject boar = Animal("Boar");
+        Click(boar);
+        StandBy(boar);
+        Random.InitState(2);
+        p._attackBasic();
+        for (int hits = 0; !boar.GetComponent<_rex>()._inactive && hits < 100; hits++) p.gameObject.SendMessage("HIT");
+
+        Assert.Equal(10, p._cmbType);
+        Assert.True(PlayerStats.instance.CurrentExperiences[10] > 0);
+        Assert.Equal((long)PlayerStats.instance.CurrentExperiences[10], System.Convert.ToInt64(World.LastSent("_addCombatExp").Attributes["_rawAtkExp"]));
+        Assert.Equal(2, p._lv);
+        Assert.Equal(130, p._maxHp);  // 10 x (10 + 2) + 5 x 2, was 115 at level 1
+        Assert.Equal(130, p._currentUnitHealth);
+    }
+
     [Fact]
     public void E05_SkillsAndEffects()
     {
@@ -196,7 +218,9 @@ public class CombatPetJobsTests
         StandInHost.RunFrames(2);
         Assert.Equal(3f, p.moveSpeed);
         Assert.Contains("Crippled", p._unitPanelTab.GetComponentsInChildren<Text>().Select(t => t.text));
-        StandInHost.RunSeconds(4f);
+        StandInHost.RunSeconds(3f);
+        Assert.NotNull(Icon(p._unitPanelTab, "Crippled"));
+        StandInHost.RunSeconds(1f);
         Assert.Equal(4f, p.moveSpeed);
     }
 
@@ -319,6 +343,8 @@ public class CombatPetJobsTests
         Slot card = _equipmentScript.Instance._equipmentSlots[14];
         Assert.Equal("Boar Card", card.CurrentItem.Item.ItemName);
         Assert.Equal("Baby Boar ", card.GetComponent<_uniqueItem>()._gameName);
+        Assert.Equal(pet._maxHp, card.GetComponent<_uniqueItem>()._currentHp);
+        Assert.Equal("HP : " + pet._maxHp + "/" + pet._maxHp, _petScript.instance._healthText.text);
         Assert.Single(Inventory_Script.Instance.inventorySlots[0].Items);
         Assert.Contains("Boar Card", Saved("SAVEEQUIP"));
     }
@@ -326,7 +352,8 @@ public class CombatPetJobsTests
     [Fact]
     public void F02_BringOutPet()
     {
-        World.Room(PetSave(250, 60));
+        // 40700 exp: level 29, the first juvenile level, on the panel and on the pet.
+        World.Room(PetSave(40700, 60));
         Player p = Player.instance;
         _petScript panel = _petScript.instance;
         GameObject pet = p._pet;
@@ -339,10 +366,13 @@ public class CombatPetJobsTests
         Assert.True(GUI_MANAGER.instance._petTab.activeSelf);
         Assert.Equal("Bonnie", panel._panelGameName.text);
         Assert.Equal("Boar Card", panel._cardName.text);
-        Assert.Equal("Lv. 2", panel._level.text);
-        Assert.Equal("HP : 60/85", panel._healthText.text);
-        Assert.Equal("Wild Boar Baby Pet", panel._status.text);
-        Assert.Equal("exp : 250  /  300", panel._currentStateExp.text);
+        Assert.Equal("Lv. 29", panel._level.text);
+        Assert.Equal(29, ai._lv);
+        Assert.Equal("HP : 60/" + ai._maxHp, panel._healthText.text);
+        Assert.Equal("Wild Boar Juvenile Pet", panel._status.text);
+        Assert.True(pet.GetComponent<_tierScript>()._Animals[1]._model[0].activeSelf);
+        Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), pet.transform.localScale);
+        Assert.Equal("exp : 40700  /  43500", panel._currentStateExp.text);
     }
 
     [Fact]
@@ -489,7 +519,8 @@ public class CombatPetJobsTests
         Assert.True(ui._petPanel.activeSelf);
         // Species base (4,3,8,4,3,3,2) plus the level (2).
         Assert.Equal("6\n5\n10\n6\n5\n5\n4", ui._panelStats01.text);
-        Assert.StartsWith(ai._maxHp + "\n" + ai._def + "\n", ui._panelStats02.text);
+        // The pet's own at level 2: max HP 10 x 10 + 5 x 2, defence 0.5 x 6 + 0.5 x 2.
+        Assert.StartsWith("110\n4\n", ui._panelStats02.text);
 
         ui._inputField.text = "Rex";
         ui._setPetName();
