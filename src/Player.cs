@@ -1512,27 +1512,27 @@ public class Player : MonoBehaviour {
 
                 if (_malletAtk > 0)
                 {
-                    dmgR = dmgR + _malletAtk + (PlayerStats.instance.CurrentLevelsI[13] * _atkLvBonus);
+                    dmgR = dmgR + _malletAtk + (PlayerStats.instance.CurrentLevelsI[16] * _atkLvBonus);
                 }
 
                 if (_clubAtk > 0)
                 {
-                    dmgR = dmgR + _clubAtk + (PlayerStats.instance.CurrentLevelsI[14] * _atkLvBonus);
+                    dmgR = dmgR + _clubAtk + (PlayerStats.instance.CurrentLevelsI[15] * _atkLvBonus);
                 }
 
                 if (_bowAtk > 0)
                 {
-                    dmgR = dmgR + _bowAtk + (PlayerStats.instance.CurrentLevelsI[15] * _atkLvBonus);
+                    dmgR = dmgR + _bowAtk + (PlayerStats.instance.CurrentLevelsI[17] * _atkLvBonus);
                 }
 
                 if (_spearAtk > 0)
                 {
-                    dmgR = dmgR + _spearAtk + (PlayerStats.instance.CurrentLevelsI[16] * _atkLvBonus);
+                    dmgR = dmgR + _spearAtk + (PlayerStats.instance.CurrentLevelsI[14] * _atkLvBonus);
                 }
 
                 if (_axeAtk > 0)
                 {
-                    dmgR = dmgR + _axeAtk + (PlayerStats.instance.CurrentLevelsI[17] * _atkLvBonus);
+                    dmgR = dmgR + _axeAtk + (PlayerStats.instance.CurrentLevelsI[13] * _atkLvBonus);
                 }
 
                 int DmgT = dmgR - _Enemy.GetComponent<_rex>()._def;
@@ -1565,27 +1565,27 @@ public class Player : MonoBehaviour {
 
                 if (_malletAtk > 0)
                 {
-                    dmgR = dmgR + _malletAtk + (PlayerStats.instance.CurrentLevelsI[13] * _atkLvBonus);
+                    dmgR = dmgR + _malletAtk + (PlayerStats.instance.CurrentLevelsI[16] * _atkLvBonus);
                 }
 
                 if (_clubAtk > 0)
                 {
-                    dmgR = dmgR + _clubAtk + (PlayerStats.instance.CurrentLevelsI[14] * _atkLvBonus);
+                    dmgR = dmgR + _clubAtk + (PlayerStats.instance.CurrentLevelsI[15] * _atkLvBonus);
                 }
 
                 if (_bowAtk > 0)
                 {
-                    dmgR = dmgR + _bowAtk + (PlayerStats.instance.CurrentLevelsI[15] * _atkLvBonus);
+                    dmgR = dmgR + _bowAtk + (PlayerStats.instance.CurrentLevelsI[17] * _atkLvBonus);
                 }
 
                 if (_spearAtk > 0)
                 {
-                    dmgR = dmgR + _spearAtk + (PlayerStats.instance.CurrentLevelsI[16] * _atkLvBonus);
+                    dmgR = dmgR + _spearAtk + (PlayerStats.instance.CurrentLevelsI[14] * _atkLvBonus);
                 }
 
                 if (_axeAtk > 0)
                 {
-                    dmgR = dmgR + _axeAtk + (PlayerStats.instance.CurrentLevelsI[17] * _atkLvBonus);
+                    dmgR = dmgR + _axeAtk + (PlayerStats.instance.CurrentLevelsI[13] * _atkLvBonus);
                 }
 
                 int DmgT = dmgR - _Enemy.GetComponent<_rex>()._def;
