@@ -779,7 +779,7 @@ public class _rex : MonoBehaviour
 
         if (_cmbType == 10)
         {
-            return;
+            _rawDmg += dmg;
         }
         else if (_cmbType == 11)
         {
