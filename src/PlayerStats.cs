@@ -267,6 +267,7 @@ public class PlayerStats : MonoBehaviour
                 // leaves.
                 if (Category == 19)
                 {
+                    Player.instance._lv = _plusLvl;
                     Player.instance._currentUnitHealth = Player.instance._maxHp;
                     Player.instance._unitHealthSlider.value = 1;
                     Player.instance._calculateStats();
