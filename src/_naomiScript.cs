@@ -266,6 +266,8 @@ public class _naomiScript : MonoBehaviour
 			_setPuppetSpeed (_harperScript.instance._effects [_type]._refM);
 		}
 		_data.transform.localScale = new Vector3 (1, 1, 1);
+		_data.GetComponent<ConditionScript> ().waitTime = _harperScript.instance._effects [_type]._effectDuration;
+		_data.GetComponent<ConditionScript> ()._effectID = _harperScript.instance._effects [_type]._effectName;
 		_data.GetComponentInChildren<Slider> ().maxValue = _harperScript.instance._effects [_type]._effectDuration;
 		_data.GetComponentInChildren<Slider> ().value = _harperScript.instance._effects [_type]._effectDuration;
 		_data.GetComponentInChildren<Text> ().text = _harperScript.instance._effects [_type]._effectName;
