@@ -182,11 +182,11 @@ public class _petScript : MonoBehaviour
 
         for (int i = 0; i < PlayerStats.instance.LvData.Length; i++)
         {
-            if(_expNmb <= (int)PlayerStats.instance.LvData[i])
+            if(_expNmb < (int)PlayerStats.instance.LvData[i])
             {
                 _nextExpGoal = (int)PlayerStats.instance.LvData[i];
 
-                _lv = i - 1;
+                _lv = i;
                 if(_lv == 0)
                 {
                     _lv = 1;
