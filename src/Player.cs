@@ -3134,7 +3134,7 @@ public class Player : MonoBehaviour {
                             _setPet();
                             int _lev = 1;
                             Debug.Log(_vit);
-                            int _HP = (int)((_statFormula.instance._maxHpAtt * _vit) + (_statFormula.instance._maxHpLv * _lev));
+                            int _HP = (int)((_statFormula.instance._maxHpAtt * (_vit + _lev)) + (_statFormula.instance._maxHpLv * _lev));
                             _equipmentScript.Instance._equipmentSlots[14].gameObject.GetComponent<_uniqueItem>()._strength = _str;
                             _equipmentScript.Instance._equipmentSlots[14].gameObject.GetComponent<_uniqueItem>()._quickness = _qui;
                             _equipmentScript.Instance._equipmentSlots[14].gameObject.GetComponent<_uniqueItem>()._vitality = _vit;

@@ -86,7 +86,7 @@ public class _petScript : MonoBehaviour
         _getStats(_lv);
         _expBar.fillAmount = _expNmb / _nextExpGoal;
 
-        _maxHp = (int)(_statFormula.instance._maxHpAtt * vit + _statFormula.instance._maxHpLv * _lv);
+        _maxHp = (int)(_statFormula.instance._maxHpAtt * (vit + _lv) + _statFormula.instance._maxHpLv * _lv);
         _refreshStatus();
         
         _healthText.text = "HP : " + _curHp + "/" + _maxHp;
