@@ -513,7 +513,6 @@ public class CombatPetJobsTests
     {
         World.Room(PetSave(250, 60));
         _petScript ui = _petScript.instance;
-        AI ai = Player.instance._pet.GetComponent<AI>();
 
         ui._openPetPanel();
         Assert.True(ui._petPanel.activeSelf);
