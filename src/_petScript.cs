@@ -86,7 +86,7 @@ public class _petScript : MonoBehaviour
         _getStats(_lv);
         _expBar.fillAmount = _expNmb / _nextExpGoal;
 
-        _maxHp = (int)(_statFormula.instance._maxHpAtt * vit + _statFormula.instance._maxHpLv * _lv);
+        _maxHp = (int)(_statFormula.instance._maxHpAtt * (vit + _lv) + _statFormula.instance._maxHpLv * _lv);
         _refreshStatus();
         
         _healthText.text = "HP : " + _curHp + "/" + _maxHp;
@@ -182,11 +182,11 @@ public class _petScript : MonoBehaviour
 
         for (int i = 0; i < PlayerStats.instance.LvData.Length; i++)
         {
-            if(_expNmb <= (int)PlayerStats.instance.LvData[i])
+            if(_expNmb < (int)PlayerStats.instance.LvData[i])
             {
                 _nextExpGoal = (int)PlayerStats.instance.LvData[i];
 
-                _lv = i - 1;
+                _lv = i;
                 if(_lv == 0)
                 {
                     _lv = 1;
