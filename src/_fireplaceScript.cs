@@ -674,7 +674,7 @@ public class _fireplaceScript : MonoBehaviour {
 		_fireTechPanel.SetActive(false);
 		_selTechText.text = _firetech[_fireTechNmb]._techName;
 		for(int i = 0;i < _materialsList.instance._wooddata.Count;i++){
-			if(_selWoodStg == _materialsList.instance._wooddata[i]._woodName){
+			if(_selWoodStg.Contains(_materialsList.instance._wooddata[i]._woodName)){
 				_duration = _materialsList.instance._wooddata[i]._woodFireDuration;
 			break;
 			}
@@ -721,7 +721,7 @@ public class _fireplaceScript : MonoBehaviour {
 					PlayerStats.instance.Experience = _firetype[_selFireForm]._formExp;
 					PlayerStats.instance.AddExperience(2);
 					_selFireForm++;
-					string _buildState = _selFireForm + "-" + _selWoodInt.ToString() + "-" + _fireDuration + "";
+					string _buildState = _selFireForm + "-" + _selWoodInt.ToString() + "-" + 0 + "";
 					_buildStg = "2" + "/" + _bX + "/" + _bY + "/" + _buildState + "/" + 0;
 					GameSparksManager.instance._updateBuilding(1, _buildStg);
 				}

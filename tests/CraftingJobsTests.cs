@@ -69,24 +69,32 @@ public class CraftingJobsTests
         Assert.Equal(3, Bag("Flint"));
     }
 
+    // Lays a fire of this wood and form (set-up time: a teepee 3 s, a log cabin 5 s).
+    static void Lay(_fireplaceScript f, int wood, int form)
+    {
+        f._openWoodSelection();
+        f._selectWoodType(wood);
+        f._selectWoodForm(form);
+        f._setUpLayout();
+        StandInHost.RunSeconds(5.5f);
+    }
+
     [Fact]
     public void D02_LayAndLightFire()
     {
-        Start(1, "Oak Wood,3;Fire Plow,1", ("_FIR", 6));
+        Start(1, "Oak Wood,3;Walnut Wood,5;Fire Plow,1", ("_FIR", 6));
         int exp = SkillExp(2);
         _fireplaceScript f = _fireplaceScript.instance;
         f._openWindow();
         f._openWoodSelection();
         Assert.Equal("3", f._woodamount[0]._woodGO.GetComponentInChildren<Text>().text);
         f._selectWoodType(0);
-        f._selectWoodForm(1);                       // a log cabin takes 4: not enough wood
+        f._selectWoodForm(1);                       // a log cabin takes 4: not enough oak
         Assert.False(f._setUpGO.GetComponent<Button>().enabled);
-        f._selectWoodForm(0);                       // a teepee takes 2
-        f._setUpLayout();
-        StandInHost.RunSeconds(3.5f);               // set-up time 3 s
-        Assert.Equal(1, Bag("Oak Wood"));
-        Assert.Equal("2/0,0,0/0/1-0-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
-        Assert.Equal("Oak Wood,1;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
+        Lay(f, 1, 1);                               // 4 walnut
+        Assert.Equal(1, Bag("Walnut Wood"));
+        Assert.Equal("2/0,0,0/0/2-1-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
+        Assert.Equal("Oak Wood,3;Walnut Wood,1;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
 
         f._openFireTechnique();
         Assert.True(f._firetech[1]._techGO.activeSelf);   // the fire plow is in the bag
@@ -95,17 +103,17 @@ public class CraftingJobsTests
         f._igniteFire();
         StandInHost.RunSeconds(4.5f);               // ignition time 4 s
         Assert.True(f._usingFire && f._fireGO.activeSelf);
-        Assert.Equal(180, f._fireDuration);          // a teepee burns 3 minutes of oak
-        Assert.Equal("2/0,0,0/0/1-0-180/2", World.LastSent("_igniteFire").Attributes["_fireStg"]);
-        Assert.Equal(exp + 20 + 40, SkillExp(2));    // the teepee's exp and the fire plow's
+        Assert.Equal(600, f._fireDuration);          // a log cabin: 5 minutes of oak, walnut burns twice as long
+        Assert.Equal("2/0,0,0/0/2-1-600/2", World.LastSent("_igniteFire").Attributes["_fireStg"]);
+        Assert.Equal(exp + 40 + 40, SkillExp(2));    // the log cabin's exp and the fire plow's
         Assert.True(f._cookButton.GetComponent<Button>().enabled);
     }
 
-    // A fire lit 170 s ago for 180 s: restored burning, fed, burnt out and cleared.
+    // A fire lit 170 s ago for 180 s: restored burning, fed, burnt out and cleared; a new one laid is there after a reload.
     [Fact]
     public void D03_KeepFeedClearFire()
     {
-        Dictionary<string, object> save = Save("Oak Wood,3", ("_FIR", 6));
+        Dictionary<string, object> save = Save("Oak Wood,5;Fire Plow,1", ("_FIR", 6));
         save["FIRE"] = "2/0,0,0/0/1-0-180/2";
         save["_FIRESET"] = ServerData.Now() - 170000;
         Enter(1, save);
@@ -118,8 +126,8 @@ public class CraftingJobsTests
         f._openWoodSelection();
         f._selectWoodType(0);
         f._addWood();
-        Assert.Equal(2, Bag("Oak Wood"));
-        Assert.Equal("Oak Wood,2", Saved("SAVEINV").TrimEnd(';'));
+        Assert.Equal(4, Bag("Oak Wood"));
+        Assert.Equal("Oak Wood,4;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
         Assert.InRange(f._fireTime, 65, 70);
         Assert.Equal("2/0,0,0/0/1-0-240/2", World.LastSent("UPDBUI").Attributes["_data"]);
         Assert.Equal(exp + 20, SkillExp(2));
@@ -132,6 +140,15 @@ public class CraftingJobsTests
         f._clearLayoutLand();
         Assert.False(f._ashGO.activeSelf);
         Assert.Equal("2/0,0,0/0/1-0-240/0", World.LastSent("UPDBUI").Attributes["_data"]);
+
+        Lay(f, 0, 0);                               // a technique picked, then cleared and laid again
+        f._openFireTechnique();
+        f._selFireTech(1);
+        f._clearLayoutLand();
+        Lay(f, 0, 0);
+        save["FIRE"] = World.LastSent("UPDBUI").Attributes["_data"];
+        Enter(1, save);
+        Assert.True(_fireplaceScript.instance._firetype[0]._typeGOVisual.activeSelf);
     }
 
     [Fact]
