@@ -200,8 +200,6 @@ public static partial class RoomScene
         s._stichingTime = 3;
         s._boningTime = 3;
         s._compositingTime = 3;
-        s._hasBurin = true;
-        s._hasNeedle = true;
         s._selectedHide = "";
         return p;
     }
@@ -223,7 +221,6 @@ public static partial class RoomScene
         h._craftingBar = StBar("CraftingBar", p, out h._craftingImage, out h._craftingPercentageText);
         h._boningTime = 3;
         h._compositingTime = 3;
-        h._hasBurin = true;
         return p;
     }
 
@@ -244,7 +241,6 @@ public static partial class RoomScene
         h._craftingBar = StBar("CraftingBar", p, out h._craftingImage, out h._craftingPercentageText);
         h._boningTime = 3;
         h._compositingTime = 3;
-        h._hasBurin = true;
         return p;
     }
 
@@ -265,7 +261,6 @@ public static partial class RoomScene
             t._hideamount.Add(new _tanningScript._hideAmount(hide + " Rawhide", 0, Btn(hide, t._hideSelection, "0").gameObject));
         t._craftingBar = StBar("CraftingBar", p, out t._craftingImage, out t._craftingPercentageText);
         t._stichingTime = 3;
-        t._hasNeedle = true;
         t._selectedHide = "";
         return p;
     }

@@ -141,6 +141,7 @@ public class Inventory_Script : Inventory
     public void _countResources_WoodShelter()
     {
         foreach (var w in _shelterScript.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
+        _shelterScript.instance._hasBurin = _hasBurin();
         _shelterScript.instance._setWoodAmount();
     }
 
@@ -150,23 +151,33 @@ public class Inventory_Script : Inventory
         if (_tanningScript.instance._canvasGroup.alpha > 0)
         {
             foreach (var h in _tanningScript.instance._hideamount) { h._hideNmb = countResource(h._hideName); }
+            _tanningScript.instance._hasNeedle = countResource("Bone Needle") > 0;
             _tanningScript.instance._setHideAmount();
             return;
         }
         foreach (var h in _shelterScript.instance._hideamount) { h._hideNmb = countResource(h._hideName); }
+        _shelterScript.instance._hasNeedle = countResource("Bone Needle") > 0;
         _shelterScript.instance._setHideAmount();
     }
 
     public void _countResources_WoodHut()
     {
         foreach (var w in _hutPanel.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
+        _hutPanel.instance._hasBurin = _hasBurin();
         _hutPanel.instance._setWoodAmount();
     }
 
     public void _countResources_WoodHouse()
     {
         foreach (var w in _housePanel.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
+        _housePanel.instance._hasBurin = _hasBurin();
         _housePanel.instance._setWoodAmount();
+    }
+
+    //a burin of any stone, for the bone crafts
+    bool _hasBurin()
+    {
+        return System.Array.Exists(inventorySlots, s => !s.IsEmpty && s.CurrentItem.Item.ItemName.Contains("Burin"));
     }
 
     public void _countResources_Stone()

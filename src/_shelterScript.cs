@@ -1093,7 +1093,6 @@ public class _shelterScript : MonoBehaviour
             if (_hideamount[i]._hideName.Contains(_self.name) == true)
             {
                 _clickHide = _hideamount[i]._hideName;
-                _selectedHide = _clickHide;
                 break;
             }
         }
@@ -1132,6 +1131,7 @@ public class _shelterScript : MonoBehaviour
 
         string _product = _trimNoun + " " + _armourType + " Piece " + _technologyNumber;
         _craftedItem = _product;
+        _selectedHide = _clickHide;
 
         _craftingBar.SetActive(true);
         _craftingImage.fillAmount = 0;

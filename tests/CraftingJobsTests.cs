@@ -184,7 +184,7 @@ public class CraftingJobsTests
     [Fact]
     public void D05_Shelter()
     {
-        Start(2, "Fiber,3;String,18;Oak Wood,19;Bones,3;Boar Rawhide,5;Flint Axe Head I.,1", ("_CRA", 65));
+        Start(2, "Fiber,3;String,18;Oak Wood,19;Bones,3;Boar Rawhide,5;Flint Axe Head I.,1;Flint Burin,1", ("_CRA", 65));
         int exp = SkillExp(4);
         _shelterScript s = _shelterScript.instance;
         s._openWindow();
@@ -199,13 +199,16 @@ public class CraftingJobsTests
         s._selectHead(s._targetPanel.transform.GetChild(0).gameObject);
         s._selectWoodType(oak);
         Assert.Equal(1, Bag("Flint Oak Axe I."));
+        System.Action clothing = () => { s._setTechnology("II."); s._setArmourType("Chest"); s._selectHideType(s._hideamount[0]._hideGO); };
+        clothing();                                 // no needle yet: refused, and the string made next is made alone
+        Assert.Equal("Requires a needle to stich clothing", _errorScript.instance._errorText.text);
         (System.Action prepare, bool wood)[] recipes =
         {
             (s._prepareString, false), (s._prepareHarpoonHook, false), (s._prepareFishingRodBoneHook, false),
             (s._prepareBoneNeedle, false), (s._prepareFishingNet, false), (s._prepareHarpoonPanel, true),
             (s._prepareBasketPanel, true), (s._prepareFirePlowPanel, true), (s._prepareHandDrillPanel, true),
             (s._prepareBowDrillPanel, true), (s._prepareFishingRodPanel, true),
-            (() => { s._setTechnology("II."); s._setArmourType("Chest"); s._selectHideType(s._hideamount[0]._hideGO); }, false),
+            (clothing, false),
         };
         foreach (var r in recipes)
         {
@@ -241,16 +244,22 @@ public class CraftingJobsTests
     [Fact]
     public void D06_Hut()
     {
-        Start(6, "Oak Wood,10;Walnut Wood,2;String,6;Bones,1;Flint Spear Head I.,1", ("_CRA", 45));
-        int exp = SkillExp(4);
+        Start(6, "Walnut Wood,2;Bones,1", ("_CRA", 45));
         _hutPanel h = _hutPanel.instance;
         h._openWindow();
-        GameObject oak = h._woodamount[0]._woodGO, walnut = h._woodamount[1]._woodGO;
         h._prepareBasketPanel();
-        h._selectWoodType(walnut);                  // 2 walnut: not enough
+        h._selectWoodType(h._woodamount[1]._woodGO);   // 2 walnut: not enough
         Assert.Equal("Requires 3x wood to craft a fishing basket", _errorScript.instance._errorText.text);
+        h._prepareHarpoonHook();
+        Assert.Equal("Requires a burin to craft a Harpoon Bone Hook", _errorScript.instance._errorText.text);
         Assert.False(h._crafting);
+        Assert.Equal(2, Bag("Walnut Wood"));
 
+        Start(6, "Oak Wood,10;String,6;Bones,1;Flint Spear Head I.,1;Flint Burin,1", ("_CRA", 45));
+        int exp = SkillExp(4);
+        h = _hutPanel.instance;
+        h._openWindow();
+        GameObject oak = h._woodamount[0]._woodGO;
         h._checkInventory();
         h._selectHead(h._targetPanel.transform.GetChild(0).gameObject);
         h._selectWoodType(oak);
@@ -263,7 +272,6 @@ public class CraftingJobsTests
             Assert.Equal(1, Bag(made));
         foreach (string used in new[] { "Oak Wood", "String", "Bones", "Flint Spear Head I.", "Harpoon Bone Hook" })
             Assert.Equal(0, Bag(used));
-        Assert.Equal(2, Bag("Walnut Wood"));
         Assert.Equal(exp + 125 + 185 + 195 + 145 + 215, SkillExp(4));
         Assert.Contains("Hand Drill,1", Saved("SAVEINV"));
     }
@@ -271,7 +279,7 @@ public class CraftingJobsTests
     [Fact]
     public void D07_House()
     {
-        Start(7, "Oak Wood,7;String,3;Bones,1;Flint Pick Head I.,1;Limestone,2;Einkorn Wheat,2;Barley,2", ("_CRA", 65));
+        Start(7, "Oak Wood,7;String,3;Bones,1;Flint Pick Head I.,1;Limestone,2;Einkorn Wheat,2;Barley,2;Flint Burin,1", ("_CRA", 65));
         int exp = SkillExp(4);
         _housePanel h = _housePanel.instance;
         h._openWindow();
@@ -304,7 +312,7 @@ public class CraftingJobsTests
     [Fact]
     public void D08_Tanning()
     {
-        Start(5, "Boar Rawhide,15;Wolf Rawhide,4;String,15", ("_CRA", 50));
+        Start(5, "Boar Rawhide,15;Wolf Rawhide,4;String,15;Bone Needle,1", ("_CRA", 50));
         int exp = SkillExp(4);
         _tanningScript t = _tanningScript.instance;
         t._openWindow();
