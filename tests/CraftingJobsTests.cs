@@ -69,24 +69,32 @@ public class CraftingJobsTests
         Assert.Equal(3, Bag("Flint"));
     }
 
+    // Lays a fire of this wood and form (set-up time: a teepee 3 s, a log cabin 5 s).
+    static void Lay(_fireplaceScript f, int wood, int form)
+    {
+        f._openWoodSelection();
+        f._selectWoodType(wood);
+        f._selectWoodForm(form);
+        f._setUpLayout();
+        StandInHost.RunSeconds(5.5f);
+    }
+
     [Fact]
     public void D02_LayAndLightFire()
     {
-        Start(1, "Oak Wood,3;Fire Plow,1", ("_FIR", 6));
+        Start(1, "Oak Wood,3;Walnut Wood,5;Fire Plow,1", ("_FIR", 6));
         int exp = SkillExp(2);
         _fireplaceScript f = _fireplaceScript.instance;
         f._openWindow();
         f._openWoodSelection();
         Assert.Equal("3", f._woodamount[0]._woodGO.GetComponentInChildren<Text>().text);
         f._selectWoodType(0);
-        f._selectWoodForm(1);                       // a log cabin takes 4: not enough wood
+        f._selectWoodForm(1);                       // a log cabin takes 4: not enough oak
         Assert.False(f._setUpGO.GetComponent<Button>().enabled);
-        f._selectWoodForm(0);                       // a teepee takes 2
-        f._setUpLayout();
-        StandInHost.RunSeconds(3.5f);               // set-up time 3 s
-        Assert.Equal(1, Bag("Oak Wood"));
-        Assert.Equal("2/0,0,0/0/1-0-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
-        Assert.Equal("Oak Wood,1;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
+        Lay(f, 1, 1);                               // 4 walnut
+        Assert.Equal(1, Bag("Walnut Wood"));
+        Assert.Equal("2/0,0,0/0/2-1-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
+        Assert.Equal("Oak Wood,3;Walnut Wood,1;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
 
         f._openFireTechnique();
         Assert.True(f._firetech[1]._techGO.activeSelf);   // the fire plow is in the bag
@@ -95,17 +103,17 @@ public class CraftingJobsTests
         f._igniteFire();
         StandInHost.RunSeconds(4.5f);               // ignition time 4 s
         Assert.True(f._usingFire && f._fireGO.activeSelf);
-        Assert.Equal(180, f._fireDuration);          // a teepee burns 3 minutes of oak
-        Assert.Equal("2/0,0,0/0/1-0-180/2", World.LastSent("_igniteFire").Attributes["_fireStg"]);
-        Assert.Equal(exp + 20 + 40, SkillExp(2));    // the teepee's exp and the fire plow's
+        Assert.Equal(600, f._fireDuration);          // a log cabin: 5 minutes of oak, walnut burns twice as long
+        Assert.Equal("2/0,0,0/0/2-1-600/2", World.LastSent("_igniteFire").Attributes["_fireStg"]);
+        Assert.Equal(exp + 40 + 40, SkillExp(2));    // the log cabin's exp and the fire plow's
         Assert.True(f._cookButton.GetComponent<Button>().enabled);
     }
 
-    // A fire lit 170 s ago for 180 s: restored burning, fed, burnt out and cleared.
+    // A fire lit 170 s ago for 180 s: restored burning, fed, burnt out and cleared; a new one laid is there after a reload.
     [Fact]
     public void D03_KeepFeedClearFire()
     {
-        Dictionary<string, object> save = Save("Oak Wood,3", ("_FIR", 6));
+        Dictionary<string, object> save = Save("Oak Wood,5;Fire Plow,1", ("_FIR", 6));
         save["FIRE"] = "2/0,0,0/0/1-0-180/2";
         save["_FIRESET"] = ServerData.Now() - 170000;
         Enter(1, save);
@@ -118,8 +126,8 @@ public class CraftingJobsTests
         f._openWoodSelection();
         f._selectWoodType(0);
         f._addWood();
-        Assert.Equal(2, Bag("Oak Wood"));
-        Assert.Equal("Oak Wood,2", Saved("SAVEINV").TrimEnd(';'));
+        Assert.Equal(4, Bag("Oak Wood"));
+        Assert.Equal("Oak Wood,4;Fire Plow,1", Saved("SAVEINV").TrimEnd(';'));
         Assert.InRange(f._fireTime, 65, 70);
         Assert.Equal("2/0,0,0/0/1-0-240/2", World.LastSent("UPDBUI").Attributes["_data"]);
         Assert.Equal(exp + 20, SkillExp(2));
@@ -132,6 +140,15 @@ public class CraftingJobsTests
         f._clearLayoutLand();
         Assert.False(f._ashGO.activeSelf);
         Assert.Equal("2/0,0,0/0/1-0-240/0", World.LastSent("UPDBUI").Attributes["_data"]);
+
+        Lay(f, 0, 0);                               // a technique picked, then cleared and laid again
+        f._openFireTechnique();
+        f._selFireTech(1);
+        f._clearLayoutLand();
+        Lay(f, 0, 0);
+        save["FIRE"] = World.LastSent("UPDBUI").Attributes["_data"];
+        Enter(1, save);
+        Assert.True(_fireplaceScript.instance._firetype[0]._typeGOVisual.activeSelf);
     }
 
     [Fact]
@@ -167,7 +184,7 @@ public class CraftingJobsTests
     [Fact]
     public void D05_Shelter()
     {
-        Start(2, "Fiber,3;String,18;Oak Wood,19;Bones,3;Boar Rawhide,5;Flint Axe Head I.,1", ("_CRA", 65));
+        Start(2, "Fiber,3;String,18;Oak Wood,19;Bones,3;Boar Rawhide,5;Flint Axe Head I.,1;Flint Burin,1", ("_CRA", 65));
         int exp = SkillExp(4);
         _shelterScript s = _shelterScript.instance;
         s._openWindow();
@@ -182,13 +199,16 @@ public class CraftingJobsTests
         s._selectHead(s._targetPanel.transform.GetChild(0).gameObject);
         s._selectWoodType(oak);
         Assert.Equal(1, Bag("Flint Oak Axe I."));
+        System.Action clothing = () => { s._setTechnology("II."); s._setArmourType("Chest"); s._selectHideType(s._hideamount[0]._hideGO); };
+        clothing();                                 // no needle yet: refused, and the string made next is made alone
+        Assert.Equal("Requires a needle to stich clothing", _errorScript.instance._errorText.text);
         (System.Action prepare, bool wood)[] recipes =
         {
             (s._prepareString, false), (s._prepareHarpoonHook, false), (s._prepareFishingRodBoneHook, false),
             (s._prepareBoneNeedle, false), (s._prepareFishingNet, false), (s._prepareHarpoonPanel, true),
             (s._prepareBasketPanel, true), (s._prepareFirePlowPanel, true), (s._prepareHandDrillPanel, true),
             (s._prepareBowDrillPanel, true), (s._prepareFishingRodPanel, true),
-            (() => { s._setTechnology("II."); s._setArmourType("Chest"); s._selectHideType(s._hideamount[0]._hideGO); }, false),
+            (clothing, false),
         };
         foreach (var r in recipes)
         {
@@ -224,16 +244,22 @@ public class CraftingJobsTests
     [Fact]
     public void D06_Hut()
     {
-        Start(6, "Oak Wood,10;Walnut Wood,2;String,6;Bones,1;Flint Spear Head I.,1", ("_CRA", 45));
-        int exp = SkillExp(4);
+        Start(6, "Walnut Wood,2;Bones,1", ("_CRA", 45));
         _hutPanel h = _hutPanel.instance;
         h._openWindow();
-        GameObject oak = h._woodamount[0]._woodGO, walnut = h._woodamount[1]._woodGO;
         h._prepareBasketPanel();
-        h._selectWoodType(walnut);                  // 2 walnut: not enough
+        h._selectWoodType(h._woodamount[1]._woodGO);   // 2 walnut: not enough
         Assert.Equal("Requires 3x wood to craft a fishing basket", _errorScript.instance._errorText.text);
+        h._prepareHarpoonHook();
+        Assert.Equal("Requires a burin to craft a Harpoon Bone Hook", _errorScript.instance._errorText.text);
         Assert.False(h._crafting);
+        Assert.Equal(2, Bag("Walnut Wood"));
 
+        Start(6, "Oak Wood,10;String,6;Bones,1;Flint Spear Head I.,1;Flint Burin,1", ("_CRA", 45));
+        int exp = SkillExp(4);
+        h = _hutPanel.instance;
+        h._openWindow();
+        GameObject oak = h._woodamount[0]._woodGO;
         h._checkInventory();
         h._selectHead(h._targetPanel.transform.GetChild(0).gameObject);
         h._selectWoodType(oak);
@@ -246,7 +272,6 @@ public class CraftingJobsTests
             Assert.Equal(1, Bag(made));
         foreach (string used in new[] { "Oak Wood", "String", "Bones", "Flint Spear Head I.", "Harpoon Bone Hook" })
             Assert.Equal(0, Bag(used));
-        Assert.Equal(2, Bag("Walnut Wood"));
         Assert.Equal(exp + 125 + 185 + 195 + 145 + 215, SkillExp(4));
         Assert.Contains("Hand Drill,1", Saved("SAVEINV"));
     }
@@ -254,7 +279,7 @@ public class CraftingJobsTests
     [Fact]
     public void D07_House()
     {
-        Start(7, "Oak Wood,7;String,3;Bones,1;Flint Pick Head I.,1;Limestone,2;Einkorn Wheat,2;Barley,2", ("_CRA", 65));
+        Start(7, "Oak Wood,7;String,3;Bones,1;Flint Pick Head I.,1;Limestone,2;Einkorn Wheat,2;Barley,2;Flint Burin,1", ("_CRA", 65));
         int exp = SkillExp(4);
         _housePanel h = _housePanel.instance;
         h._openWindow();
@@ -287,7 +312,7 @@ public class CraftingJobsTests
     [Fact]
     public void D08_Tanning()
     {
-        Start(5, "Boar Rawhide,15;Wolf Rawhide,4;String,15", ("_CRA", 50));
+        Start(5, "Boar Rawhide,15;Wolf Rawhide,4;String,15;Bone Needle,1", ("_CRA", 50));
         int exp = SkillExp(4);
         _tanningScript t = _tanningScript.instance;
         t._openWindow();
