@@ -65,6 +65,18 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    // Holds the mesh a UI graphic was last drawn with (Graphic.Draw).
+    public class CanvasRenderer : Component
+    {
+        internal Mesh mesh;
+        public Mesh GetMesh() => mesh;
+    }
+
+    public class Mesh : Object
+    {
+        public Color32[] colors32;
+    }
+
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];

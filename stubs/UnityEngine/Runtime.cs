@@ -433,6 +433,7 @@ namespace UnityEngine
             RunCoroutines();
             RunInvokes();
             foreach (var mb in Behaviours()) if (Running(mb)) Message(mb, "OnGUI");
+            foreach (var mb in Behaviours()) if (mb is UI.Graphic g && Running(g)) g.Draw();
             RunDestroys();
             var loads = pendingLoads.ToList();
             foreach (var load in loads)

@@ -16,6 +16,22 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
+
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
+
+        // Drawn by the engine after a frame's updates; the mesh is built the first time it is shown and then kept:
+        // a 100 x 100 quad in its colour, handed to the mesh effects on its object, as Unity's canvas rebuild does.
+        internal void Draw()
+        {
+            if (!(canvasRenderer.mesh is null)) return;
+            var vh = new VertexHelper();
+            foreach (var p in new[] { new Vector3(-50, -50, 0), new Vector3(-50, 50, 0), new Vector3(50, 50, 0), new Vector3(50, -50, 0) })
+                vh.AddVert(new UIVertex { position = p, color = color });
+            vh.AddTriangle(0, 1, 2);
+            vh.AddTriangle(2, 3, 0);
+            foreach (var effect in gameObject.GetComponents<BaseMeshEffect>()) if (effect.enabled) effect.ModifyMesh(vh);
+            canvasRenderer.mesh = vh.ToMesh();
+        }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -83,6 +99,8 @@ namespace UnityEngine.UI
             verts.AddRange(stream);
             for (int i = 0; i < stream.Count; i++) indices.Add(start + i);
         }
+
+        internal Mesh ToMesh() => new Mesh { colors32 = verts.ConvertAll(v => v.color).ToArray() };
     }
 
     public abstract class BaseMeshEffect : UIBehaviour
