@@ -93,6 +93,16 @@ public static class Build
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
+    // The main camera (tag "MainCamera") at a place.
+    public static GameObject MainCamera(Vector3 position)
+    {
+        GameObject cam = Make("Main Camera");
+        cam.tag = "MainCamera";
+        Add<Camera>(cam);
+        cam.transform.position = position;
+        return cam;
+    }
+
     // Error message on the canvas: shown by _errorScript, hides itself.
     // Made first in both scenes: the server manager's first reply may already need it.
     public static void ErrorMessage(GameObject canvas)

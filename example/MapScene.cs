@@ -15,6 +15,9 @@ public static class MapScene
         ErrorMessage(canvas);
         ServerManager();
 
+        // Main camera over the map: one finger pans it, two fingers pinch-zoom it (Example_1).
+        Add<Example_1>(MainCamera(new Vector3(0, 0, -50)));
+
         // Map manager with the level table.
         GUIManager gui = Make<GUIManager>("GUIManager");
         Add<_lvData>(gui.gameObject).LvData = GameData.LevelTable;

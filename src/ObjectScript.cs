@@ -1,7 +1,7 @@
 /*
  * Data of a world object (tree, rock, fish spot, animal): what it is, its health and its drop
  * table. The player reads it on contact and takes health with each gathering swing; at 0 the
- * object is put away.
+ * object is put away and its fall object (a felled tree), if it has one, comes out in its place.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +18,7 @@ public class ObjectScript : MonoBehaviour {
 	public int _randomRotation;
 
 	public List<Player._Object> _object = new List<Player._Object>();
+	public GameObject _fallObject;
 
 	public void DecreaseHealth(){
 
@@ -25,6 +26,7 @@ public class ObjectScript : MonoBehaviour {
 
 		if (_objectHealth <= 0) {
 			gameObject.SetActive (false);
+			if (_fallObject != null) Instantiate (_fallObject, transform.position, transform.rotation);
 		}
 	}
 

@@ -1,5 +1,6 @@
 /*
- * The on-screen stick. Holding it sets Player.UsingJoystick (the player runs while it is set);
+ * The on-screen stick. Holding it sets UsingJoystick of the scene's mover (Player, or the prototype
+ * _player), which runs while it is set;
  * dragging gives Horizontal and Vertical in -1..1 from the pointer's place relative to the
  * stick, a full deflection being _radius away.
  */
@@ -17,7 +18,7 @@ public class VirtualJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
 		nejc = true;
 		OnDrag (eventData);
-		Player.instance.UsingJoystick = true;
+		_setMover (true);
 	}
 
 	public void OnDrag(PointerEventData eventData){
@@ -34,7 +35,13 @@ public class VirtualJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
 		nejc = false;
 		_input = new Vector2 (0f, 0f);
-		Player.instance.UsingJoystick = false;
+		_setMover (false);
+	}
+
+	void _setMover(bool _using){
+
+		if (Player.instance != null) Player.instance.UsingJoystick = _using;
+		if (_player.instance != null) _player.instance.UsingJoystick = _using;
 	}
 
 	public float Horizontal(){

@@ -276,7 +276,7 @@ public class ProgressMarketMiscJobsTests
     [Fact]
     public void I03_Sounds()
     {
-        World.Room(Save(("Inventory", "Flint,1")));
+        World.Room(Save(("Inventory", "Flint,1"), ("Equipment", ";;;;;;Flint Chopper,1;;;;;;;;")));
         StandInHost.RunSeconds(5);
 
         _walkingSounds walk = _walkingSounds.instance;
@@ -306,21 +306,34 @@ public class ProgressMarketMiscJobsTests
         button.PlaySound();
         Assert.Same(button.sound, Heard(button));
 
-        // A felled tree: its AudioSource plays when it appears.
-        GameObject felled = new GameObject("FelledTree");
-        felled.SetActive(false);
-        AudioSource fall = felled.AddComponent<AudioSource>();
-        fall.playOnAwake = false;
-        fall.clip = Resources.Load<AudioClip>("TreeFall");
-        felled.AddComponent<TreeFallScript>();
-        felled.SetActive(true);
+        // The player fells a tree: its fall object comes out in its place and plays the fall sound.
+        GameObject oak = GameObject.FindGameObjectsWithTag("Tree")[0];
+        Enter(oak);
+        Player.instance.RotatePlayer();
+        for (int i = 0; i < 50 && oak.activeSelf; i++) RoomScene.PlayerObject.SendMessage("_getItem");
         StandInHost.RunFrames(1);
-        Assert.True(fall.isPlaying);
+        TreeFallScript fall = Object.FindObjectOfType<TreeFallScript>();
+        Assert.Equal(oak.transform.position, fall.transform.position);
+        Assert.True(fall.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
     public void I04_Camera()
     {
+        // The map's camera: one finger pans it, two fingers spreading pinch-zoom it along its view.
+        World.Map();
+        Transform mapCam = Camera.main.transform;
+        Vector3 start = mapCam.position;
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 500), deltaPosition = new Vector2(40, 0) });
+        StandInHost.RunFrames(1);
+        Assert.Equal(start.x - 1, mapCam.position.x, 3);
+        Vector3 before = mapCam.position;
+        StandInHost.Touches.Clear();
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 0) });
+        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(320, 0), deltaPosition = new Vector2(20, 0) });
+        StandInHost.RunFrames(1);
+        Assert.Equal(1f, Vector3.Distance(before, mapCam.position), 3);   // 20 px wider * 0.05 along the view
+
         World.Room();
         Transform cam = Camera.main.transform, player = RoomScene.PlayerObject.transform;
         Vector3 offset = cam.position - player.position;
@@ -340,26 +353,8 @@ public class ProgressMarketMiscJobsTests
         StandInHost.RunSeconds(0.3f);
         Assert.Equal(offset, cam.position - player.position);
 
-        // Touch pan (one finger) and pinch zoom (two fingers spreading) on a view object.
-        GameObject view = new GameObject("TouchView");
-        view.AddComponent<Example_1>();
-        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 500), deltaPosition = new Vector2(40, 0) });
-        StandInHost.RunFrames(1);
-        Assert.Equal(-1f, view.transform.position.x, 3);
-        Vector3 before = cam.position;
-        StandInHost.Touches.Clear();
-        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 0) });
-        StandInHost.Touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(320, 0), deltaPosition = new Vector2(20, 0) });
-        StandInHost.RunFrames(1);
-        Assert.Equal(1f, Vector3.Distance(before, cam.position), 3);   // 20 px wider * 0.05 along the view
-        StandInHost.Touches.Clear();
-
-        // A field-of-view trigger the player walks into.
-        GameObject zone = new GameObject("ViewZone");
-        zone.tag = "Trigger Out";
-        zone.AddComponent<BoxCollider>().isTrigger = true;
-        zone.AddComponent<Example>();
-        zone.SendMessage("OnTriggerEnter", RoomScene.PlayerObject.GetComponent<Collider>());
+        // The player walks into the room's "Trigger Out" zone: the view widens.
+        GameObject.FindGameObjectWithTag("Trigger Out").SendMessage("OnTriggerEnter", RoomScene.PlayerObject.GetComponent<Collider>());
         Assert.Equal(64f, Camera.main.fieldOfView, 3);
     }
 
@@ -393,60 +388,12 @@ public class ProgressMarketMiscJobsTests
         Assert.Empty(Active(_dmgParticlesController.instance));
     }
 
-    static T Put<T>(string name, GameObject parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
-    }
-
     [Fact]
     public void I06_DisplayHelpers()
     {
         World.Room();
-        GameObject boar = Boar();
 
-        // Scripts a prototype scene would hold, wired on objects of the room.
-        Put<FPSDisplay>("FPS");
-        Gradient gradient = Put<Image>("Banner", RoomScene.Canvas).gameObject.AddComponent<Gradient>();
-        GameObject stone = new GameObject("Stone");
-        MeshRenderer part = Put<MeshRenderer>("Part", stone);
-        part.material.SetColor("_Color", Color.red);
-        StoneScript hover = stone.AddComponent<StoneScript>();
-        hover.parts = new[] { part.gameObject };
-        _randomTestScript follow = Put<Image>("Marker", RoomScene.Canvas).gameObject.AddComponent<_randomTestScript>();
-        follow.worldObject = boar.transform;
-        _fixRotationIcon icon = Put<_fixRotationIcon>("MapIcon", boar);
-        icon.transform.rotation = Quaternion.Euler(0, 45, 0);
-        SelectAvatar avatars = Put<SelectAvatar>("Avatars", RoomScene.Canvas);
-        avatars.Paleolithic = new GameObject("Paleolithic");
-        avatars.Paleolithic.SetActive(false);
-        _lerpExample lerp = Put<Image>("LerpLayer", RoomScene.Canvas).gameObject.AddComponent<_lerpExample>();
-        lerp._speed = 0.5f; lerp._maxHealth = 1000; lerp._actualHp = 1000;
-        _skillBarsController bars = Put<_skillBarsController>("SkillBars", RoomScene.Canvas);
-        bars._pooledObject = new GameObject("SkillBar");
-        bars.pooledAmount = 3;
-        detectHit hit = Put<detectHit>("Weapon", RoomScene.PlayerObject);
-        hit.animator = Player.instance.animator;
-        hit.healthbar = Put<Slider>("EnemyHealth", RoomScene.Canvas);
-        hit.healthbar.maxValue = 100; hit.healthbar.value = 100;
-        GameObject probe = new GameObject("Probe");
-        probe.transform.position = new Vector3(2, 0, 5);
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try { probe.AddComponent<_testTransformToLocal>(); StandInHost.RunFrames(100); }
-        finally { System.Console.SetOut(console); }
-
-        Assert.Equal("20.0 ms (50 fps)", GUI.lastLabel);
-
-        VertexHelper vh = new VertexHelper();
-        foreach (float y in new[] { 0f, 10f, 5f }) vh.AddVert(new UIVertex { position = new Vector3(0, y, 0) });
-        vh.AddTriangle(0, 1, 2);
-        gradient.ModifyMesh(vh);
-        List<UIVertex> verts = new List<UIVertex>();
-        vh.GetUIVertexStream(verts);
-        Assert.Equal(new byte[] { 0, 255, 127 }, verts.Select(v => v.color.r));
+        Assert.Equal(Quaternion.Euler(90, 0, 0).ToString(), Boar().GetComponent<_rex>()._mapIcon.transform.rotation.ToString());
 
         FarmingWindowAnimation farmClose = Object.FindObjectOfType<FarmingWindowAnimation>();
         Object.FindObjectOfType<FarmingScript>()._openSeedsSelection();
@@ -461,59 +408,66 @@ public class ProgressMarketMiscJobsTests
         StandInHost.RunSeconds(0.6f);
         Assert.False(tamingClose.GameObject.activeSelf);
 
-        hover.OnMouseEnter();
-        Assert.Equal(Color.white, part.material.GetColor("_Color"));
-        hover.OnMouseExit();
-        Assert.Equal(Color.red, part.material.GetColor("_Color"));
+        RoomScene.PlayerObject.GetComponent<_naomiScript>().DecreaseHealth(500);
+        _lerpExample.instance._calculateDmg(500);
+        StandInHost.RunFrames(1);
+        Assert.Equal(0.95f, _lerpExample.instance.GetComponent<Image>().fillAmount, 3);
 
-        Assert.Equal(boar.transform.position, follow.transform.position);
-        Assert.Equal(Quaternion.Euler(90, 0, 0).ToString(), icon.transform.rotation.ToString());
+        Assert.False(_skillBarsController.instance.GetPooledObject().activeSelf);
+
+        // The prototype scene's helpers.
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { World.Prototype(); }
+        finally { System.Console.SetOut(console); }
+        StandInHost.RunFrames(100);
+
         Assert.Contains("(2.00, 0.00, 5.00)", log.ToString());
+        Assert.Equal("20.0 ms (50 fps)", GUI.lastLabel);
+        // The banner's quad as drawn: bottom corners black, top corners white.
+        Color32[] drawn = Object.FindObjectOfType<Gradient>().GetComponent<Image>().canvasRenderer.GetMesh().colors32;
+        Assert.Equal(new byte[] { 0, 255, 255, 255, 0, 0 }, drawn.Select(c => c.r));
 
+        StoneScript stone = Object.FindObjectOfType<StoneScript>();
+        Material part = stone.parts[0].GetComponent<Renderer>().material;
+        Color grey = part.GetColor("_Color");
+        stone.SendMessage("OnMouseEnter");
+        Assert.Equal(Color.white, part.GetColor("_Color"));
+        stone.SendMessage("OnMouseExit");
+        Assert.Equal(grey, part.GetColor("_Color"));
+
+        Assert.Equal(_player.instance.transform.position, Object.FindObjectOfType<_randomTestScript>().transform.position);
+
+        SelectAvatar avatars = Object.FindObjectOfType<SelectAvatar>();
         avatars._openPaleolithic();
         Assert.True(avatars.Paleolithic.activeSelf);
 
-        RoomScene.PlayerObject.GetComponent<_naomiScript>().DecreaseHealth(500);
-        lerp._calculateDmg(500);
-        StandInHost.RunFrames(1);
-        Assert.Equal(0.75f, lerp.GetComponent<Image>().fillAmount, 3);
-
-        GameObject bar = bars.GetPooledObject();
-        Assert.False(bar.activeSelf);
-
-        GameObject wolf = new GameObject("Wolf");
-        wolf.tag = "enemy";
-        Player.instance.animator.Play("Attack");
-        hit.gameObject.SendMessage("OnTriggerEnter", wolf.AddComponent<BoxCollider>());
+        detectHit hit = Object.FindObjectOfType<detectHit>();
+        hit.animator.Play("Attack");
+        hit.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("enemy").GetComponent<Collider>());
         Assert.Equal(80f, hit.healthbar.value);
     }
 
     [Fact]
     public void I07_PrototypeMovers()
     {
-        World.Room();
-        VirtualJoystick stick = Player.instance.joystick;
-        _player mover = Put<_player>("Prototype");
-        mover.animator = mover.gameObject.AddComponent<Animator>();
-        mover.joystick = stick;
-        mover.moveSpeed = 5;
-        trevor runner = Put<trevor>("Trevor");
-        runner.animator = runner.gameObject.AddComponent<Animator>();
-        runner.joystick = stick;
-        runner.moveSpeed = 4;
+        World.Prototype();
+        VirtualJoystick stick = Object.FindObjectOfType<VirtualJoystick>();
+        _player mover = _player.instance;
+        trevor runner = Object.FindObjectOfType<trevor>();
+        float moverZ = mover.transform.position.z, runnerZ = runner.transform.position.z;
         PointerEventData up = new PointerEventData { position = (Vector2)stick.transform.position + new Vector2(0, 100) };
 
         stick.OnPointerDown(up);
-        mover.UsingJoystick = true;
         StandInHost.RunSeconds(1);
 
-        Assert.Equal(5f, mover.transform.position.z, 1);      // straight up on the stick: forward, 5 units a second
+        Assert.Equal(5f, mover.transform.position.z - moverZ, 1);      // straight up on the stick: forward, 5 units a second
         Assert.True(mover.animator.GetBool("Running"));
-        Assert.Equal(4f, runner.transform.position.z, 1);
+        Assert.Equal(4f, runner.transform.position.z - runnerZ, 1);
         Assert.True(runner.animator.GetBool("Moving") && runner.animator.GetBool("Running"));
 
         stick.OnPointerUp(up);
-        mover.UsingJoystick = false;
         StandInHost.RunFrames(1);
         Assert.False(mover.animator.GetBool("Running"));
         Assert.False(runner.animator.GetBool("Moving"));

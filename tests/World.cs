@@ -29,6 +29,15 @@ public static class World
         StandInHost.RunFrames(3);
     }
 
+    // The prototype scene: the stick's movers and the display helpers.
+    public static void Prototype()
+    {
+        StandInHost.Reset();
+        Scenes.Register();
+        StandInHost.LoadScene(Scenes.Prototype);
+        StandInHost.RunFrames(2);
+    }
+
     public static SentRequest LastSent(string eventKey)
     {
         return StandInBackend.Sent.FindLast(r => r.EventKey == eventKey);
