@@ -110,6 +110,32 @@ public class Inventory : MonoBehaviour
             mouseInside = true;
         }
     }
+    //a slot's pointer down and up: a filled slot held for holdTime opens the split dialog for it
+    public void PointerDown(GameObject slot)
+    {
+        mouseDownStart = Time.time;
+        hasFired = false;
+        StartCoroutine("HoldSlot", slot);
+    }
+    public void PointerUp()
+    {
+        StopCoroutine("HoldSlot");
+    }
+    IEnumerator HoldSlot(GameObject slot)
+    {
+        while (Time.time - mouseDownStart < holdTime)
+        {
+            yield return null;
+        }
+        if (slot.GetComponent<Slot>().IsEmpty == false)
+        {
+            hasFired = true;
+            InventoryManager.Instance.Clicked = slot;
+            InventoryManager.Instance.SplitAmount = 0;
+            InventoryManager.Instance.stackText.text = "0";
+            InventoryManager.Instance.selectStackSize.SetActive(true);
+        }
+    }
     public virtual void Open()
     {
         if (canvasGroup.alpha > 0f)
@@ -361,6 +387,11 @@ public class Inventory : MonoBehaviour
         }
         else { _clickSounds.instance._playRelease(); }
 
+        //the split dialog is open: its buttons act, not the slots (the release of the held slot clicks it too)
+        if (InventoryManager.Instance.selectStackSize.activeSelf)
+        {
+            return;
+        }
         if (_marketTest.instance.GetComponent<_marketInv>()._mouseMarketTest == true && _marketTest.instance.GetComponent<_marketInv>().canvasGroup.alpha != 0)
         {
             return;
@@ -501,7 +532,7 @@ public class Inventory : MonoBehaviour
         _hoverObject.instance._hoverPrefab.transform.position = InventoryManager.Instance.canvas.transform.TransformPoint(position);
 
         _hoverObject.instance._hoverPrefab.GetComponent<Image>().sprite = InventoryManager.Instance.Clicked.GetComponent<Image>().sprite;
-        _hoverObject.instance._hoverPrefab.transform.GetChild(0).GetComponent<Text>().text = InventoryManager.Instance.From.Items.Count.ToString();
+        _hoverObject.instance._hoverPrefab.transform.GetChild(0).GetComponent<Text>().text = (InventoryManager.Instance.From != null ? InventoryManager.Instance.From : InventoryManager.Instance.MovingSlot).Items.Count.ToString();
 
         _hoverObject.instance._hoverPrefab.SetActive(true);
         _usingHover = true;

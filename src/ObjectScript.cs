@@ -25,6 +25,8 @@ public class ObjectScript : MonoBehaviour {
 
 		if (_objectHealth <= 0) {
 			gameObject.SetActive (false);
+			Player.instance._shutAction ();
+			Player.instance.InteractiveBtn_1.gameObject.SetActive (false);
 		}
 	}
 

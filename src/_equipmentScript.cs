@@ -44,7 +44,7 @@ public class _equipmentScript : Inventory
     {
         if (_equipmentSlots[1].IsEmpty)
         {
-            _equipment.instance._resetWeapon();
+            _equipment.instance._clearAll();
         }
         else
         {
@@ -76,22 +76,29 @@ public class _equipmentScript : Inventory
             crate += e.CritRate; cdmg += e.CritDmg; fore += e.Forestry; min += e.Mining; fish += e.Fishing; skin += e.Skinning;
         }
         //the attack goes to the main hand's weapon kind (raw when none matches)
-        string[] _kinds = { "Raw", "Chopper", "Axe", "Knife", "Spear", "Club", "Mallet", "Bow" };
         int[] a = new int[8];
-        string _main = _equipmentSlots[1].IsEmpty ? string.Empty : _equipmentSlots[1].CurrentItem.Item.ItemName;
-        int k = 0;
-        for (int i = 1; i < 8 && k == 0; i++) { if (_main.Contains(_kinds[i])) k = i; }
-        a[k] = atk;
+        a[_kindOf(_equipmentSlots[1], "Raw", "Chopper", "Axe", "Knife", "Spear", "Club", "Mallet", "Bow")] = atk;
+        //the fishing gear in slot 0: net 1, basket 2, harpoon 3, rod 4 (0 without)
+        Player.instance._fishingTool = _kindOf(_equipmentSlots[0], "", "Net", "Basket", "Harpoon", "Rod");
         Player.instance._setStats(str, qui, vit, tou, refl, rag, exp, a[0], a[1], a[2], a[3], a[4], a[5], a[6], a[7],
             def, spd, hp, eva, acc, crate, cdmg, fore, min, fish, skin, 0, 0);
         Player.instance._calculateStats();
 
-        if (!_equipmentSlots[14].IsEmpty)
+        //the pet comes out from its card once, not on every change while it is out
+        if (!_equipmentSlots[14].IsEmpty && Player.instance._pet == null)
         {
             _uniqueItem u = _equipmentSlots[14].GetComponent<_uniqueItem>();
             _petScript.instance._setUpPanel(_equipmentSlots[14].CurrentItem.spriteNeutral, u._exp, u._cardName, u._gameName, u._currentHp,
                 u._strength, u._quickness, u._vitality, u._toughness, u._reflexes, u._rage, u._expertise);
         }
+    }
+
+    //index of the first of _kinds (after the one at 0) in the slot's item name; 0 when none or empty
+    int _kindOf(Slot SLOT, params string[] _kinds)
+    {
+        string n = SLOT.IsEmpty ? string.Empty : SLOT.CurrentItem.Item.ItemName;
+        for (int i = 1; i < _kinds.Length; i++) { if (n.Contains(_kinds[i])) return i; }
+        return 0;
     }
 
     //forestry, mining, skinning, fishing, boneworking, clothing; str, vit, tou, qui, ref, expertise, rage;

@@ -78,7 +78,7 @@ public class RoomItemJobsTests
 
         List<GameSparksManager._mapObjects> objects = Gsm._mapobjects;
         List<SentRequest> sent = StandInBackend.Sent.FindAll(r => r.EventKey == "_roomCreation");
-        Assert.Equal(12, objects.Count);  // 3 oaks, 2 each of rocks, fish, bushes, boars, 1 wolf
+        Assert.Equal(13, objects.Count);  // 3 oaks, 2 each of rocks, fish, bushes, boars, 1 wolf, 1 harpoon spot
         for (int i = 0; i < objects.Count; i++)
         {
             Vector3 at = RoomObject(i).transform.position;
@@ -259,6 +259,31 @@ public class RoomItemJobsTests
         Assert.Equal(10 * (wood + fiber), Attr(exp, "_categoryExp"));
         Assert.Equal(0, Attr(exp, "_objectNmb"));
         Assert.Equal(tree._objectHealth, Attr(exp, "_objectHealth"));
+
+        for (int swings = 0; oak.activeSelf && swings < 20; swings++) p.SendMessage("_getItem");  // until it falls
+        Assert.False(oak.activeSelf);
+        Assert.False(p.animator.GetBool("_working") || p.animator.GetBool("_chopping"));  // the work stops with it
+        Assert.False(p.InteractiveBtn_1.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void C01_FishingNeedsItsTool()
+    {
+        World.Room(SaveWith("Oak Harpoon,1"));
+        Player p = Player.instance;
+        GameObject spot = System.Array.Find(Object.FindObjectsOfType<ObjectScript>(), o => o._fishingType == 3).gameObject;
+
+        Enter(spot);
+        p.RotatePlayer();
+        Assert.Equal("Requires a fishing harpoon", _errorScript.instance._errorText.text);
+        Assert.False(p.animator.GetBool("_fishing"));
+
+        Open(Inventory_Script.Instance);
+        Open(_equipmentScript.Instance);
+        Move(BagSlot(0), EquipSlot(0));  // the harpoon into the fishing gear slot
+        p.RotatePlayer();
+        Assert.True(p.animator.GetBool("_fishing"));
+        Assert.True(p._harpoon.activeSelf);
     }
 
     [Fact]
@@ -375,9 +400,15 @@ public class RoomItemJobsTests
         World.Room(SaveWith("Flint,8"));
         Inventory_Script bag = Open(Inventory_Script.Instance);
         InventoryManager im = InventoryManager.Instance;
+        GameObject icon = _hoverObject.instance._hoverPrefab;
 
-        bag.MoveItem(BagSlot(0).gameObject);  // the slot's click
-        im.selectStackSize.SetActive(true);  // held: the scene shows the split dialog
+        bag.PointerEnter();
+        bag.PointerDown(BagSlot(0).gameObject);  // the slot held: the split dialog opens
+        StandInHost.RunSeconds(bag.holdTime);
+        bag.PointerUp();
+        bag.MoveItem(BagSlot(0).gameObject);  // the release's click picks nothing up while it is open
+        Assert.True(im.selectStackSize.activeSelf);
+        Assert.Equal("0", im.stackText.text);
         for (int i = 0; i < 3; i++) bag.ChangeStackText(1);  // + + +
         Assert.Equal("3", im.stackText.text);
         bag.ChangeStackText(20);  // no more than the stack
@@ -387,11 +418,12 @@ public class RoomItemJobsTests
 
         Assert.False(im.selectStackSize.activeSelf);
         Assert.Equal("Flint,5", Content(BagSlot(0)));
-        Assert.True(_hoverObject.instance._hoverPrefab.activeSelf);
+        Assert.Equal((true, "3"), (icon.activeSelf, icon.GetComponentInChildren<Text>().text));
         bag.MoveItem(BagSlot(3).gameObject);  // put the part down
         Assert.Equal("Flint,3", Content(BagSlot(3)));
         Assert.Equal("3", BagSlot(3).stackTxt.text);
-        Assert.False(_hoverObject.instance._hoverPrefab.activeSelf);
+        Assert.False(icon.activeSelf);
+        Assert.Null(im.From);
     }
 
     [Fact]
@@ -410,7 +442,9 @@ public class RoomItemJobsTests
     [Fact]
     public void C08_Equip()
     {
-        World.Room(SaveWith("Flint Blade,1;Wolf Chest Piece I.,1;Flint Chopper,1;" + Card));
+        Dictionary<string, object> save = SaveWith("Flint Blade,1;Wolf Chest Piece I.,1;Flint Chopper,1");
+        save["Equipment"] += Card;  // slot 14: the pet is out, with the card's HP 50
+        World.Room(save);
         Open(Inventory_Script.Instance);
         Open(_equipmentScript.Instance);
         Player p = Player.instance;
@@ -424,20 +458,24 @@ public class RoomItemJobsTests
         Move(BagSlot(2), EquipSlot(6));  // a chopper fits the forestry tool slot
         StandInHost.RunSeconds(1);
 
-        Assert.Equal(";Flint Blade,1;Wolf Chest Piece I.,1;;;;Flint Chopper,1;;;;;;;;", Saved("SAVEEQUIP"));
+        Assert.Equal(";Flint Blade,1;Wolf Chest Piece I.,1;;;;Flint Chopper,1;;;;;;;;" + Card, Saved("SAVEEQUIP"));  // the pet's HP kept
         Assert.NotNull(GameObject.Find("Player/Hand/Blade"));  // the weapon model
         Assert.NotNull(GameObject.Find("Player/Body/Wolf Chest"));  // the armour model
         Assert.Equal(12, p._cmbType);  // knife fighting
         Assert.Equal(def + 3, p._def);
         Assert.Equal(p._def.ToString(), _equipmentScript.Instance._statTexts[22].text);
+        Move(EquipSlot(1), BagSlot(0));  // the blade off: unarmed
+        Assert.Null(GameObject.Find("Player/Hand/Blade"));
+        Assert.Equal((0, 0), (p._weaponState, p._cmbType));
 
-        Move(BagSlot(3), EquipSlot(14));  // the pet card: the pet comes out
+        Move(EquipSlot(14), BagSlot(5));  // the pet is recalled when the card leaves
+        Assert.Null(p._pet);
+        Assert.StartsWith("Flint Blade,1|||||" + Card + "|", Dump(Inventory_Script.Instance));  // hp: the pet's own
+        Assert.False(_petScript.instance._attackBtn.GetComponent<Button>().enabled);
+        StandInHost.RunFrames(1);
+        Move(BagSlot(5), EquipSlot(14));  // and comes out when the card is put back
         Assert.NotNull(p._pet);
         Assert.Equal("Tusk", EquipSlot(14).GetComponent<_uniqueItem>()._gameName);
-        Move(EquipSlot(14), BagSlot(5));  // and is recalled when the card leaves
-        Assert.Null(p._pet);
-        Assert.StartsWith("|||||Boar Card,1,Boar Card,Tusk,120,4,3,8,4,3,3,2,", Dump(Inventory_Script.Instance));  // hp: the pet's own
-        Assert.False(_petScript.instance._attackBtn.GetComponent<Button>().enabled);
     }
 
     [Fact]

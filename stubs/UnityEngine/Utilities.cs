@@ -9,6 +9,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => StandInHost.FrameTime;
+        public static float time => (float)Engine.time;
         public static float fixedTime => (float)Engine.time;
     }
 
