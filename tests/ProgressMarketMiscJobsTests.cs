@@ -323,7 +323,7 @@ public class ProgressMarketMiscJobsTests
     {
         World.Room();
         Transform cam = Camera.main.transform, player = RoomScene.PlayerObject.transform;
-        Vector3 offset = cam.position - player.position;
+        Vector3 offset = cam.position - player.position, start = player.position;
         VirtualJoystick stick = Player.instance.joystick;
 
         stick.OnPointerDown(new PointerEventData { position = (Vector2)stick.transform.position + new Vector2(100, 0) });
@@ -331,7 +331,7 @@ public class ProgressMarketMiscJobsTests
         stick.OnPointerUp(new PointerEventData());
         StandInHost.RunFrames(1);
 
-        Assert.True(player.position.x > 3);
+        Assert.True(player.position.x > start.x + 3);
         Assert.Equal(offset, cam.position - player.position);
 
         Player.instance._shakeCamera();
