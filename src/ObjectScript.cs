@@ -1,7 +1,8 @@
 /*
  * Data of a world object (tree, rock, fish spot, animal): what it is, its health and its drop
  * table. The player reads it on contact and takes health with each gathering swing; at 0 the
- * object is put away and its fall object (a felled tree), if it has one, comes out in its place.
+ * object is put away, the player's work on it stops, and its fall object (a felled tree), if it
+ * has one, comes out in its place.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +28,8 @@ public class ObjectScript : MonoBehaviour {
 		if (_objectHealth <= 0) {
 			gameObject.SetActive (false);
 			if (_fallObject != null) Instantiate (_fallObject, transform.position, transform.rotation);
+			Player.instance._shutAction ();
+			Player.instance.InteractiveBtn_1.gameObject.SetActive (false);
 		}
 	}
 
