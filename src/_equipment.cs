@@ -277,7 +277,7 @@ public class _equipment : MonoBehaviour {
     public void _clearAll()
     {
         _resetWeapon();
-        Player.instance._setWeaponState(0, 0);
+        Player.instance._setWeaponState(0, 10);
         for (int i = 0; i < _weaponslist.Count; i++)
         {
             if (_weaponslist[i]._wepGO.activeInHierarchy)

@@ -8,6 +8,8 @@ public class _equipmentScript : Inventory
     public Slot[] _equipmentSlots;
     //the stat sheet, in the order of _setAll's arguments
     public Text[] _statTexts;
+    //the card whose pet is out
+    _uniqueItem _petCard;
 
     void Awake()
     {
@@ -84,13 +86,14 @@ public class _equipmentScript : Inventory
             def, spd, hp, eva, acc, crate, cdmg, fore, min, fish, skin, 0, 0);
         Player.instance._calculateStats();
 
-        //the pet comes out from its card once, not on every change while it is out
-        if (!_equipmentSlots[14].IsEmpty && Player.instance._pet == null)
+        //the pet comes out from its card when the card is put in slot 14 or loaded, not on every change
+        _uniqueItem u = _equipmentSlots[14].IsEmpty ? null : _equipmentSlots[14].GetComponent<_uniqueItem>();
+        if (u != null && u != _petCard)
         {
-            _uniqueItem u = _equipmentSlots[14].GetComponent<_uniqueItem>();
             _petScript.instance._setUpPanel(_equipmentSlots[14].CurrentItem.spriteNeutral, u._exp, u._cardName, u._gameName, u._currentHp,
                 u._strength, u._quickness, u._vitality, u._toughness, u._reflexes, u._rage, u._expertise);
         }
+        _petCard = u;
     }
 
     //index of the first of _kinds (after the one at 0) in the slot's item name; 0 when none or empty

@@ -337,7 +337,7 @@ public class ProgressMarketMiscJobsTests
 
         World.Room();
         Transform cam = Camera.main.transform, player = RoomScene.PlayerObject.transform;
-        Vector3 offset = cam.position - player.position, start = player.position;
+        Vector3 offset = cam.position - player.position, walkStart = player.position;
         VirtualJoystick stick = Player.instance.joystick;
 
         stick.OnPointerDown(new PointerEventData { position = (Vector2)stick.transform.position + new Vector2(100, 0) });
@@ -345,7 +345,7 @@ public class ProgressMarketMiscJobsTests
         stick.OnPointerUp(new PointerEventData());
         StandInHost.RunFrames(1);
 
-        Assert.True(player.position.x > start.x + 3);
+        Assert.True(player.position.x > walkStart.x + 3);
         Assert.Equal(offset, cam.position - player.position);
 
         Player.instance._shakeCamera();

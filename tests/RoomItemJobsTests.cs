@@ -466,7 +466,7 @@ public class RoomItemJobsTests
         Assert.Equal(p._def.ToString(), _equipmentScript.Instance._statTexts[22].text);
         Move(EquipSlot(1), BagSlot(0));  // the blade off: unarmed
         Assert.Null(GameObject.Find("Player/Hand/Blade"));
-        Assert.Equal((0, 0), (p._weaponState, p._cmbType));
+        Assert.Equal((0, 10), (p._weaponState, p._cmbType));   // unarmed, as the player starts
 
         Move(EquipSlot(14), BagSlot(5));  // the pet is recalled when the card leaves
         Assert.Null(p._pet);
