@@ -141,7 +141,6 @@ public class Inventory_Script : Inventory
     public void _countResources_WoodShelter()
     {
         foreach (var w in _shelterScript.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
-        _shelterScript.instance._hasBurin = _hasBurin();
         _shelterScript.instance._setWoodAmount();
     }
 
@@ -163,19 +162,17 @@ public class Inventory_Script : Inventory
     public void _countResources_WoodHut()
     {
         foreach (var w in _hutPanel.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
-        _hutPanel.instance._hasBurin = _hasBurin();
         _hutPanel.instance._setWoodAmount();
     }
 
     public void _countResources_WoodHouse()
     {
         foreach (var w in _housePanel.instance._woodamount) { w._woodNmb = countResource(w._woodName); }
-        _housePanel.instance._hasBurin = _hasBurin();
         _housePanel.instance._setWoodAmount();
     }
 
     //a burin of any stone, for the bone crafts
-    bool _hasBurin()
+    public bool _hasBurin()
     {
         return System.Array.Exists(inventorySlots, s => !s.IsEmpty && s.CurrentItem.Item.ItemName.Contains("Burin"));
     }

@@ -570,7 +570,7 @@ public class _housePanel : MonoBehaviour {
 			_errorScript.instance._sendError("Requires bones to make a Fishing Rod Bone Hook");
 			return;
 		} 
-		if (!_hasBurin) {
+		if (!Inventory_Script.Instance._hasBurin()) {
 			_errorScript.instance._sendError("Requires a burin to craft a Fishing Rod Bone Hook");
 			return;
 		}

@@ -750,7 +750,7 @@ public class _hutPanel : MonoBehaviour
             return;
         }
 
-        if (_hasBurin == false)
+        if (Inventory_Script.Instance._hasBurin() == false)
         {
             _errorScript.instance._sendError("Requires a burin to craft a Harpoon Bone Hook");
             return;

@@ -1283,7 +1283,7 @@ public class _shelterScript : MonoBehaviour
             return;
         }
 
-        if (_hasBurin == false)
+        if (Inventory_Script.Instance._hasBurin() == false)
         {
             _errorScript.instance._sendError("Requires a burin to craft a bone needle");
             return;
@@ -1355,7 +1355,7 @@ public class _shelterScript : MonoBehaviour
             return;
         }
 
-        if (_hasBurin == false)
+        if (Inventory_Script.Instance._hasBurin() == false)
         {
             _errorScript.instance._sendError("Requires a burin to craft a Harpoon Bone Hook");
             return;
@@ -1427,7 +1427,7 @@ public class _shelterScript : MonoBehaviour
             return;
         }
 
-        if (_hasBurin == false)
+        if (Inventory_Script.Instance._hasBurin() == false)
         {
             _errorScript.instance._sendError("Requires a burin to craft a Fishing Rod Bone Hook");
             return;

@@ -188,6 +188,7 @@ public class CraftingJobsTests
         int exp = SkillExp(4);
         _shelterScript s = _shelterScript.instance;
         s._openWindow();
+        Bars(() => s._crafting, 3.1f, s._prepareFishingRodBoneHook);   // the burin is seen with no wood list opened
         GameObject oak = s._woodamount[0]._woodGO;
         s._prepareHarpoonPanel();
         s._selectWoodType(oak);                     // no harpoon hook yet
@@ -204,7 +205,7 @@ public class CraftingJobsTests
         Assert.Equal("Requires a needle to stich clothing", _errorScript.instance._errorText.text);
         (System.Action prepare, bool wood)[] recipes =
         {
-            (s._prepareString, false), (s._prepareHarpoonHook, false), (s._prepareFishingRodBoneHook, false),
+            (s._prepareString, false), (s._prepareHarpoonHook, false),
             (s._prepareBoneNeedle, false), (s._prepareFishingNet, false), (s._prepareHarpoonPanel, true),
             (s._prepareBasketPanel, true), (s._prepareFirePlowPanel, true), (s._prepareHandDrillPanel, true),
             (s._prepareBowDrillPanel, true), (s._prepareFishingRodPanel, true),
@@ -259,12 +260,12 @@ public class CraftingJobsTests
         int exp = SkillExp(4);
         h = _hutPanel.instance;
         h._openWindow();
+        Bars(() => h._crafting, 3.1f, h._prepareHarpoonHook);   // the burin is seen with no wood list opened
         GameObject oak = h._woodamount[0]._woodGO;
         h._checkInventory();
         h._selectHead(h._targetPanel.transform.GetChild(0).gameObject);
         h._selectWoodType(oak);
-        Bars(() => h._crafting, 3.1f, h._prepareHarpoonHook,
-            () => { h._prepareHarpoonPanel(); h._selectWoodType(oak); },
+        Bars(() => h._crafting, 3.1f, () => { h._prepareHarpoonPanel(); h._selectWoodType(oak); },
             () => { h._prepareBasketPanel(); h._selectWoodType(oak); },
             () => { h._prepareHandDrillPanel(); h._selectWoodType(oak); });
 
@@ -283,6 +284,7 @@ public class CraftingJobsTests
         int exp = SkillExp(4);
         _housePanel h = _housePanel.instance;
         h._openWindow();
+        Bars(() => h._crafting, 3.1f, h._prepareFishingRodBoneHook);   // the burin is seen with no wood list opened
         GameObject oak = h._woodamount[0]._woodGO;
         h._prepareBarleyFlour();                     // no grinding stones yet
         Assert.Equal("Requires grinding stone set", _errorScript.instance._errorText.text);
@@ -291,8 +293,7 @@ public class CraftingJobsTests
         h._checkInventory();
         h._selectHead(h._targetPanel.transform.GetChild(0).gameObject);
         h._selectWoodType(oak);
-        Bars(() => h._crafting, 3.1f, h._prepareFishingRodBoneHook,
-            () => { h._prepareFishingRodPanel(); h._selectWoodType(oak); },
+        Bars(() => h._crafting, 3.1f, () => { h._prepareFishingRodPanel(); h._selectWoodType(oak); },
             () => { h._prepareBowDrillPanel(); h._selectWoodType(oak); });
         Bars(() => h._crafting, 10.1f, h._prepareGrindingStone, h._prepareEinkornWheatFlour, h._prepareEinkornWheatFlour,
             h._prepareBarleyFlour, h._prepareBarleyFlour);
