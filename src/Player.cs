@@ -155,8 +155,7 @@ public class Player : MonoBehaviour {
 
                 if (_currentUnitHealth <= 0)
                 {
-                    _inactive = true;
-                    _shutDown();
+                    DecreaseHealth(0);
                 }
             }
 

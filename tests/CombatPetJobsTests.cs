@@ -269,6 +269,25 @@ public class CombatPetJobsTests
         Assert.Equal("_11", GameSparksManager.instance._currentPosition);
     }
 
+    // Bleeding, passed on by the game's effect code, finishes a bitten player: a death as by a bite, the boar sent home.
+    [Fact]
+    public void E06_DeathByBleeding()
+    {
+        World.Room();
+        Player p = Player.instance;
+        GameObject boar = Animal("Boar");
+        StandBy(boar);
+        Enter(boar);
+        while (p._currentUnitHealth > 20) boar.SendMessage("HIT");
+        Assert.False(p._inactive);
+        p._passEffect(0);
+        StandInHost.RunSeconds(5f);
+        Assert.True(p._inactive);
+        Assert.Equal(0, p._currentUnitHealth);
+        Assert.Equal(0, p._unitHealthSlider.value);
+        Assert.True(boar.GetComponent<_rex>().Reset);
+    }
+
     [Fact]
     public void E06_DeadPlayerEntersRoom()
     {
