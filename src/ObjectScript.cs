@@ -25,7 +25,7 @@ public class ObjectScript : MonoBehaviour {
 
 		_objectHealth = _objectHealth - 1;
 
-		if (_objectHealth <= 0) {
+		if (_objectHealth <= 0 && gameObject.activeSelf) {
 			gameObject.SetActive (false);
 			if (_fallObject != null) Instantiate (_fallObject, transform.position, transform.rotation);
 			Player.instance._shutAction ();

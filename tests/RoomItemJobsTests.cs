@@ -260,8 +260,10 @@ public class RoomItemJobsTests
         Assert.Equal(0, Attr(exp, "_objectNmb"));
         Assert.Equal(tree._objectHealth, Attr(exp, "_objectHealth"));
 
+        Random.InitState(1);  // the last swing, at 1 hp, rolls both wood and fiber
         for (int swings = 0; oak.activeSelf && swings < 20; swings++) p.SendMessage("_getItem");  // until it falls
         Assert.False(oak.activeSelf);
+        Assert.Single(Object.FindObjectsOfType<TreeFallScript>());  // put away once
         Assert.False(p.animator.GetBool("_working") || p.animator.GetBool("_chopping"));  // the work stops with it
         Assert.False(p.InteractiveBtn_1.gameObject.activeSelf);
     }
