@@ -32,7 +32,6 @@ public class _housePanel : MonoBehaviour {
 	public float _boningTime = 0;
 	public float _compositingTime = 0;
 	public int _bonusBoningSpeed = 0;
-	public bool _hasBurin = false;
 
 	//woodamount
 	[Serializable]

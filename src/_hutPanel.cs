@@ -29,7 +29,6 @@ public class _hutPanel : MonoBehaviour
     public string _productGoal = string.Empty;
     public string _woodUsed = string.Empty;
 
-    public bool _hasBurin;
 
     public Inventory DeluxeInventory;
 

@@ -56,7 +56,6 @@ public class _shelterScript : MonoBehaviour
     public float _compositingTime;
 
     public int _bonusBoningSpeed;
-    public bool _hasBurin;
     public bool _hasNeedle;
 
     public CanvasGroup _canvasGroup;

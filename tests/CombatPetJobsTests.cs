@@ -24,6 +24,16 @@ public class CombatPetJobsTests
         Player.instance.transform.position = unit.transform.position + new Vector3(1.5f, 0.13f, 0);
     }
 
+    // The room loaded, the player standing in the boar's reach: its bites (HIT) land on the player.
+    static GameObject BoarInReach()
+    {
+        World.Room();
+        GameObject boar = Animal("Boar");
+        StandBy(boar);
+        Enter(boar);
+        return boar;
+    }
+
     // The one damage number on screen.
     static int ShownDamage()
     {
@@ -227,11 +237,8 @@ public class CombatPetJobsTests
     [Fact]
     public void E06_DeathAndRespawn()
     {
-        World.Room();
+        GameObject boar = BoarInReach();
         Player p = Player.instance;
-        GameObject boar = Animal("Boar");
-        StandBy(boar);
-        Enter(boar);
         for (int i = 0; i < 100 && !p._inactive; i++) boar.SendMessage("HIT");
         Assert.Equal(0, p._currentUnitHealth);
         Assert.True(p._inactive);
@@ -273,11 +280,8 @@ public class CombatPetJobsTests
     [Fact]
     public void E06_DeathByBleeding()
     {
-        World.Room();
+        GameObject boar = BoarInReach();
         Player p = Player.instance;
-        GameObject boar = Animal("Boar");
-        StandBy(boar);
-        Enter(boar);
         while (p._currentUnitHealth > 20) boar.SendMessage("HIT");
         Assert.False(p._inactive);
         p._passEffect(0);
