@@ -54,7 +54,7 @@ public class TestDisplayName : MonoBehaviour {
 
 				long ServerTime = curScriptData.GetLong("ServerTime").Value;
 				System.DateTime theServerTime = new System.DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddMilliseconds(ServerTime);
-				TimeText.text = theServerTime.ToString("hh/mm/ss");
+				TimeText.text = theServerTime.ToString("HH:mm:ss");
 
 				if(curScriptData.GetInt("Flag").HasValue)
 				{

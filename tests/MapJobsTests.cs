@@ -291,6 +291,12 @@ public class MapJobsTests
         Assert.Equal(5, flag.GetInt("myKey"));
         Assert.Equal("7", p.FlagPic.sprite.name);
         Assert.Equal(7, p.LB_FOR.GetComponent<LB_FOR>().FlagN);
+
+        // A fresh profile: changing only the flag keeps the saved picture.
+        World.Map();
+        GameObject.Find("Flags/4").GetComponent<FlagButton>().Clicked();
+        flag = (GSData)StandInBackend.Sent.FindLast(r => r.Type == "ChangeUserDetailsRequest").Attributes["scriptData"];
+        Assert.Equal(2, flag.GetInt("myKey"));
     }
 
     [Fact]
