@@ -767,16 +767,6 @@ public class _rex : MonoBehaviour
 
         _lerpNeeded = true;
 
-        if (_currentUnitHealth <= 0)
-        {
-            _inactive = true;
-            _shutDown();
-
-            _currentUnitHealth = 0;
-
-            _lerpLayer.fillAmount = 0;
-        }
-
         if (_cmbType == 10)
         {
             _rawDmg += dmg;
@@ -812,6 +802,16 @@ public class _rex : MonoBehaviour
         else if (_cmbType == 20)
         {
             _petDmg += dmg;
+        }
+
+        if (_currentUnitHealth <= 0)
+        {
+            _inactive = true;
+            _shutDown();
+
+            _currentUnitHealth = 0;
+
+            _lerpLayer.fillAmount = 0;
         }
     }
 
@@ -1279,7 +1279,7 @@ public class _rex : MonoBehaviour
 
         if (_rawDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_rawDmg * 100;
+            int _damage = (int)(_rawDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1288,7 +1288,7 @@ public class _rex : MonoBehaviour
 
         if (_choDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_choDmg * 100;
+            int _damage = (int)(_choDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1297,7 +1297,7 @@ public class _rex : MonoBehaviour
 
         if (_knifeDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_knifeDmg * 100;
+            int _damage = (int)(_knifeDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1306,7 +1306,7 @@ public class _rex : MonoBehaviour
 
         if (_axeDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_axeDmg * 100;
+            int _damage = (int)(_axeDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1315,7 +1315,7 @@ public class _rex : MonoBehaviour
 
         if (_spearDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_spearDmg * 100;
+            int _damage = (int)(_spearDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1324,7 +1324,7 @@ public class _rex : MonoBehaviour
 
         if (_clubDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_clubDmg * 100;
+            int _damage = (int)(_clubDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1333,7 +1333,7 @@ public class _rex : MonoBehaviour
 
         if (_malletDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_malletDmg * 100;
+            int _damage = (int)(_malletDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1342,7 +1342,7 @@ public class _rex : MonoBehaviour
 
         if (_bowDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_bowDmg * 100;
+            int _damage = (int)(_bowDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 

@@ -154,7 +154,8 @@ public class CombatPetJobsTests
 
         Assert.Equal(12, p._cmbType);
         float knifeExp = PlayerStats.instance.CurrentExperiences[12];
-        Assert.True(knifeExp > 0);
+        // The knife's share of the boar's HP in percent, the killing blow counted.
+        Assert.Equal((int)(rex._knifeDmg * 100 / rex._bmaxHp), knifeExp);
         Assert.Equal(rex._experience, PlayerStats.instance.CurrentExperiences[19]);
         SentRequest sent = World.LastSent("_addCombatExp");
         Assert.Equal((long)knifeExp, System.Convert.ToInt64(sent.Attributes["_knifeAtkExp"]));
