@@ -262,8 +262,8 @@ public class AI : MonoBehaviour
 
         if (_underEffects)
         {
-            if (_effectsAmount > 0 && _currentUnitHealth <= _maxHp) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0"); _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
-            if (_effectsAmount < 0 && _currentUnitHealth >= 0) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0");  _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
+            if (_effectsAmount > 0 && _currentUnitHealth <= _maxHp) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; if (_currentUnitHealth > _maxHp) { _currentUnitHealth = _maxHp; } _unitHealthText.text = _currentUnitHealth.ToString("0"); _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
+            if (_effectsAmount < 0 && _currentUnitHealth > 0) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0");  _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; if (_currentUnitHealth <= 0) { DecreaseHealth(0); } }
             if (!_lerpNeeded) { _lerpLayer.fillAmount = _unitHealthSlider.value; }
 
         }

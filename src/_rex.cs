@@ -281,6 +281,7 @@ public class _rex : MonoBehaviour
                     if (_currentUnitHealth <= _maxHp)
                     {
                         _currentUnitHealth += _effectsAmount;
+                        if (_currentUnitHealth > _maxHp) _currentUnitHealth = _maxHp;
                         _unitHealthText.text = _currentUnitHealth.ToString("0");
                         _lerpLayer.fillAmount = _unitHealthSlider.value;
                         _unitHealthSlider.value = (_currentUnitHealth / _maxHp);

@@ -329,6 +329,8 @@ public class CombatPetJobsTests
         Assert.Empty(cursors._leftPanel.GetComponentsInChildren<Image>());
         StandInHost.RunSeconds(5f);
         Assert.Empty(cursors._rightPanel.GetComponentsInChildren<Image>());
+        // The wolf was at full health: it stays at its maximum.
+        Assert.Equal(wolf._maxHp, wolf._currentUnitHealth);
     }
 
     [Fact]
@@ -481,8 +483,12 @@ public class CombatPetJobsTests
         Assert.True(ai._currentUnitHealth < 60);
         Assert.Equal((int)ai._currentUnitHealth, _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._currentHp);
         Assert.Equal("HP " + ai._currentUnitHealth + " / " + ai._maxHp, _petScript.instance._healthText.text);
-        for (int i = 0; i < 50 && ai._currentUnitHealth > 0; i++) wolf.SendMessage("HIT");
+        // Bitten down to 20 HP, the bleeding that a bite passes finishes it.
+        for (int i = 0; i < 50 && ai._currentUnitHealth > 20; i++) wolf.SendMessage("HIT");
+        ai._passEffect(0);
+        StandInHost.RunSeconds(5f);
         Assert.Equal(0, ai._currentUnitHealth);
+        Assert.Equal(0, _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._currentHp);
         Assert.True(pet.GetComponent<Animator>().GetBool("Death"));
         pet.SendMessage("_deathPlay");
         StandInHost.RunSeconds(1.5f);
