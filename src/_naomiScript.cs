@@ -128,8 +128,11 @@ public class _naomiScript : MonoBehaviour
 	void FixedUpdate ()
 	{
 		if (_underEffects) {
-			if (_effectsAmount > 0f && _currentUnitHealth <= 1000f) {
+			if (_effectsAmount > 0f && _currentUnitHealth <= _unitMaxHealth) {
 				_currentUnitHealth = _currentUnitHealth + _effectsAmount;
+				if (_currentUnitHealth > _unitMaxHealth) {
+					_currentUnitHealth = _unitMaxHealth;
+				}
 				_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
 				_lerpLayer.fillAmount = _unitHealthSlider.value;
 				_unitHealthSlider.value = (_currentUnitHealth / _unitMaxHealth);
@@ -164,7 +167,7 @@ public class _naomiScript : MonoBehaviour
 
 		_currentUnitHealth -= dmg;
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = 1000f; 
+		var health = _unitMaxHealth;
 		_unitHealthSlider.value = (_currentUnitHealth / health);
 
 		_lerpNeeded = true;
@@ -175,12 +178,12 @@ public class _naomiScript : MonoBehaviour
 
 		_currentUnitHealth += heal;
 
-		if (_currentUnitHealth > 1000f) {
-			_currentUnitHealth = 1000f;
+		if (_currentUnitHealth > _unitMaxHealth) {
+			_currentUnitHealth = _unitMaxHealth;
 		}
 
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = 1000f;
+		var health = _unitMaxHealth;
 		_unitHealthSlider.value = (_currentUnitHealth / health);
 		_lerpNeeded = true;
 	}
