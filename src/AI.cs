@@ -587,7 +587,7 @@ public class AI : MonoBehaviour
                 int damage1 = UnityEngine.Random.Range(_atk - _dmgVar, _atk + _dmgVar);
                 if (_trueDamage)
                 {
-                    int damage2 = damage1 - Player.GetComponent<Player>()._def;
+                    int damage2 = damage1;
                     if (damage2 < 0)
                     {
                         damage2 = 0;

@@ -476,6 +476,15 @@ public class CombatPetJobsTests
         pet.SendMessage("HIT");
         Assert.Equal(rex._maxHp - bite, rex._currentUnitHealth);
 
+        // True damage on: a plain bite (seed 1: hit, no crit) takes off no defence, the player's neither.
+        ai._trueDamage = true;
+        Random.InitState(1);
+        Random.Range(0, 3); Random.Range(0, 100); Random.Range(0, 100);
+        int plain = Random.Range(ai._atk - 2, ai._atk + 2);
+        Random.InitState(1);
+        pet.SendMessage("HIT");
+        Assert.Equal(rex._maxHp - bite - plain, rex._currentUnitHealth);
+
         // The wolf fights the pet until it drops.
         pet.SendMessage("OnTriggerEnter", wolf.GetComponent<BoxCollider>());
         Assert.Same(pet, wolf.GetComponent<_rex>()._rexTarget);
