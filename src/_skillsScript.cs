@@ -22,6 +22,7 @@ public class _skillsScript : MonoBehaviour
             Player.instance._passEffect(Convert.ToInt32(_self.name));
 
             _self.GetComponent<_skillInfo>()._currentCD = _self.GetComponent<_skillInfo>()._skillCD;
+            StopCoroutine("_decreaseTime");
             StartCoroutine("_decreaseTime");
             _self.GetComponentInChildren<Text>().text = _self.GetComponent<_skillInfo>()._skillCD.ToString();
             _self.GetComponent<Image>().color = Color.gray;

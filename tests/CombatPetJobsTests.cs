@@ -233,6 +233,16 @@ public class CombatPetJobsTests
         Assert.NotNull(Icon(p._unitPanelTab, "Crippled"));
         StandInHost.RunSeconds(1f);
         Assert.Equal(4f, p.moveSpeed);
+
+        // A second skill pressed during strength's cooldown: one countdown still, strength's 5 s not cut short.
+        _skillsScript skills = Object.FindObjectOfType<_skillsScript>();
+        skills._applySkill(strength);
+        StandInHost.RunSeconds(2.5f);
+        skills._applySkill(skills.transform.Find("4").gameObject);
+        StandInHost.RunSeconds(2f);
+        Assert.False(strength.GetComponent<Button>().enabled);
+        StandInHost.RunSeconds(1.1f);
+        Assert.True(strength.GetComponent<Button>().enabled);
     }
 
     [Fact]
