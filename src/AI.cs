@@ -1037,10 +1037,11 @@ public class AI : MonoBehaviour
 
     public IEnumerator _applyEffect(int _type)
     {
+        int _index = Coroutines.Count; // where _passEffect keeps this coroutine once started
         yield return new WaitForSeconds(0f);
 
 
-        _currentstatus.Add(new _currentStatus(_routine,
+        _currentstatus.Add(new _currentStatus(Coroutines[_index],
             _harperScript.instance._effects[_type]._effectName,
             _harperScript.instance._effects[_type]._effectPriority,
             _harperScript.instance._effects[_type]._effectColor,

@@ -262,8 +262,9 @@ public class _naomiScript : MonoBehaviour
 
 	public IEnumerator _applyEffect (int _type)
 	{
+		int _index = Coroutines.Count; // where _passEffect keeps this coroutine once started
 		yield return new WaitForSeconds (0);
-		_currentstatus.Add (new _currentStatus (_routine, _harperScript.instance._effects [_type]._effectName, _harperScript.instance._effects [_type]._effectPriority, _harperScript.instance._effects [_type]._effectColor, _harperScript.instance._effects [_type]._refM));
+		_currentstatus.Add (new _currentStatus (Coroutines [_index], _harperScript.instance._effects [_type]._effectName, _harperScript.instance._effects [_type]._effectPriority, _harperScript.instance._effects [_type]._effectColor, _harperScript.instance._effects [_type]._refM));
 		GameObject _data = _unitPanelTab.GetComponent<_effectsController> ().GetPooledObject ();
 		if (_harperScript.instance._effects [_type]._refM != 0) {
 			_setPuppetSpeed (_harperScript.instance._effects [_type]._refM);

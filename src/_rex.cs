@@ -994,9 +994,11 @@ public class _rex : MonoBehaviour
 
     public IEnumerator _applyEffect(int _type)
     {
+        int _index = Coroutines.Count;//where _passEffect keeps this coroutine once started
+
         yield return new WaitForSeconds(0f);
 
-        _currentstatus.Add(new _currentStatus(_routine,
+        _currentstatus.Add(new _currentStatus(Coroutines[_index],
             _harperScript.instance._effects[_type]._effectName, _harperScript.instance._effects[_type]._effectPriority, _harperScript.instance._effects[_type]._effectColor,
             _harperScript.instance._effects[_type]._attMP, _harperScript.instance._effects[_type]._defMP, _harperScript.instance._effects[_type]._mhpMP, _harperScript.instance._effects[_type]._aspdMP, _harperScript.instance._effects[_type]._evaMP, _harperScript.instance._effects[_type]._criraMP,
             _harperScript.instance._effects[_type]._cridmMP, _harperScript.instance._effects[_type]._accMP, _harperScript.instance._effects[_type]._mspdMP, _harperScript.instance._effects[_type]._genMP, _harperScript.instance._effects[_type]._stoMP,

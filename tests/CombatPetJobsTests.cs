@@ -341,6 +341,15 @@ public class CombatPetJobsTests
         Assert.Empty(cursors._rightPanel.GetComponentsInChildren<Image>());
         // The wolf was at full health: it stays at its maximum.
         Assert.Equal(wolf._maxHp, wolf._currentUnitHealth);
+
+        // Bleeding and regeneration begun in one frame, bleeding passed again: each ends in its time, none left on.
+        Player.instance._attackSkill(0);
+        Player.instance._attackSkill(4);
+        StandInHost.RunSeconds(1f);
+        Player.instance._attackSkill(0);
+        StandInHost.RunSeconds(6f);
+        Assert.Empty(wolf._currentstatus);
+        Assert.False(wolf._underEffects);
     }
 
     [Fact]
