@@ -371,9 +371,9 @@ public class _rex : MonoBehaviour
                     _animator.SetBool("_moving", true);
                     _animator.SetBool("_attack", false);
 
-                    if (_myCurrentPosition.position.x == _myBasePosition.x)
+                    if (Mathf.Abs(_myCurrentPosition.position.x - _myBasePosition.x) < 0.1f)
                     {
-                        if (_myCurrentPosition.position.z == _myBasePosition.z)
+                        if (Mathf.Abs(_myCurrentPosition.position.z - _myBasePosition.z) < 0.1f)
                         {
                             _navAgent.speed = _movSpeed;
                             _animator.SetBool("_attack", false);
