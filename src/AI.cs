@@ -227,9 +227,8 @@ public class AI : MonoBehaviour
 
 
         }
-        if (_attackEnemy)
+        if (_attackEnemy && _attackTarget != null)
         {
-            if (_attackTarget == null) { return; }
             float _distanceToAttackTarget = Vector3.Distance(_attackTarget.transform.position, gameObject.transform.position);
 
 
@@ -271,7 +270,7 @@ public class AI : MonoBehaviour
         {
             _lerpLayer.enabled = true;
             _lerpLayer.fillAmount = Mathf.Lerp(_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
-            if (_lerpLayer.fillAmount < _unitHealthSlider.value) { _lerpNeeded = false; _lerpLayer.enabled = false; }
+            if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f) { _lerpNeeded = false; _lerpLayer.enabled = false; }
 
         }
 

@@ -316,7 +316,7 @@ public class _rex : MonoBehaviour
 
                 _lerpLayer.fillAmount = Mathf.Lerp(_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
 
-                if (_lerpLayer.fillAmount < _unitHealthSlider.value)
+                if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f)
                 {
                     _lerpNeeded = false;
                     _lerpLayer.enabled = false;
