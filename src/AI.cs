@@ -227,9 +227,8 @@ public class AI : MonoBehaviour
 
 
         }
-        if (_attackEnemy)
+        if (_attackEnemy && _attackTarget != null)
         {
-            if (_attackTarget == null) { return; }
             float _distanceToAttackTarget = Vector3.Distance(_attackTarget.transform.position, gameObject.transform.position);
 
 
@@ -262,8 +261,8 @@ public class AI : MonoBehaviour
 
         if (_underEffects)
         {
-            if (_effectsAmount > 0 && _currentUnitHealth <= _maxHp) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0"); _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
-            if (_effectsAmount < 0 && _currentUnitHealth >= 0) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0");  _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
+            if (_effectsAmount > 0 && _currentUnitHealth <= _maxHp) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; if (_currentUnitHealth > _maxHp) { _currentUnitHealth = _maxHp; } _unitHealthText.text = _currentUnitHealth.ToString("0"); _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; }
+            if (_effectsAmount < 0 && _currentUnitHealth > 0) { _currentUnitHealth = _currentUnitHealth + _effectsAmount; _unitHealthText.text = _currentUnitHealth.ToString("0");  _lerpLayer.fillAmount = _unitHealthSlider.value; _unitHealthSlider.value = _currentUnitHealth / _maxHp; if (_currentUnitHealth <= 0) { DecreaseHealth(0); } }
             if (!_lerpNeeded) { _lerpLayer.fillAmount = _unitHealthSlider.value; }
 
         }
@@ -271,7 +270,7 @@ public class AI : MonoBehaviour
         {
             _lerpLayer.enabled = true;
             _lerpLayer.fillAmount = Mathf.Lerp(_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
-            if (_lerpLayer.fillAmount < _unitHealthSlider.value) { _lerpNeeded = false; _lerpLayer.enabled = false; }
+            if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f) { _lerpNeeded = false; _lerpLayer.enabled = false; }
 
         }
 
@@ -587,7 +586,7 @@ public class AI : MonoBehaviour
                 int damage1 = UnityEngine.Random.Range(_atk - _dmgVar, _atk + _dmgVar);
                 if (_trueDamage)
                 {
-                    int damage2 = damage1 - Player.GetComponent<Player>()._def;
+                    int damage2 = damage1;
                     if (damage2 < 0)
                     {
                         damage2 = 0;
@@ -1037,10 +1036,11 @@ public class AI : MonoBehaviour
 
     public IEnumerator _applyEffect(int _type)
     {
+        int _index = Coroutines.Count; // where _passEffect keeps this coroutine once started
         yield return new WaitForSeconds(0f);
 
 
-        _currentstatus.Add(new _currentStatus(_routine,
+        _currentstatus.Add(new _currentStatus(Coroutines[_index],
             _harperScript.instance._effects[_type]._effectName,
             _harperScript.instance._effects[_type]._effectPriority,
             _harperScript.instance._effects[_type]._effectColor,

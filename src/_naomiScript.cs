@@ -128,8 +128,11 @@ public class _naomiScript : MonoBehaviour
 	void FixedUpdate ()
 	{
 		if (_underEffects) {
-			if (_effectsAmount > 0f && _currentUnitHealth <= 1000f) {
+			if (_effectsAmount > 0f && _currentUnitHealth <= _unitMaxHealth) {
 				_currentUnitHealth = _currentUnitHealth + _effectsAmount;
+				if (_currentUnitHealth > _unitMaxHealth) {
+					_currentUnitHealth = _unitMaxHealth;
+				}
 				_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
 				_lerpLayer.fillAmount = _unitHealthSlider.value;
 				_unitHealthSlider.value = (_currentUnitHealth / _unitMaxHealth);
@@ -149,7 +152,7 @@ public class _naomiScript : MonoBehaviour
 		if (_lerpNeeded) {
 			_lerpLayer.enabled = true;
 			_lerpLayer.fillAmount = Mathf.Lerp (_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
-			if (_lerpLayer.fillAmount < _unitHealthSlider.value) {
+			if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f) {
 				_lerpNeeded = false;
 				_lerpLayer.enabled = false;
 			}
@@ -164,7 +167,7 @@ public class _naomiScript : MonoBehaviour
 
 		_currentUnitHealth -= dmg;
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = 1000f; 
+		var health = _unitMaxHealth;
 		_unitHealthSlider.value = (_currentUnitHealth / health);
 
 		_lerpNeeded = true;
@@ -175,12 +178,12 @@ public class _naomiScript : MonoBehaviour
 
 		_currentUnitHealth += heal;
 
-		if (_currentUnitHealth > 1000f) {
-			_currentUnitHealth = 1000f;
+		if (_currentUnitHealth > _unitMaxHealth) {
+			_currentUnitHealth = _unitMaxHealth;
 		}
 
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = 1000f;
+		var health = _unitMaxHealth;
 		_unitHealthSlider.value = (_currentUnitHealth / health);
 		_lerpNeeded = true;
 	}
@@ -259,8 +262,9 @@ public class _naomiScript : MonoBehaviour
 
 	public IEnumerator _applyEffect (int _type)
 	{
+		int _index = Coroutines.Count; // where _passEffect keeps this coroutine once started
 		yield return new WaitForSeconds (0);
-		_currentstatus.Add (new _currentStatus (_routine, _harperScript.instance._effects [_type]._effectName, _harperScript.instance._effects [_type]._effectPriority, _harperScript.instance._effects [_type]._effectColor, _harperScript.instance._effects [_type]._refM));
+		_currentstatus.Add (new _currentStatus (Coroutines [_index], _harperScript.instance._effects [_type]._effectName, _harperScript.instance._effects [_type]._effectPriority, _harperScript.instance._effects [_type]._effectColor, _harperScript.instance._effects [_type]._refM));
 		GameObject _data = _unitPanelTab.GetComponent<_effectsController> ().GetPooledObject ();
 		if (_harperScript.instance._effects [_type]._refM != 0) {
 			_setPuppetSpeed (_harperScript.instance._effects [_type]._refM);

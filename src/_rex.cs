@@ -281,6 +281,7 @@ public class _rex : MonoBehaviour
                     if (_currentUnitHealth <= _maxHp)
                     {
                         _currentUnitHealth += _effectsAmount;
+                        if (_currentUnitHealth > _maxHp) _currentUnitHealth = _maxHp;
                         _unitHealthText.text = _currentUnitHealth.ToString("0");
                         _lerpLayer.fillAmount = _unitHealthSlider.value;
                         _unitHealthSlider.value = (_currentUnitHealth / _maxHp);
@@ -315,7 +316,7 @@ public class _rex : MonoBehaviour
 
                 _lerpLayer.fillAmount = Mathf.Lerp(_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
 
-                if (_lerpLayer.fillAmount < _unitHealthSlider.value)
+                if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f)
                 {
                     _lerpNeeded = false;
                     _lerpLayer.enabled = false;
@@ -370,9 +371,9 @@ public class _rex : MonoBehaviour
                     _animator.SetBool("_moving", true);
                     _animator.SetBool("_attack", false);
 
-                    if (_myCurrentPosition.position.x == _myBasePosition.x)
+                    if (Mathf.Abs(_myCurrentPosition.position.x - _myBasePosition.x) < 0.1f)
                     {
-                        if (_myCurrentPosition.position.z == _myBasePosition.z)
+                        if (Mathf.Abs(_myCurrentPosition.position.z - _myBasePosition.z) < 0.1f)
                         {
                             _navAgent.speed = _movSpeed;
                             _animator.SetBool("_attack", false);
@@ -767,16 +768,6 @@ public class _rex : MonoBehaviour
 
         _lerpNeeded = true;
 
-        if (_currentUnitHealth <= 0)
-        {
-            _inactive = true;
-            _shutDown();
-
-            _currentUnitHealth = 0;
-
-            _lerpLayer.fillAmount = 0;
-        }
-
         if (_cmbType == 10)
         {
             _rawDmg += dmg;
@@ -812,6 +803,16 @@ public class _rex : MonoBehaviour
         else if (_cmbType == 20)
         {
             _petDmg += dmg;
+        }
+
+        if (_currentUnitHealth <= 0)
+        {
+            _inactive = true;
+            _shutDown();
+
+            _currentUnitHealth = 0;
+
+            _lerpLayer.fillAmount = 0;
         }
     }
 
@@ -993,9 +994,11 @@ public class _rex : MonoBehaviour
 
     public IEnumerator _applyEffect(int _type)
     {
+        int _index = Coroutines.Count;//where _passEffect keeps this coroutine once started
+
         yield return new WaitForSeconds(0f);
 
-        _currentstatus.Add(new _currentStatus(_routine,
+        _currentstatus.Add(new _currentStatus(Coroutines[_index],
             _harperScript.instance._effects[_type]._effectName, _harperScript.instance._effects[_type]._effectPriority, _harperScript.instance._effects[_type]._effectColor,
             _harperScript.instance._effects[_type]._attMP, _harperScript.instance._effects[_type]._defMP, _harperScript.instance._effects[_type]._mhpMP, _harperScript.instance._effects[_type]._aspdMP, _harperScript.instance._effects[_type]._evaMP, _harperScript.instance._effects[_type]._criraMP,
             _harperScript.instance._effects[_type]._cridmMP, _harperScript.instance._effects[_type]._accMP, _harperScript.instance._effects[_type]._mspdMP, _harperScript.instance._effects[_type]._genMP, _harperScript.instance._effects[_type]._stoMP,
@@ -1279,7 +1282,7 @@ public class _rex : MonoBehaviour
 
         if (_rawDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_rawDmg * 100;
+            int _damage = (int)(_rawDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1288,7 +1291,7 @@ public class _rex : MonoBehaviour
 
         if (_choDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_choDmg * 100;
+            int _damage = (int)(_choDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1297,7 +1300,7 @@ public class _rex : MonoBehaviour
 
         if (_knifeDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_knifeDmg * 100;
+            int _damage = (int)(_knifeDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1306,7 +1309,7 @@ public class _rex : MonoBehaviour
 
         if (_axeDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_axeDmg * 100;
+            int _damage = (int)(_axeDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1315,7 +1318,7 @@ public class _rex : MonoBehaviour
 
         if (_spearDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_spearDmg * 100;
+            int _damage = (int)(_spearDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1324,7 +1327,7 @@ public class _rex : MonoBehaviour
 
         if (_clubDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_clubDmg * 100;
+            int _damage = (int)(_clubDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1333,7 +1336,7 @@ public class _rex : MonoBehaviour
 
         if (_malletDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_malletDmg * 100;
+            int _damage = (int)(_malletDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 
@@ -1342,7 +1345,7 @@ public class _rex : MonoBehaviour
 
         if (_bowDmg > 0)
         {
-            int _damage = _bmaxHp / (int)_bowDmg * 100;
+            int _damage = (int)(_bowDmg * 100 / _bmaxHp);
 
             PlayerStats.instance.Experience = _damage;
 

@@ -154,7 +154,8 @@ public class CombatPetJobsTests
 
         Assert.Equal(12, p._cmbType);
         float knifeExp = PlayerStats.instance.CurrentExperiences[12];
-        Assert.True(knifeExp > 0);
+        // The knife's share of the boar's HP in percent, the killing blow counted.
+        Assert.Equal((int)(rex._knifeDmg * 100 / rex._bmaxHp), knifeExp);
         Assert.Equal(rex._experience, PlayerStats.instance.CurrentExperiences[19]);
         SentRequest sent = World.LastSent("_addCombatExp");
         Assert.Equal((long)knifeExp, System.Convert.ToInt64(sent.Attributes["_knifeAtkExp"]));
@@ -232,6 +233,16 @@ public class CombatPetJobsTests
         Assert.NotNull(Icon(p._unitPanelTab, "Crippled"));
         StandInHost.RunSeconds(1f);
         Assert.Equal(4f, p.moveSpeed);
+
+        // A second skill pressed during strength's cooldown: one countdown still, strength's 5 s not cut short.
+        _skillsScript skills = Object.FindObjectOfType<_skillsScript>();
+        skills._applySkill(strength);
+        StandInHost.RunSeconds(2.5f);
+        skills._applySkill(skills.transform.Find("4").gameObject);
+        StandInHost.RunSeconds(2f);
+        Assert.False(strength.GetComponent<Button>().enabled);
+        StandInHost.RunSeconds(1.1f);
+        Assert.True(strength.GetComponent<Button>().enabled);
     }
 
     [Fact]
@@ -328,6 +339,17 @@ public class CombatPetJobsTests
         Assert.Empty(cursors._leftPanel.GetComponentsInChildren<Image>());
         StandInHost.RunSeconds(5f);
         Assert.Empty(cursors._rightPanel.GetComponentsInChildren<Image>());
+        // The wolf was at full health: it stays at its maximum.
+        Assert.Equal(wolf._maxHp, wolf._currentUnitHealth);
+
+        // Bleeding and regeneration begun in one frame, bleeding passed again: each ends in its time, none left on.
+        Player.instance._attackSkill(0);
+        Player.instance._attackSkill(4);
+        StandInHost.RunSeconds(1f);
+        Player.instance._attackSkill(0);
+        StandInHost.RunSeconds(6f);
+        Assert.Empty(wolf._currentstatus);
+        Assert.False(wolf._underEffects);
     }
 
     [Fact]
@@ -473,6 +495,15 @@ public class CombatPetJobsTests
         pet.SendMessage("HIT");
         Assert.Equal(rex._maxHp - bite, rex._currentUnitHealth);
 
+        // True damage on: a plain bite (seed 1: hit, no crit) takes off no defence, the player's neither.
+        ai._trueDamage = true;
+        Random.InitState(1);
+        Random.Range(0, 3); Random.Range(0, 100); Random.Range(0, 100);
+        int plain = Random.Range(ai._atk - 2, ai._atk + 2);
+        Random.InitState(1);
+        pet.SendMessage("HIT");
+        Assert.Equal(rex._maxHp - bite - plain, rex._currentUnitHealth);
+
         // The wolf fights the pet until it drops.
         pet.SendMessage("OnTriggerEnter", wolf.GetComponent<BoxCollider>());
         Assert.Same(pet, wolf.GetComponent<_rex>()._rexTarget);
@@ -480,8 +511,12 @@ public class CombatPetJobsTests
         Assert.True(ai._currentUnitHealth < 60);
         Assert.Equal((int)ai._currentUnitHealth, _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._currentHp);
         Assert.Equal("HP " + ai._currentUnitHealth + " / " + ai._maxHp, _petScript.instance._healthText.text);
-        for (int i = 0; i < 50 && ai._currentUnitHealth > 0; i++) wolf.SendMessage("HIT");
+        // Bitten down to 20 HP, the bleeding that a bite passes finishes it.
+        for (int i = 0; i < 50 && ai._currentUnitHealth > 20; i++) wolf.SendMessage("HIT");
+        ai._passEffect(0);
+        StandInHost.RunSeconds(5f);
         Assert.Equal(0, ai._currentUnitHealth);
+        Assert.Equal(0, _equipmentScript.Instance._equipmentSlots[14].GetComponent<_uniqueItem>()._currentHp);
         Assert.True(pet.GetComponent<Animator>().GetBool("Death"));
         pet.SendMessage("_deathPlay");
         StandInHost.RunSeconds(1.5f);
