@@ -353,16 +353,24 @@ public class _marketTest : MonoBehaviour
 			if (!response.HasErrors)
 			{
 
+				var _thellCoins = Mathf.Round(_storebuyPrice) * _sliderGO.value;
 
 
+
+
+				GameSparksManager.instance._thellCoins = GameSparksManager.instance._thellCoins + (int)_thellCoins;
+
+
+
+				PlayerStats.instance._updateCoins();
 
 			}
 			else
 			{
 
-				_putItemBack(_savedItem, _savedAmount);
+				_putItemBack(_savedItem, (int)_sliderGO.value);
 
-
+				Inventory_Script.Instance.SaveInventory();
 
 				_popUpSell.SetActive(false);
 
@@ -427,23 +435,6 @@ public class _marketTest : MonoBehaviour
 
 
 
-
-
-
-
-
-
-
-		var _thellCoins = Mathf.Round(_storebuyPrice) * _sliderGO.value;
-
-
-
-
-		GameSparksManager.instance._thellCoins = GameSparksManager.instance._thellCoins + (int)_thellCoins;
-
-
-
-		PlayerStats.instance._updateCoins();
 
 
 

@@ -178,6 +178,22 @@ public class ProgressMarketMiscJobsTests
     }
 
     [Fact]
+    public void H02_FailedSaleGivesNoCoinsAndBackOnlyTheItems()
+    {
+        World.Room(Save(("Inventory", "Herbs,5"), ("THELL", 10f)));
+        OpenMarket();
+        DragToMarket();
+        StandInBackend.SetEventError("_putItemInStore", "timeout");
+        Market._sliderGO.value = 3;
+
+        Market._sellItemEnd();
+
+        Assert.Equal(5, Bag("Herbs"));
+        Assert.Equal(10f, Coins);
+        Assert.StartsWith("Herbs,5;", Saved("SAVEINV"));
+    }
+
+    [Fact]
     public void H02_ReturnItemGivesItBack()
     {
         World.Room(Save(("Inventory", "Herbs,5")));
