@@ -665,46 +665,39 @@ public class Inventory : MonoBehaviour
     public void countWood()
     {
         w = 0;
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-                if (temp.IsEmpty)
-                {
-                    return;
-                }
-                if (temp.CurrentItem.Item.ItemName == "Wood")
-                {
-                    int compare = temp.Items.Count;
-                    w = w + compare;
-                }
+                continue;
             }
-
+            if (temp.CurrentItem.Item.ItemName == "Wood")
+            {
+                int compare = temp.Items.Count;
+                w = w + compare;
+            }
         }
 
     }
     public void countStone()
     {
         s = 0;
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-                if (temp.IsEmpty)
-                {
-                    return;
-                }
-                if (temp.CurrentItem.Item.ItemName == "Stone")
-                {
-                    int compare = temp.Items.Count;
-                    s = s + compare;
-                }
+                continue;
+            }
+            if (temp.CurrentItem.Item.ItemName == "Stone")
+            {
+                int compare = temp.Items.Count;
+                s = s + compare;
             }
         }
 
@@ -916,21 +909,17 @@ public class Inventory : MonoBehaviour
 
         k = 0;
 
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-
-                if (temp.IsEmpty)
-                {
-                    int compare = 1;
-                    k = k + compare;
-                }
+                int compare = 1;
+                k = k + compare;
             }
-
         }
 
     }

@@ -363,6 +363,8 @@ public class RoomItemJobsTests
             Assert.Equal(1f, Vector3.Distance(new Vector3(player.x, 0.31f, player.z), pickup.transform.position), 3);
         }
         Assert.Equal(";Oak Wood,20;;Oak Wood,7;;;;;;;;;;;;;;;;", Saved("SAVEINV"));
+        bag.countEmpty();
+        Assert.Equal(18, bag.k);
     }
 
     [Fact]
