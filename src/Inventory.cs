@@ -465,7 +465,7 @@ public class Inventory : MonoBehaviour
 
         //dump items on the mouse over floor
         Slot temp2 = clicked.GetComponent<Slot>(); //this is a redundant use could just say clicked.
-        if (mouseInside == false && temp2.IsEmpty == false)
+        if (mouseInside == false && temp2.IsEmpty == false && InventoryManager.Instance.From != null)
         {
             temp2 = InventoryManager.Instance.From;
             InventoryManager.Instance.From.GetComponent<Image>().color = Color.white;

@@ -428,6 +428,16 @@ public class RoomItemJobsTests
         Assert.Equal("3", BagSlot(3).stackTxt.text);
         Assert.False(icon.activeSelf);
         Assert.Null(im.From);
+
+        bag.PointerDown(BagSlot(0).gameObject);  // held again, then the bag closed with its button
+        StandInHost.RunSeconds(bag.holdTime);
+        bag.PointerUp();
+        bag.Open();
+        bag.PointerExit();
+        bag.ChangeStackText(20);
+        bag.SplitStack();  // OK with the whole stack: nothing was picked up, so nothing falls
+        Assert.Equal("Flint,5", Content(BagSlot(0)));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("dropItem"));
     }
 
     [Fact]
