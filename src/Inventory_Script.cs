@@ -73,8 +73,7 @@ public class Inventory_Script : Inventory
             Destroy(go);
             if (f.Length > 2)
             {
-                _uniqueItem u = _slots[i].GetComponent<_uniqueItem>();
-                if (u == null) { u = _slots[i].gameObject.AddComponent<_uniqueItem>(); }
+                _uniqueItem u = _slots[i].gameObject.AddComponent<_uniqueItem>();  //a fresh one: ClearSlot above destroys the old at the frame's end
                 u._cardName = f[2]; u._gameName = f[3]; u._exp = int.Parse(f[4]);
                 u._strength = int.Parse(f[5]); u._quickness = int.Parse(f[6]); u._vitality = int.Parse(f[7]); u._toughness = int.Parse(f[8]);
                 u._reflexes = int.Parse(f[9]); u._rage = int.Parse(f[10]); u._expertise = int.Parse(f[11]); u._currentHp = int.Parse(f[12]);

@@ -212,10 +212,10 @@ if (IsEmpty)
     public void ClearSlot()
     {
 
-        // Any _uniqueItem on the parent object is destroyed before the stack is emptied.
-        if(transform.parent.GetComponent<_uniqueItem>() != null)
+        // Any _uniqueItem (pet card data) on this slot is destroyed before the stack is emptied.
+        if(GetComponent<_uniqueItem>() != null)
         {
-            Destroy(transform.parent.GetComponent<_uniqueItem>());
+            Destroy(GetComponent<_uniqueItem>());
 
         }
 

@@ -516,6 +516,12 @@ public class RoomItemJobsTests
         Assert.Equal(bag, Dump(Inventory_Script.Instance));
         Assert.Equal(equipment, Dump(_equipmentScript.Instance));
         Assert.Equal(storage, Dump(_storageScript.Instance));
+
+        save["Inventory"] = "Herbs,3;Flint,2";  // the bag fetched again: a plain stack where the card lay
+        StandInBackend.SetEventReply("LOADINV", new GSData(save));
+        Object.FindObjectOfType<TestDisplayName>().LoadInventory();
+        StandInHost.RunFrames(1);
+        Assert.StartsWith("Herbs,3|Flint,2|||", Dump(Inventory_Script.Instance));  // no card data left on the slot
     }
 
     [Fact]
