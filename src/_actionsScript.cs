@@ -1,9 +1,9 @@
 /*
  * Pools the quick-use food buttons and runs their shared cooldown. Awake builds a fixed pool of
- * hidden button copies under this object. _newAction fills and shows a free copy, and
- * _clearActions hides them all. After a button is used, _resetActions greys and disables every
- * visible button, and a chain of one-second coroutines counts _currentCD down and re-enables the
- * buttons at zero.
+ * hidden button copies under this object. _newAction fills and shows a free copy, greyed while
+ * the cooldown runs, and _clearActions hides them all. After a button is used, _resetActions
+ * greys and disables every visible button, and a chain of one-second coroutines counts
+ * _currentCD down and re-enables the buttons at zero.
  */
 using UnityEngine;
 using System.Collections;
@@ -64,6 +64,9 @@ public class _actionsScript : MonoBehaviour {
         obj.GetComponentInChildren<Text>().text = _stackSize.ToString();
         obj.GetComponent<_actionButton>()._itemSize = _stackSize;
         obj.GetComponent<_actionButton>()._itemName = _itemName;
+        obj.GetComponent<_actionButton>()._cd.text = _currentCD > 0 ? _currentCD.ToString() : string.Empty;
+        obj.GetComponent<_actionButton>()._food.color = _currentCD > 0 ? Color.gray : Color.white;
+        obj.GetComponent<Button>().enabled = _currentCD <= 0;
         obj.SetActive(true);
     }
 

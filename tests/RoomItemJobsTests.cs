@@ -579,6 +579,12 @@ public class RoomItemJobsTests
         Assert.True(p._freeToMove);
         Assert.Equal((true, ""), (QuickButton("Herbs").GetComponent<Button>().enabled, QuickButton("Herbs")._cd.text));
 
+        QuickButton("Wild Berries")._useItem();  // a cooldown that ends while the bar is empty
+        _actionsScript.instance._clearActions();
+        StandInHost.RunSeconds(3.1f);
+        Inventory_Script.Instance._actionsCheck();  // filled again after it
+        Assert.Equal((true, "", Color.white), (QuickButton("Herbs").GetComponent<Button>().enabled, QuickButton("Herbs")._cd.text, QuickButton("Herbs")._food.color));
+
         p.joystick.OnPointerDown(At(250, 150));
         QuickButton("Cooked Trout")._useItem();
         Assert.Equal("cannot eat while running", _errorScript.instance._errorText.text);
