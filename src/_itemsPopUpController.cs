@@ -200,7 +200,7 @@ public class _itemsPopUpController : MonoBehaviour
             GameObject itemObj = Instantiate(InventoryManager.Instance.itemObject);
             itemObj.AddComponent<ItemScript>();
             ItemScript item = itemObj.GetComponent<ItemScript>();
-            item.Item = InventoryManager.Instance.ItemContainer.Weapons.Find(x => x.ItemName == _itemName);
+            item.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _itemName);
             obj.GetComponentInChildren<Image>().sprite = item.spriteNeutral;
             Destroy(itemObj);
 
@@ -219,7 +219,7 @@ public class _itemsPopUpController : MonoBehaviour
             GameObject itemObj = Instantiate(InventoryManager.Instance.itemObject);
             itemObj.AddComponent<ItemScript>();
             ItemScript item = itemObj.GetComponent<ItemScript>();
-            item.Item = InventoryManager.Instance.ItemContainer.Weapons.Find(x => x.ItemName == _itemName);
+            item.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _itemName);
             obj.GetComponentInChildren<Image>().sprite = item.spriteNeutral;
             Destroy(itemObj);
 

@@ -403,6 +403,10 @@ public class ProgressMarketMiscJobsTests
         Assert.Empty(Active(items));
         Assert.Empty(Active(_dmgTextController.instance));
         Assert.Empty(Active(_dmgParticlesController.instance));
+
+        items.SetPopUpItemResource("Flint", 0);
+        items.SetPopUpItemResource("Oak Wood", 1);
+        Assert.Equal(new[] { "Flint", "Oak Wood" }, Active(items).Select(o => o.GetComponentInChildren<Image>().sprite.name));
     }
 
     [Fact]
