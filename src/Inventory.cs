@@ -157,9 +157,9 @@ public class Inventory : MonoBehaviour
     }
     public virtual void Close()
     {
-        StartCoroutine("FadeIn");
-        isOpen = true;
-        canvasGroup.blocksRaycasts = true;
+        StartCoroutine("FadeOut");
+        isOpen = false;
+        canvasGroup.blocksRaycasts = false;
 
     }
     public virtual void _closePanel()

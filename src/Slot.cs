@@ -517,9 +517,9 @@ if (IsEmpty)
                 }
 
             }
-		// This runs whenever the source is a PET slot, whether or not the items moved. The
-		// player's pet is recalled and its reference cleared.
-		if (from.canContain == ItemType.PET)
+		// This runs when the card has left a PET source slot. The player's pet is recalled and
+		// its reference cleared.
+		if (from.canContain == ItemType.PET && from.IsEmpty)
 		{
 
 			Player.instance._recallPet();

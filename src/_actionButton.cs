@@ -92,10 +92,10 @@ public class _actionButton : MonoBehaviour {
         }
 
         // The pet branch runs independently of the player branch, so with both selected one tap
-        // consumes two items.
+        // consumes two items, or feeds only the player when one is left.
         if (Player.instance._pet != null)
         {
-            if (Player.instance._pet.GetComponent<AI>()._selection.activeSelf)
+            if (Player.instance._pet.GetComponent<AI>()._selection.activeSelf && _itemSize > 0)
             {
                 if ((_itemName.Contains("Raw") || _itemName == "Wild Corn" || _itemName == "Wild Potato" || _itemName == "Wild Pumpkin"))
                 {
