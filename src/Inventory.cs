@@ -398,7 +398,11 @@ public class Inventory : MonoBehaviour
         }
         else if (isOpen)
         {
-            InventoryManager.Instance.Clicked = clicked;
+            //a split part in hand keeps the slot it came from, to go back there
+            if (InventoryManager.Instance.MovingSlot.IsEmpty)
+            {
+                InventoryManager.Instance.Clicked = clicked;
+            }
             if (InventoryManager.Instance.MovingSlot.IsEmpty == false)
             {
                 Slot temp = clicked.GetComponent<Slot>();

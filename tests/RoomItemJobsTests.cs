@@ -401,7 +401,7 @@ public class RoomItemJobsTests
     [Fact]
     public void C06_SplitAStack()
     {
-        World.Room(SaveWith("Flint,8"));
+        World.Room(SaveWith("Flint,8;;;;Oak Wood,2"));
         Inventory_Script bag = Open(Inventory_Script.Instance);
         InventoryManager im = InventoryManager.Instance;
         GameObject icon = _hoverObject.instance._hoverPrefab;
@@ -429,8 +429,16 @@ public class RoomItemJobsTests
         Assert.False(icon.activeSelf);
         Assert.Null(im.From);
 
+        bag.PointerDown(BagSlot(3).gameObject);  // a part put onto another item goes back where it came from
+        StandInHost.RunSeconds(bag.holdTime + 0.1f);
+        bag.PointerUp();
+        bag.ChangeStackText(1);
+        bag.SplitStack();
+        bag.MoveItem(BagSlot(4).gameObject);
+        Assert.Equal(("Flint,3", "Oak Wood,2"), (Content(BagSlot(3)), Content(BagSlot(4))));
+
         bag.PointerDown(BagSlot(0).gameObject);  // held again, then the bag closed with its button
-        StandInHost.RunSeconds(bag.holdTime);
+        StandInHost.RunSeconds(bag.holdTime + 0.1f);
         bag.PointerUp();
         bag.Open();
         bag.PointerExit();
