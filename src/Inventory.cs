@@ -157,9 +157,9 @@ public class Inventory : MonoBehaviour
     }
     public virtual void Close()
     {
-        StartCoroutine("FadeIn");
-        isOpen = true;
-        canvasGroup.blocksRaycasts = true;
+        StartCoroutine("FadeOut");
+        isOpen = false;
+        canvasGroup.blocksRaycasts = false;
 
     }
     public virtual void _closePanel()
@@ -398,7 +398,11 @@ public class Inventory : MonoBehaviour
         }
         else if (isOpen)
         {
-            InventoryManager.Instance.Clicked = clicked;
+            //a split part in hand keeps the slot it came from, to go back there
+            if (InventoryManager.Instance.MovingSlot.IsEmpty)
+            {
+                InventoryManager.Instance.Clicked = clicked;
+            }
             if (InventoryManager.Instance.MovingSlot.IsEmpty == false)
             {
                 Slot temp = clicked.GetComponent<Slot>();
@@ -465,7 +469,7 @@ public class Inventory : MonoBehaviour
 
         //dump items on the mouse over floor
         Slot temp2 = clicked.GetComponent<Slot>(); //this is a redundant use could just say clicked.
-        if (mouseInside == false && temp2.IsEmpty == false)
+        if (mouseInside == false && temp2.IsEmpty == false && InventoryManager.Instance.From != null)
         {
             temp2 = InventoryManager.Instance.From;
             InventoryManager.Instance.From.GetComponent<Image>().color = Color.white;
@@ -665,46 +669,39 @@ public class Inventory : MonoBehaviour
     public void countWood()
     {
         w = 0;
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-                if (temp.IsEmpty)
-                {
-                    return;
-                }
-                if (temp.CurrentItem.Item.ItemName == "Wood")
-                {
-                    int compare = temp.Items.Count;
-                    w = w + compare;
-                }
+                continue;
             }
-
+            if (temp.CurrentItem.Item.ItemName == "Wood")
+            {
+                int compare = temp.Items.Count;
+                w = w + compare;
+            }
         }
 
     }
     public void countStone()
     {
         s = 0;
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-                if (temp.IsEmpty)
-                {
-                    return;
-                }
-                if (temp.CurrentItem.Item.ItemName == "Stone")
-                {
-                    int compare = temp.Items.Count;
-                    s = s + compare;
-                }
+                continue;
+            }
+            if (temp.CurrentItem.Item.ItemName == "Stone")
+            {
+                int compare = temp.Items.Count;
+                s = s + compare;
             }
         }
 
@@ -916,21 +913,17 @@ public class Inventory : MonoBehaviour
 
         k = 0;
 
-        for (int j = 0; j < 30; j++)
+        foreach (GameObject SLOT in allSlots)
         {
-            foreach (GameObject SLOT in allSlots)
+
+            Slot temp = SLOT.GetComponent<Slot>();
+
+
+            if (temp.IsEmpty)
             {
-
-                Slot temp = SLOT.GetComponent<Slot>();
-
-
-                if (temp.IsEmpty)
-                {
-                    int compare = 1;
-                    k = k + compare;
-                }
+                int compare = 1;
+                k = k + compare;
             }
-
         }
 
     }

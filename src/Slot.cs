@@ -212,10 +212,10 @@ if (IsEmpty)
     public void ClearSlot()
     {
 
-        // Any _uniqueItem on the parent object is destroyed before the stack is emptied.
-        if(transform.parent.GetComponent<_uniqueItem>() != null)
+        // Any _uniqueItem (pet card data) on this slot is destroyed before the stack is emptied.
+        if(GetComponent<_uniqueItem>() != null)
         {
-            Destroy(transform.parent.GetComponent<_uniqueItem>());
+            Destroy(GetComponent<_uniqueItem>());
 
         }
 
@@ -517,9 +517,9 @@ if (IsEmpty)
                 }
 
             }
-		// This runs whenever the source is a PET slot, whether or not the items moved. The
-		// player's pet is recalled and its reference cleared.
-		if (from.canContain == ItemType.PET)
+		// This runs when the card has left a PET source slot. The player's pet is recalled and
+		// its reference cleared.
+		if (from.canContain == ItemType.PET && from.IsEmpty)
 		{
 
 			Player.instance._recallPet();

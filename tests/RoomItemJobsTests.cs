@@ -363,6 +363,8 @@ public class RoomItemJobsTests
             Assert.Equal(1f, Vector3.Distance(new Vector3(player.x, 0.31f, player.z), pickup.transform.position), 3);
         }
         Assert.Equal(";Oak Wood,20;;Oak Wood,7;;;;;;;;;;;;;;;;", Saved("SAVEINV"));
+        bag.countEmpty();
+        Assert.Equal(18, bag.k);
     }
 
     [Fact]
@@ -399,7 +401,7 @@ public class RoomItemJobsTests
     [Fact]
     public void C06_SplitAStack()
     {
-        World.Room(SaveWith("Flint,8"));
+        World.Room(SaveWith("Flint,8;;;;Oak Wood,2"));
         Inventory_Script bag = Open(Inventory_Script.Instance);
         InventoryManager im = InventoryManager.Instance;
         GameObject icon = _hoverObject.instance._hoverPrefab;
@@ -426,6 +428,24 @@ public class RoomItemJobsTests
         Assert.Equal("3", BagSlot(3).stackTxt.text);
         Assert.False(icon.activeSelf);
         Assert.Null(im.From);
+
+        bag.PointerDown(BagSlot(3).gameObject);  // a part put onto another item goes back where it came from
+        StandInHost.RunSeconds(bag.holdTime + 0.1f);
+        bag.PointerUp();
+        bag.ChangeStackText(1);
+        bag.SplitStack();
+        bag.MoveItem(BagSlot(4).gameObject);
+        Assert.Equal(("Flint,3", "Oak Wood,2"), (Content(BagSlot(3)), Content(BagSlot(4))));
+
+        bag.PointerDown(BagSlot(0).gameObject);  // held again, then the bag closed with its button
+        StandInHost.RunSeconds(bag.holdTime + 0.1f);
+        bag.PointerUp();
+        bag.Open();
+        bag.PointerExit();
+        bag.ChangeStackText(20);
+        bag.SplitStack();  // OK with the whole stack: nothing was picked up, so nothing falls
+        Assert.Equal("Flint,5", Content(BagSlot(0)));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("dropItem"));
     }
 
     [Fact]
@@ -504,6 +524,12 @@ public class RoomItemJobsTests
         Assert.Equal(bag, Dump(Inventory_Script.Instance));
         Assert.Equal(equipment, Dump(_equipmentScript.Instance));
         Assert.Equal(storage, Dump(_storageScript.Instance));
+
+        save["Inventory"] = "Herbs,3;Flint,2";  // the bag fetched again: a plain stack where the card lay
+        StandInBackend.SetEventReply("LOADINV", new GSData(save));
+        Object.FindObjectOfType<TestDisplayName>().LoadInventory();
+        StandInHost.RunFrames(1);
+        Assert.StartsWith("Herbs,3|Flint,2|||", Dump(Inventory_Script.Instance));  // no card data left on the slot
     }
 
     [Fact]
@@ -560,6 +586,12 @@ public class RoomItemJobsTests
         StandInHost.RunSeconds(3.1f);
         Assert.True(p._freeToMove);
         Assert.Equal((true, ""), (QuickButton("Herbs").GetComponent<Button>().enabled, QuickButton("Herbs")._cd.text));
+
+        QuickButton("Wild Berries")._useItem();  // a cooldown that ends while the bar is empty
+        _actionsScript.instance._clearActions();
+        StandInHost.RunSeconds(3.1f);
+        Inventory_Script.Instance._actionsCheck();  // filled again after it
+        Assert.Equal((true, "", Color.white), (QuickButton("Herbs").GetComponent<Button>().enabled, QuickButton("Herbs")._cd.text, QuickButton("Herbs")._food.color));
 
         p.joystick.OnPointerDown(At(250, 150));
         QuickButton("Cooked Trout")._useItem();
