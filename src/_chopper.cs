@@ -70,9 +70,8 @@ public class _chopper : MonoBehaviour {
         for (int i = 0; i < _allRooms.Length; i++)
         {
             string _string = _allRooms[i].name;
-            // InverseTransformVector applies this object's rotation and scale but not its
-            // position.
-            Vector3 _oldPosition = transform.InverseTransformVector(_allRooms[i].GetComponent<Transform>().transform.position);
+            // InverseTransformPoint takes off this object's position as well as its rotation and scale.
+            Vector3 _oldPosition = transform.InverseTransformPoint(_allRooms[i].GetComponent<Transform>().transform.position);
             SetVectors(_string, _oldPosition);
         }
     }

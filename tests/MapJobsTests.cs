@@ -106,6 +106,12 @@ public class MapJobsTests
         // home (0,0) to (6,8): 10 units at the last booking's speed 50 (0.5 a second), plus 1 s
         Assert.Equal("21", _chopper.instance._roomDistance.text);
         Assert.Equal("_12", _chopper.instance._destinationTarget);
+
+        // the map laid out away from the origin: room positions stay in the map's own space
+        World.Map(null, () => StandInHost.RegisterScene(Scenes.Map, () => { MapScene.Build(); GameObject.Find("Map").transform.position = new Vector3(100, 40, 0); }));
+        PickDestination("_12");
+        Assert.Equal(Vector3.zero, _tyrell.instance._departureObject.transform.position);
+        Assert.Equal(new Vector3(6, 0, 8), _tyrell.instance._arrivalObject.transform.position);
     }
 
     [Fact]
