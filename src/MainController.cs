@@ -6,6 +6,7 @@
  * while it overlaps anything (isOverlap), else takes the materials, saves the bag and writes
  * "2/x,y,z/0/0-0-0/0" (built, nothing laid or planted) through Player._updateBuilding.
  */
+using System.Globalization;
 using UnityEngine;
 
 public class MainController : MonoBehaviour {
@@ -72,7 +73,7 @@ public class MainController : MonoBehaviour {
 		Inventory_Script.Instance.SaveInventory ();
 
 		Vector3 _pos = _buildingGO.transform.position;
-		string _position = _pos.x.ToString ("F2") + "," + _pos.y.ToString ("F2") + "," + _pos.z.ToString ("F2");
+		string _position = _pos.x.ToString ("F2", CultureInfo.InvariantCulture) + "," + _pos.y.ToString ("F2", CultureInfo.InvariantCulture) + "," + _pos.z.ToString ("F2", CultureInfo.InvariantCulture);
 		Player.instance._updateBuilding (_buildingType, "2/" + _position + "/0/0-0-0/0");
 		Destroy (_buildingGO.GetComponent<CollisionCheck> ());
 		_placePanel.SetActive (false);

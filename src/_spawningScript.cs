@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -176,9 +177,9 @@ public class _spawningScript : MonoBehaviour
             if (_iconhealth > 0)
             {
                 string[] split = _iconpos.Split(',');
-                float x = float.Parse(split[0]);
-                float y = float.Parse(split[1]);
-                float z = float.Parse(split[2]);
+                float x = float.Parse(split[0], CultureInfo.InvariantCulture);
+                float y = float.Parse(split[1], CultureInfo.InvariantCulture);
+                float z = float.Parse(split[2], CultureInfo.InvariantCulture);
                 GameObject objecttospawn = _getObject(_selection, _icontype);
                 if (objecttospawn == null)
                     return;
@@ -388,9 +389,9 @@ public class _spawningScript : MonoBehaviour
                     _Ev = 2;
 
                 int _health = _gamObj.GetComponent<ObjectScript>()._objectHealth;
-                string xval = _gamObj2.transform.position.x.ToString("F2");
-                string zval = _gamObj2.transform.position.z.ToString("F2");
-                string yval = _gamObj2.transform.position.y.ToString("F2");
+                string xval = _gamObj2.transform.position.x.ToString("F2", CultureInfo.InvariantCulture);
+                string zval = _gamObj2.transform.position.z.ToString("F2", CultureInfo.InvariantCulture);
+                string yval = _gamObj2.transform.position.y.ToString("F2", CultureInfo.InvariantCulture);
                 string _objPosition = xval + "," + yval + "," + zval;
                 if (!_roomStatus)
                 {
@@ -425,9 +426,9 @@ public class _spawningScript : MonoBehaviour
 
         int _characterHealth = _gamObj.GetComponent<ObjectScript>()._objectHealth;
 
-        string _charPositionX = _px.ToString("F2");
-        string _charPositionZ = _pz.ToString("F2");
-        string _charPositionY = _py.ToString("F2");
+        string _charPositionX = _px.ToString("F2", CultureInfo.InvariantCulture);
+        string _charPositionZ = _pz.ToString("F2", CultureInfo.InvariantCulture);
+        string _charPositionY = _py.ToString("F2", CultureInfo.InvariantCulture);
 
         string _charPosition = _charPositionX + "," + _charPositionY + "," + _charPositionZ;
         if (!_roomStatus)
@@ -513,9 +514,9 @@ public class _spawningScript : MonoBehaviour
                     string _position = split12[1];
 
                     string[] split1 = _position.Split(',');
-                    float x = float.Parse(split1[0]);
-                    float y = float.Parse(split1[1]);
-                    float z = float.Parse(split1[2]);
+                    float x = float.Parse(split1[0], CultureInfo.InvariantCulture);
+                    float y = float.Parse(split1[1], CultureInfo.InvariantCulture);
+                    float z = float.Parse(split1[2], CultureInfo.InvariantCulture);
                     _mainbuildings[i]._buildGO.transform.position = new Vector3(x, y, z);
                     _mainbuildings[i]._buildGO.SetActive(true);
                 }

@@ -462,7 +462,7 @@ public class CraftingJobsTests
         Assert.Equal(5, Bag("Sandstone"));
 
         fire.SendMessage("OnCollisionExit", new Collision(RoomScene.PlayerObject));
-        m._placeBuilding();
+        InCulture("de-DE", m._placeBuilding);       // a comma-decimal device still writes the position with points
         Assert.Equal("1", World.LastSent("UPDBUI").Attributes["_type"].ToString());
         Assert.Equal("2/5.00,0.00,3.00/0/0-0-0/0", World.LastSent("UPDBUI").Attributes["_data"]);
         Assert.Equal((1, 0), (Bag("Sandstone"), Bag("Oak Wood")));

@@ -97,6 +97,11 @@ public class RoomItemJobsTests
         Assert.True(Mathf.Abs(p.x) == 30 || p.z == 28 || p.z == -31);
         Assert.Equal("Ambience_11", GameObject.Find("AmbienceSounds").GetComponent<AudioSource>().clip.name);  // and the songs:
         Assert.Equal("Song01_11", _spawningScript.instance.GetComponent<_songScript>()._clip01.name);
+
+        // a device whose decimal separator is a comma: positions are still saved and read with a point
+        InCulture("de-DE", () => World.Room(Save(("HUT", "2/1.50,0.00,2.00/0/0/0"))));
+        Assert.All(Gsm._mapobjects, o => Assert.Matches(@"^-?\d+\.\d\d,-?\d+\.\d\d,-?\d+\.\d\d$", o._objPos));
+        Assert.Equal(new Vector3(1.5f, 0, 2), RoomScene.Buildings[6].transform.position);
     }
 
     [Fact]
@@ -121,6 +126,9 @@ public class RoomItemJobsTests
         _rex wolf = RoomObject(3).GetComponent<_rex>();
         Assert.True(wolf._inactive);
         Assert.True(wolf.GetComponent<Animator>().GetBool("Death"));
+
+        InCulture("de-DE", () => World.Room(Save(("_roomSet", 2), ("objects", new List<GSData> { MapObject(0, "Oak", "", 3, "2.50,0.00,3.00", 90, 0) }))));
+        Assert.Equal(new Vector3(2.5f, 0, 3), RoomObject(0).transform.position);
     }
 
     [Fact]

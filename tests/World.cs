@@ -71,6 +71,14 @@ public static class World
             "ServerTime", serverTime, "_travelSpeed", speed));
     }
 
+    // Runs as on a device of this culture (e.g. "de-DE", a comma before the decimals), then puts the culture back.
+    public static void InCulture(string name, System.Action run)
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(name);
+        try { run(); } finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
+
     public static GameSparksManager Gsm => GameSparksManager.instance;
 
     public static int Bag(string item) => Inventory_Script.Instance.countResource(item);
