@@ -20,6 +20,7 @@ public class _fireplaceScript : MonoBehaviour {
 	public Slider _amountToCookSlider;
 	public Image _selFoodResImage, _selFoodImage;
 	public int _reqCookLv, _cookChance, _foodCookChance, _cookCyclesFactor, _cookCycles, _cookCyclesSize, _cookExp, _cookCycleCoeff;
+	int _cookCyclesBase;
 
 	public List<_woodAmount> _woodamount = new List<_woodAmount>();
 	public List<_fireType> _firetype = new List<_fireType>();
@@ -534,7 +535,7 @@ public class _fireplaceScript : MonoBehaviour {
 		else{
 			float _cycleBonus = lvlBonus / _cookCyclesFactor;
 			int _cycles = Mathf.FloorToInt(_cycleBonus);
-			_cookCycles = _cookCycles - _cycles;
+			_cookCycles = _cookCyclesBase - _cycles;
 			if(_cookCycles < 1){
 				_cookCycles = 1;
 			}
@@ -551,6 +552,7 @@ public class _fireplaceScript : MonoBehaviour {
 				_reqCookLv = _materialsList.instance._fooddata[i]._reqLvCook;
 				_cookCycles = _cookCycles * _cookCycleCoeff;
 				_cookCyclesSize = _cookCycles;
+				_cookCyclesBase = _cookCycles;
 				break;
 			}
 		}

@@ -388,6 +388,7 @@ public class _knapping : MonoBehaviour
 	public float _knappCycleCoeff;
 	public int _knappCycles;
 	public int _knappCyclesSize = 0;
+	int _knappCyclesBase;
 	public string _rockForm;
 	public string _rockType;
 	public int _knappChance;
@@ -586,6 +587,7 @@ public class _knapping : MonoBehaviour
 				_knappCycles = _materialsList.instance._rockdata [j]._knappCycles;
 				_knappCycles = _knappCycles * (int)_knappCycleCoeff;
 				_knappCyclesSize = _knappCycles;
+				_knappCyclesBase = _knappCycles;
 				_rockChance = (int)_materialsList.instance._rockdata [j]._rockKnappChance;
 				_rockBaseExpGet = _materialsList.instance._rockdata [j]._rockKnappExpGain;
 				break;
@@ -616,7 +618,7 @@ public class _knapping : MonoBehaviour
 		} else {
 			float _result = (float)_bonusKnappCycles / (float)_cyclesFactor;
 			int _intResult = Mathf.FloorToInt (_result);
-			_knappCycles = _knappCycles - _intResult;
+			_knappCycles = _knappCyclesBase - _intResult;
 
 			if (_knappCycles < 1) {
 				_knappCycles = 1;

@@ -35,26 +35,31 @@ public class CraftingJobsTests
 
     static int SkillExp(int category) { return GameSparksManager.instance._ctgdata[category]._skillExp; }
 
+    // Opens the knapping place on the flint chopper, `amount` of them.
+    static _knapping KnappChoppers(int amount)
+    {
+        RoomScene.Gui._openPanel(4);
+        _knapping k = _knapping.instance;
+        k._openStoneSel();
+        k._openTabSelection(k._resourcesamount[0]._resGO);
+        k._openTypeSelection();
+        k._openKnappTab(Child(k._oldowan, "Flint/Flint Chopper"));
+        k._knappAmountSlider.value = amount;
+        k._updateText();
+        return k;
+    }
+
     [Fact]
     public void D01_Knapping()
     {
         Start(4, "Flint,5", ("_KNA", 1));
         Random.InitState(3);
-        RoomScene.Gui._openPanel(4);
-        _knapping k = _knapping.instance;
-        k._openStoneSel();
-        GameObject flint = k._resourcesamount[0]._resGO;
-        Assert.Equal("5", flint.GetComponentInChildren<Text>().text);
-        k._openTabSelection(flint);
-        k._openTypeSelection();
-        GameObject products = Child(k._oldowan, "Flint");
-        Assert.False(Child(products, "Flint Handaxe").GetComponent<Button>().enabled);   // level 3
-        k._openKnappTab(Child(products, "Flint Chopper"));
+        _knapping k = KnappChoppers(2);
+        Assert.Equal("5", k._resourcesamount[0]._resGO.GetComponentInChildren<Text>().text);
+        Assert.False(Child(k._oldowan, "Flint/Flint Handaxe").GetComponent<Button>().enabled);   // level 3
         Assert.Equal(1, k._reqLv);
-        k._knappAmountSlider.value = 2;
-        k._updateText();
         k._startKnapping();
-        Event("_knappItem", 6);   // two strokes and a finish per stone
+        Event("_knappItem", 8);   // three strokes and a finish per stone
 
         Assert.Equal(3, Bag("Flint"));
         Assert.Equal(2, Bag("Flint Chopper"));
@@ -67,6 +72,14 @@ public class CraftingJobsTests
         k._stopKnapping();
         Assert.True(k._knappAmountSlider.enabled && !k._actionTimeGO.activeSelf);
         Assert.Equal(3, Bag("Flint"));
+
+        // level 7, five above the chopper's 2: a stroke less for every stone (two and a finish), not fewer and fewer
+        Start(4, "Flint,2", ("_KNA", 7));
+        KnappChoppers(2)._startKnapping();
+        Event("_knappItem", 5);
+        Assert.Equal(1, Bag("Flint"));
+        Event("_knappItem", 1);
+        Assert.Equal(0, Bag("Flint"));
     }
 
     // Lays a fire of this wood and form (set-up time: a teepee 3 s, a log cabin 5 s).
@@ -178,6 +191,24 @@ public class CraftingJobsTests
         Assert.Equal(1 + 2 * 15, SkillExp(1));
         Assert.Contains("Cooked Boar Meat,2", Saved("SAVEINV"));
         Assert.True(f._amountToCookSlider.enabled);   // done: the player stepped out
+
+        // cooking level 6, five above the trout's 1: a turn less for every trout (two and a finish), not fewer and fewer
+        save = Save("Raw Trout,2", ("_COO", 6));
+        save["FIRE"] = "2/0,0,0/0/1-0-180/2";
+        save["_FIRESET"] = ServerData.Now() - 10000;
+        Enter(1, save);
+        f = _fireplaceScript.instance;
+        f._openWindow();
+        f._openCookPanel();
+        f._openFishSelection();
+        f._openCookingPanel(f._rawfishamount[0]._foodGO);
+        f._amountToCookSlider.value = 2;
+        f._updateAmountToCook();
+        f._startCooking();
+        Event("_cookFood", 5);
+        Assert.Equal(1, Bag("Raw Trout"));
+        Event("_cookFood", 1);
+        Assert.Equal(0, Bag("Raw Trout"));
     }
 
     // Every shelter recipe in turn, each with its bar run out (the longest takes 3 s).
