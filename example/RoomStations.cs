@@ -341,6 +341,7 @@ public static partial class RoomScene
         k._typeTick = Img("TypeTick", p).gameObject;
         k._stoneSelMask = Make("StoneSelMask", p);
         k._typeSelMask = Make("TypeSelMask", p);
+        k._selectedButton = Blank("SelectedButton");
         k._unselectedButton = Blank("UnselectedButton");
 
         // Stone list: one button per stone, named as the stone item.

@@ -68,7 +68,7 @@ public class Gradient : BaseMeshEffect
             UIVertex uiV = vertexList[i];
             // The factor is the vertex's share of the height. With bounds -5 and 10, a vertex at y
             // 0 gets 5/15, about a third of the way to topColor.
-            uiV.color = Color32.Lerp(bottomColor, topColor, (uiV.position.y - bottomY) / uiElementHeight);
+            uiV.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiV.position.y - bottomY) / uiElementHeight : 0f);
             vertexList[i] = uiV;
         }
     }

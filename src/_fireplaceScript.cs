@@ -685,10 +685,10 @@ public class _fireplaceScript : MonoBehaviour {
 		_fireDuration = _firetype.Find(x => x._typeGOVisual == _selectedForm)._setDuration * 60 * _duration;
 		int _levelBonus = 0;
 		if(TEST.instance.GamesparksLive){
-			_levelBonus = _firetech[_fireTechNmb]._fireLvReq - PlayerStats.instance._returnLv(GameSparksManager.instance._ctgdata[2]._skillExp);
+			_levelBonus = PlayerStats.instance._returnLv(GameSparksManager.instance._ctgdata[2]._skillExp) - _firetech[_fireTechNmb]._fireLvReq;
 		}
 		else{
-			_levelBonus = _firetech[_fireTechNmb]._fireLvReq - TEST.instance._firecraftLevel;
+			_levelBonus = TEST.instance._firecraftLevel - _firetech[_fireTechNmb]._fireLvReq;
 		}
 		var _timeBonus = _levelBonus * _ignitionTimeModifier;
 		int _randomIgnition = UnityEngine.Random.Range(-_ignitionVariable, _ignitionVariable);

@@ -181,6 +181,7 @@ public class _knapping : MonoBehaviour
 			_palselection [i]._palGO.GetComponent<Image> ().sprite = _unselectedButton;
 			_palselection [i]._palGO.GetComponentInChildren<Text> ().color = Color.white;
 		}
+		_selfBtn.GetComponent<Image> ().sprite = _selectedButton;
 	}
 
 	public string _usedStone;

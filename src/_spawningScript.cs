@@ -196,7 +196,7 @@ public class _spawningScript : MonoBehaviour
                     int _singlemaxlevel = int.Parse(lvstring[2]);
 
                     _object.GetComponent<_rex>()._status = _singlestatus;
-                    _object.GetComponent<_rex>()._lv = _singlemaxlevel;
+                    _object.GetComponent<_rex>()._lv = _singleiconlv;
                 }
                 _object.GetComponent<ObjectScript>()._randomRotation = _iconrot;
                 _object.GetComponent<ObjectScript>()._rotateObject();
@@ -370,7 +370,7 @@ public class _spawningScript : MonoBehaviour
                 GameObject _gamObj2 = Instantiate(_obj, (_rexPos - (_offsetvalue)), Quaternion.identity) as GameObject;
 
                 int _rot = UnityEngine.Random.Range(0, 360);
-                _gamObj2.GetComponent<ObjectScript>()._randomRotation = _ro;
+                _gamObj2.GetComponent<ObjectScript>()._randomRotation = _rot;
                 _gamObj2.GetComponent<ObjectScript>()._rotateObject();
 
                 string _icon = _gamObj2.name.Replace("(Clone)", string.Empty);
