@@ -39,7 +39,7 @@ public class _lerpExample : MonoBehaviour {
 
 			_lerpLayer.fillAmount = Mathf.Lerp (_lerpLayer.fillAmount, _currentHp, _speed);
 
-			if (_lerpLayer.fillAmount < _currentHp) {
+			if (_lerpLayer.fillAmount < _currentHp + 0.001f) {
 				_lerpNeeded = false;
 				_lerpLayer.enabled = false;
 			}
