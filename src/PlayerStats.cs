@@ -306,10 +306,13 @@ public class PlayerStats : MonoBehaviour
 
         // Calls itself while the total still reaches the threshold and stops once LvData outgrows
         // it. Each nested call also runs the send block below, so a gain across several levels can
-        // send more than once.
+        // send more than once. The self-call takes a quarter of the leftover as its own share, so
+        // this call keeps the rest of its share for category 20.
         if (CurrentExperiences[Category] >= EndExp)
         {
+            float _share = _inventionExp - Experience / 4;
             AddExperience(Category);
+            _inventionExp = _share;
         }
 
         // The backend receives the running total truncated to an int.
@@ -344,7 +347,7 @@ public class PlayerStats : MonoBehaviour
     /// <summary>
     /// Same stepping as AddExperience, but the pending amount comes from _inventionExp. Its pop-up
     /// shows that amount as an int, and there is no health refill. When the total still reaches the
-    /// next threshold, it hands over to AddExperience for the same category.
+    /// next threshold, it calls itself for the same category with what is left of _inventionExp.
     /// </summary>
     public void AddInventionExperience(int Category)                        // dodaj exp do poziomu umiejętności
     {
@@ -433,10 +436,10 @@ public class PlayerStats : MonoBehaviour
         States[Category].text = CurrentExperiences[Category].ToString("0") + "  /  " + EndExp.ToString("0");
         CurrentLevelsT[Category].text = "Lv. " + CurrentLevelsI[Category];
 
-        // The continuation goes through AddExperience, which reads the shared Experience field.
+        // The continuation credits what is left of _inventionExp.
         if (CurrentExperiences[Category] >= EndExp)
         {
-            AddExperience(Category);
+            AddInventionExperience(Category);
         }
 
 

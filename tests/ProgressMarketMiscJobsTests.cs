@@ -63,6 +63,24 @@ public class ProgressMarketMiscJobsTests
         Assert.Equal(250, GameSparksManager.instance._ctgdata[6]._skillExp);
     }
 
+    [Fact]
+    public void G02_BigGainKeepsItsQuarterShare()
+    {
+        // 700 knapping exp climb three levels through the self-calls; category 20 still gets 700 / 4.
+        World.Room();
+        Stats.Experience = 700;
+        Stats.AddExperience(6);
+        Assert.Equal(4, Stats.CurrentLevelsI[6]);
+        Assert.Equal(175f, Stats.CurrentExperiences[20]);
+
+        // At knapping level 17, 1600 exp give a share of 400, which passes 100 and 300 in category 20.
+        World.Room(Save(("_KNA", 13600)));
+        Stats.Experience = 1600;
+        Stats.AddExperience(6);
+        Assert.Equal(400f, Stats.CurrentExperiences[20]);
+        Assert.Equal(3, Stats.CurrentLevelsI[20]);
+    }
+
     static string Sheet(string stat) => _equipmentScript.Instance._statTexts.First(t => t.name == stat).text;
 
     [Fact]
