@@ -885,19 +885,21 @@ public class PlayerStats : MonoBehaviour
     /// Same stepping as AddExperience, but on _petScript.instance._currentLevel and _currentExp. A
     /// level-up outside start refills the pet's health, updates its stats and the panels, and
     /// copies health and experience into equipment slot 14. Every call, nested ones included, saves
-    /// the inventory at the end.
+    /// the inventory at the end. At the last level of LvData the whole amount is credited and the
+    /// level stays.
     /// </summary>
     public void AddExperiencePet()                        // dodaj exp do poziomu umiejętności
     {
 
 
-        // Needs _currentLevel of at least 1 and LvData reaching two past it.
+        // Needs _currentLevel of at least 1 and within LvData.
         EndExp = LvData[_petScript.instance._currentLevel];                 // sprawdz level exp energy np. od 100 do 200 w gore
         StartExp = LvData[_petScript.instance._currentLevel - 1];
 
         float _exp;
-        // Cap on what is credited this pass; the excess stays in Experience for the self-call.
-        float _nextLv = LvData[_petScript.instance._currentLevel + 1];
+        // Cap on what is credited this pass; the excess stays in Experience for the self-call. The
+        // last level has no cap.
+        float _nextLv = _petScript.instance._currentLevel + 1 < LvData.Length ? LvData[_petScript.instance._currentLevel + 1] : Experience;
 
         // Example: Experience 300 against a cap of 250 credits 250 and keeps 50.
         if (Experience >= _nextLv)
@@ -923,7 +925,7 @@ public class PlayerStats : MonoBehaviour
         _petScript.instance._expBarPanel.fillAmount = ExpBar / ExpReq;
 
         // One level per call; the self-call below handles the rest.
-        if (ExpBar >= ExpReq)                                                  // jak wiekszy od wymaganego exp
+        if (ExpBar >= ExpReq && _petScript.instance._currentLevel + 1 < LvData.Length)                                                  // jak wiekszy od wymaganego exp
         {
             // kolejny level
             _petScript.instance._currentLevel++;
@@ -1020,8 +1022,8 @@ public class PlayerStats : MonoBehaviour
         _petScript.instance._level.text = "Lv. " + _petScript.instance._currentLevel;
         _petScript.instance._panelLv.text = "Lv. " + _petScript.instance._currentLevel;
 
-        // Calls itself while the total still reaches the threshold.
-        if (_petScript.instance._currentExp >= EndExp)
+        // Calls itself while the total still reaches the threshold, below the last level.
+        if (_petScript.instance._currentExp >= EndExp && _petScript.instance._currentLevel + 1 < LvData.Length)
         {
             AddExperiencePet();
         }

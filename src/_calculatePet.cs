@@ -57,11 +57,11 @@ public class _calculatePet : MonoBehaviour {
         _addProperExp(_expNmb);
     }
     /// <summary>
-    /// Reads LvData at _currentLevel - 1, _currentLevel and _currentLevel + 1, so _currentLevel
-    /// must be at least 1 with room above it. Example with LvData {0, 100, 250, 450}, level 1 and
+    /// Reads LvData at _currentLevel - 1, _currentLevel and, below the last level, _currentLevel + 1,
+    /// so _currentLevel must be at least 1. Example with LvData {0, 100, 250, 450}, level 1 and
     /// 120 exp: the band is 0–100, and 120 is below 250, so all of it counts. The bar value 120
     /// reaches the 100 needed, so the level rises to 2, the band becomes 100–250 and the fill is 20
-    /// / 150.
+    /// / 150. At the last level all the exp counts and the level stays.
     /// </summary>
     public void _addProperExp( int _experience)
     {
@@ -70,7 +70,7 @@ public class _calculatePet : MonoBehaviour {
         StartExp = (int)PlayerStats.instance.LvData[_currentLevel - 1];
 
         float exp;
-        float LvUpExp = PlayerStats.instance.LvData[_currentLevel + 1];
+        float LvUpExp = _currentLevel + 1 < PlayerStats.instance.LvData.Length ? PlayerStats.instance.LvData[_currentLevel + 1] : _experience;
         if (_experience >= LvUpExp)
         {
          exp = LvUpExp;
@@ -87,7 +87,7 @@ public class _calculatePet : MonoBehaviour {
          ExpReq = EndExp - StartExp;
          _expFill.fillAmount = ExpBar / ExpReq;
 
-         if (ExpBar >= ExpReq)
+         if (ExpBar >= ExpReq && _currentLevel + 1 < PlayerStats.instance.LvData.Length)
          {
          _currentLevel++;
          EndExp = (int)PlayerStats.instance.LvData[_currentLevel];
@@ -105,19 +105,20 @@ public class _calculatePet : MonoBehaviour {
         _lv.text = "Lv. " + _currentLevel;
 
 
-        // Recurses with the leftover experience while the exp still reaches the band's top. The
-        // leftover is nonzero only when the exp reached the earlier LvData[_currentLevel + 1] and
-        // a level was gained.
-        if (_currentExp >= EndExp)
+        // Recurses with the leftover experience while the exp still reaches the band's top, below
+        // the last level. The leftover is nonzero only when the exp reached the earlier
+        // LvData[_currentLevel + 1] and a level was gained.
+        if (_currentExp >= EndExp && _currentLevel + 1 < PlayerStats.instance.LvData.Length)
         {
         _addProperExp(_experience);
         }
     }
 
     /// <summary>
-    /// The level is the index before the first threshold the exp falls below, raised to at least 1.
-    /// Example with LvData {0, 100, 250}: 120 exp stops at index 2, giving level 1 and next goal
-    /// 250; 50 exp gives 0, which is raised to 1.
+    /// The level is the index of the first threshold the exp falls below, raised to at least 1, as
+    /// AddExperiencePet counts it. Example with LvData {0, 100, 250}: 120 exp stops at index 2,
+    /// giving level 2 and next goal 250; 50 exp gives 1. Exp at or past the last threshold gives
+    /// the last level, with that threshold as the goal.
     /// </summary>
     public int _getLv(int _expNmb)
     {
@@ -127,12 +128,13 @@ public class _calculatePet : MonoBehaviour {
             if (_expNmb < (int) PlayerStats.instance.LvData[i])
             {
                 _nextExpGoal = (int) PlayerStats.instance.LvData[i];
-                lvNmb = i - 1;
+                lvNmb = i;
                 if (lvNmb == 0) { lvNmb = 1; }
                 return lvNmb;
             }
         }
-        return lvNmb;
+        _nextExpGoal = (int) PlayerStats.instance.LvData[PlayerStats.instance.LvData.Length - 1];
+        return PlayerStats.instance.LvData.Length - 1;
     }
 
     public void _getStats(int lv)

@@ -110,7 +110,7 @@ public class _petScript : MonoBehaviour
         {
             for (int i = 0; i < _spawningScript.instance._animals.Count; i++)
             {
-                if (_spawningScript.instance._animals[i]._Name.Contains(cardName))
+                if (cardName.Contains(_spawningScript.instance._animals[i]._Name))
                 {
                     float _dirNmb = UnityEngine.Random.Range(0f, 6.2831855f);
 
@@ -198,7 +198,8 @@ public class _petScript : MonoBehaviour
                 return _lv;
             }
         }
-        return _lv;
+        _nextExpGoal = (int)PlayerStats.instance.LvData[PlayerStats.instance.LvData.Length - 1];
+        return PlayerStats.instance.LvData.Length - 1;
 
     }
 

@@ -399,6 +399,27 @@ public class CombatPetJobsTests
     }
 
     [Fact]
+    public void F02_CardNameHoldsTheAnimal()
+    {
+        // A card named "Boar Card II" holds the boar's name: its pet comes out too.
+        World.Room(Save(("Equipment", new string(';', 14) + "Boar Card,1,Boar Card II,Bonnie,250,4,3,8,4,3,3,2,60")));
+        Assert.Equal("Boar", Player.instance._pet.name);
+        Assert.Equal(2, Player.instance._pet.GetComponent<AI>()._lv);
+    }
+
+    [Fact]
+    public void F02_PetPastTheLastThreshold()
+    {
+        // 500000 exp, past the level table's last threshold: the last level, an adult, all its exp kept.
+        World.Room(PetSave(500000, 60));
+        _petScript panel = _petScript.instance;
+        Assert.Equal(98, Player.instance._pet.GetComponent<AI>()._lv);
+        Assert.Equal("Lv. 98", panel._level.text);
+        Assert.Equal("Wild Boar Adult Pet", panel._status.text);
+        Assert.Equal("exp : 500000  /  485100", panel._currentStateExp.text);
+    }
+
+    [Fact]
     public void F03_CommandPet()
     {
         World.Room(PetSave(250, 60));

@@ -397,6 +397,25 @@ public class RoomItemJobsTests
     }
 
     [Fact]
+    public void C05_PetCardTooltipLevel()
+    {
+        // 120 exp is level 2, and the stats are those of level 2; 500000 exp, past the last threshold, is the top level.
+        World.Room(SaveWith(Card + ";Boar Card,1,Boar Card,Old,500000,4,3,8,4,3,3,2,50"));
+        Inventory_Script bag = Open(Inventory_Script.Instance);
+        _calculatePet pet = InventoryManager.Instance._petToolTip.GetComponent<_calculatePet>();
+
+        bag.ShowToolTip(BagSlot(0).gameObject);
+        Assert.Equal("Lv. 2", pet._lv.text);
+        Assert.Equal("6\n5\n10\n6\n5\n5\n4", pet._statText.text);
+        bag.HideToolTip();
+
+        bag.ShowToolTip(BagSlot(1).gameObject);
+        Assert.True(InventoryManager.Instance._petToolTip.activeSelf);
+        Assert.Equal("Lv. 98", pet._lv.text);
+        Assert.Equal("Wild Boar Adult Pet", pet._status.text);
+    }
+
+    [Fact]
     public void C06_SplitAStack()
     {
         World.Room(SaveWith("Flint,8"));
