@@ -19,7 +19,7 @@ public class _lvData : MonoBehaviour {
 	public int _returnLv(int _experience){
 
 
-		int _lv = 0;
+		int _lv = LvData.Length - 1;
 
 		for (int i = 0; i < LvData.Length; i++) {
 

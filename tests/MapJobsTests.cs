@@ -258,6 +258,18 @@ public class MapJobsTests
     }
 
     [Fact]
+    public void A10_LeaderboardTopLevel()
+    {
+        // Cooking exp past the last threshold of the level table is the top level, 99.
+        World.Map(Save(("_COO", 500000)));
+        _leaderboardScript board = GameObject.Find("Canvas").transform.Find("Leaderboard").GetComponent<_leaderboardScript>();
+        board._openLeaderboard();
+        board._retrieveScore(1);
+        StandInHost.RunFrames(1);
+        Assert.Equal("99", board._playerLevel.text);
+    }
+
+    [Fact]
     public void A11_Profile()
     {
         World.Map();
