@@ -1997,7 +1997,7 @@ public class Player : MonoBehaviour {
             _knapping.instance._knappGoal = _knapping.instance._knappGoal - 1;
             _knapping.instance._knappCycles = _knapping.instance._knappCyclesSize;
             float rndKnapp = UnityEngine.Random.Range(0, 100);
-            int lvlBonus = GameSparksManager.instance._ctgdata[6]._skillExp - _knapping.instance._reqLv;
+            int lvlBonus = PlayerStats.instance._returnLv(GameSparksManager.instance._ctgdata[6]._skillExp) - _knapping.instance._reqLv;
             int knappChance = _knapping.instance._knappChance + lvlBonus;
 
             if (rndKnapp < knappChance)
