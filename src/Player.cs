@@ -191,7 +191,7 @@ public class Player : MonoBehaviour {
 
                 PoolInput();
                 Move();
-                thisRigidbody.constraints = RigidbodyConstraints.FreezePositionY;
+                thisRigidbody.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
                 transform.localPosition = new Vector3(transform.position.x, 0.12f, transform.position.z);
 
                 if (!_setCutOnce)
@@ -200,7 +200,7 @@ public class Player : MonoBehaviour {
                     _cameraGO.GetComponent<CameraController>()._usingCamera = true;
                     animator.SetBool("_attack", false);
                     thisRigidbody.constraints = RigidbodyConstraints.FreezePositionY;
-                    thisRigidbody.constraints = RigidbodyConstraints.FreezeRotation;
+                    thisRigidbody.constraints |= RigidbodyConstraints.FreezeRotation;
                     animator.SetBool("_attack", false);
                     animator.SetBool("_working", false);
                     animator.SetBool("_run", true);
@@ -1147,7 +1147,7 @@ public class Player : MonoBehaviour {
             {
                 _fireplaceScript.instance._fireState = 1;
             }
-            if (_fireplaceScript.instance._fireState == 1)
+            else if (_fireplaceScript.instance._fireState == 1)
             {
                 _fireplaceScript.instance._fireState = 2;
             }
@@ -3411,7 +3411,7 @@ public class Player : MonoBehaviour {
     {
         for (int i = 0; i < _enemiesData.Count; i++)
         {
-            if (Vector3.Distance(_enemiesData[i].transform.position, _attackTarget.transform.position) < _tamingDistance)
+            if (_enemiesData[i] != _attackTarget && Vector3.Distance(_enemiesData[i].transform.position, _attackTarget.transform.position) < _tamingDistance)
             {
                 _errorScript.instance._sendError("Animal needs to be seperated from the group");
                 break;

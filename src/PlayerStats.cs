@@ -591,15 +591,15 @@ public class PlayerStats : MonoBehaviour
     /// </summary>
     public int _returnLv(int _experience)
     {
-        // Returns 99 minus the number of LvData entries at or above _experience, with 0 raised to
-        // 1. Example: with {0,100,250,450}, an amount of 120 leaves two entries at or above it,
-        // giving 97. If more than 99 entries count, the result goes below zero and is returned as
-        // is.
+        // Returns 99 minus the number of LvData entries above _experience, with 0 raised to 1, so an
+        // amount equal to a threshold already has the level that AddExperience gives it. Example:
+        // with {0,100,250,450}, an amount of 120 leaves two entries above it, giving 97. If more
+        // than 99 entries count, the result goes below zero and is returned as is.
         int _level = 99;
 
         for (int i = 0; i < LvData.Length; i++)
         {
-            if (_experience <= LvData[i])
+            if (_experience < LvData[i])
             { _level = _level - 1; }
         }
 

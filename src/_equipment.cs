@@ -83,6 +83,7 @@ public class _equipment : MonoBehaviour {
                 {
                     Player.instance._setWeaponState(_weaponslist[i]._wepState, _weaponslist[i]._cmbType);
                     gameObject.GetComponent<Player>().animator.Play("_baseIdle", 0, 1);
+                    StopCoroutine("_showWeapon");
                     StartCoroutine("_showWeapon", _weaponslist[i]._wepGO);
                     break;
                 }
@@ -112,6 +113,7 @@ public class _equipment : MonoBehaviour {
             {
                 Player.instance._setWeaponState(_weaponslist[i]._wepState, _weaponslist[i]._cmbType);
                 gameObject.GetComponent<Player>().animator.Play("_baseIdle", 0, 1);
+                StopCoroutine("_showWeapon");
                 StartCoroutine("_showWeapon", _weaponslist[i]._wepGO);
                 _setupRock(_weapon);
                 string[] _name = _weapon.Split(' ');
@@ -242,6 +244,7 @@ public class _equipment : MonoBehaviour {
                 Player.instance._setWeaponState(_weaponslist[i]._wepState, _weaponslist[i]._cmbType);
                 _gatherTool = _weaponslist[i]._wepGO;
                 gameObject.GetComponent<Player>().animator.Play("_baseIdle", 0, 1);
+                StopCoroutine("_showWeapon");
                 StartCoroutine("_showWeapon", _weaponslist[i]._wepGO);
                 _setupRock(_weapon);
                 string[] _name = _weapon.Split(' ');
@@ -278,6 +281,7 @@ public class _equipment : MonoBehaviour {
     {
         _resetWeapon();
         Player.instance._setWeaponState(0, 10);
+        StopCoroutine("_showWeapon");
         for (int i = 0; i < _weaponslist.Count; i++)
         {
             if (_weaponslist[i]._wepGO.activeInHierarchy)
@@ -285,8 +289,8 @@ public class _equipment : MonoBehaviour {
                 _weaponslist[i]._wepGO.SetActive(false);
                 break;
             }
-            gameObject.GetComponent<Player>().animator.Play("_baseIdle", 0, 1);
         }
+        gameObject.GetComponent<Player>().animator.Play("_baseIdle", 0, 1);
     }
 
     [System.Serializable]

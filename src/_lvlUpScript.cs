@@ -107,7 +107,9 @@ public class _lvlUpScript : MonoBehaviour {
 			StartCoroutine ("_oneAtATime");
 		}
 
-
+		if (_spot > 2) {
+			_spot = _spot - 1;
+		}
 	
 	}
 

@@ -50,7 +50,7 @@ public class _player : MonoBehaviour {
     
     private void Move()
     {
-        transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
+        transform.Translate(Vector3.forward * moveSpeed * PoolInput().magnitude * Time.deltaTime);
         transform.eulerAngles = new Vector3(0, Mathf.Atan2(joystick.Horizontal(), joystick.Vertical()) * 180 / 3.1415927f,0);
     }
     
