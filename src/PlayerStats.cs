@@ -306,10 +306,13 @@ public class PlayerStats : MonoBehaviour
 
         // Calls itself while the total still reaches the threshold and stops once LvData outgrows
         // it. Each nested call also runs the send block below, so a gain across several levels can
-        // send more than once.
+        // send more than once. The self-call takes a quarter of the leftover as its own share, so
+        // this call keeps the rest of its share for category 20.
         if (CurrentExperiences[Category] >= EndExp)
         {
+            float _share = _inventionExp - Experience / 4;
             AddExperience(Category);
+            _inventionExp = _share;
         }
 
         // The backend receives the running total truncated to an int.
@@ -344,7 +347,7 @@ public class PlayerStats : MonoBehaviour
     /// <summary>
     /// Same stepping as AddExperience, but the pending amount comes from _inventionExp. Its pop-up
     /// shows that amount as an int, and there is no health refill. When the total still reaches the
-    /// next threshold, it hands over to AddExperience for the same category.
+    /// next threshold, it calls itself for the same category with what is left of _inventionExp.
     /// </summary>
     public void AddInventionExperience(int Category)                        // dodaj exp do poziomu umiejętności
     {
@@ -433,10 +436,10 @@ public class PlayerStats : MonoBehaviour
         States[Category].text = CurrentExperiences[Category].ToString("0") + "  /  " + EndExp.ToString("0");
         CurrentLevelsT[Category].text = "Lv. " + CurrentLevelsI[Category];
 
-        // The continuation goes through AddExperience, which reads the shared Experience field.
+        // The continuation credits what is left of _inventionExp.
         if (CurrentExperiences[Category] >= EndExp)
         {
-            AddExperience(Category);
+            AddInventionExperience(Category);
         }
 
 
@@ -588,15 +591,15 @@ public class PlayerStats : MonoBehaviour
     /// </summary>
     public int _returnLv(int _experience)
     {
-        // Returns 99 minus the number of LvData entries at or above _experience, with 0 raised to
-        // 1. Example: with {0,100,250,450}, an amount of 120 leaves two entries at or above it,
-        // giving 97. If more than 99 entries count, the result goes below zero and is returned as
-        // is.
+        // Returns 99 minus the number of LvData entries above _experience, with 0 raised to 1, so an
+        // amount equal to a threshold already has the level that AddExperience gives it. Example:
+        // with {0,100,250,450}, an amount of 120 leaves two entries above it, giving 97. If more
+        // than 99 entries count, the result goes below zero and is returned as is.
         int _level = 99;
 
         for (int i = 0; i < LvData.Length; i++)
         {
-            if (_experience <= LvData[i])
+            if (_experience < LvData[i])
             { _level = _level - 1; }
         }
 
@@ -882,19 +885,21 @@ public class PlayerStats : MonoBehaviour
     /// Same stepping as AddExperience, but on _petScript.instance._currentLevel and _currentExp. A
     /// level-up outside start refills the pet's health, updates its stats and the panels, and
     /// copies health and experience into equipment slot 14. Every call, nested ones included, saves
-    /// the inventory at the end.
+    /// the inventory at the end. At the last level of LvData the whole amount is credited and the
+    /// level stays.
     /// </summary>
     public void AddExperiencePet()                        // dodaj exp do poziomu umiejętności
     {
 
 
-        // Needs _currentLevel of at least 1 and LvData reaching two past it.
+        // Needs _currentLevel of at least 1 and within LvData.
         EndExp = LvData[_petScript.instance._currentLevel];                 // sprawdz level exp energy np. od 100 do 200 w gore
         StartExp = LvData[_petScript.instance._currentLevel - 1];
 
         float _exp;
-        // Cap on what is credited this pass; the excess stays in Experience for the self-call.
-        float _nextLv = LvData[_petScript.instance._currentLevel + 1];
+        // Cap on what is credited this pass; the excess stays in Experience for the self-call. The
+        // last level has no cap.
+        float _nextLv = _petScript.instance._currentLevel + 1 < LvData.Length ? LvData[_petScript.instance._currentLevel + 1] : Experience;
 
         // Example: Experience 300 against a cap of 250 credits 250 and keeps 50.
         if (Experience >= _nextLv)
@@ -920,7 +925,7 @@ public class PlayerStats : MonoBehaviour
         _petScript.instance._expBarPanel.fillAmount = ExpBar / ExpReq;
 
         // One level per call; the self-call below handles the rest.
-        if (ExpBar >= ExpReq)                                                  // jak wiekszy od wymaganego exp
+        if (ExpBar >= ExpReq && _petScript.instance._currentLevel + 1 < LvData.Length)                                                  // jak wiekszy od wymaganego exp
         {
             // kolejny level
             _petScript.instance._currentLevel++;
@@ -1017,8 +1022,8 @@ public class PlayerStats : MonoBehaviour
         _petScript.instance._level.text = "Lv. " + _petScript.instance._currentLevel;
         _petScript.instance._panelLv.text = "Lv. " + _petScript.instance._currentLevel;
 
-        // Calls itself while the total still reaches the threshold.
-        if (_petScript.instance._currentExp >= EndExp)
+        // Calls itself while the total still reaches the threshold, below the last level.
+        if (_petScript.instance._currentExp >= EndExp && _petScript.instance._currentLevel + 1 < LvData.Length)
         {
             AddExperiencePet();
         }
