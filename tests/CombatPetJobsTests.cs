@@ -418,23 +418,15 @@ public class CombatPetJobsTests
         Assert.True(pet.GetComponent<_tierScript>()._Animals[1]._model[0].activeSelf);
         Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), pet.transform.localScale);
         Assert.Equal("exp : 40700  /  43500", panel._currentStateExp.text);
-    }
 
-    [Fact]
-    public void F02_CardNameHoldsTheAnimal()
-    {
         // A card named "Boar Card II" holds the boar's name: its pet comes out too.
         World.Room(Save(("Equipment", new string(';', 14) + "Boar Card,1,Boar Card II,Bonnie,250,4,3,8,4,3,3,2,60")));
         Assert.Equal("Boar", Player.instance._pet.name);
         Assert.Equal(2, Player.instance._pet.GetComponent<AI>()._lv);
-    }
 
-    [Fact]
-    public void F02_PetPastTheLastThreshold()
-    {
         // 500000 exp, past the level table's last threshold: the last level, an adult, all its exp kept.
         World.Room(PetSave(500000, 60));
-        _petScript panel = _petScript.instance;
+        panel = _petScript.instance;
         Assert.Equal(98, Player.instance._pet.GetComponent<AI>()._lv);
         Assert.Equal("Lv. 98", panel._level.text);
         Assert.Equal("Wild Boar Adult Pet", panel._status.text);

@@ -80,22 +80,12 @@ public class CraftingJobsTests
         Assert.Equal(1, Bag("Flint"));
         Event("_knappItem", 1);
         Assert.Equal(0, Bag("Flint"));
-    }
 
-    [Fact]
-    public void D01_KnappingChanceByLevel()
-    {
-        // Knapping level 2 (101 exp) adds a level's bonus, not 100: of eight flint choppers some fail.
+        // Knapping level 2 (101 exp) adds a level's bonus to the chance, not 100: of eight flint choppers some fail.
         Start(4, "Flint,8", ("_KNA", 2));
         Random.InitState(3);
-        RoomScene.Gui._openPanel(4);
-        _knapping k = _knapping.instance;
-        k._openStoneSel();
-        k._openTabSelection(k._resourcesamount[0]._resGO);
-        k._openTypeSelection();
-        k._openKnappTab(Child(Child(k._oldowan, "Flint"), "Flint Chopper"));
-        Event("_knapp", 8);   // a cycle of two strokes per stone
-
+        KnappChoppers(8);
+        Event("_knapp", 16);   // two strokes per stone
         Assert.Equal(0, Bag("Flint"));
         Assert.InRange(Bag("Flint Chopper"), 1, 7);
     }

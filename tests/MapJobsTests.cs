@@ -261,14 +261,10 @@ public class MapJobsTests
 
         board._closeLeaderboard();
         Assert.False(board.gameObject.activeSelf);
-    }
 
-    [Fact]
-    public void A10_LeaderboardTopLevel()
-    {
         // Cooking exp past the last threshold of the level table is the top level, 99.
         World.Map(Save(("_COO", 500000)));
-        _leaderboardScript board = GameObject.Find("Canvas").transform.Find("Leaderboard").GetComponent<_leaderboardScript>();
+        board = GameObject.Find("Canvas").transform.Find("Leaderboard").GetComponent<_leaderboardScript>();
         board._openLeaderboard();
         board._retrieveScore(1);
         StandInHost.RunFrames(1);

@@ -61,11 +61,7 @@ public class ProgressMarketMiscJobsTests
         Assert.Equal(62.5f, Stats.CurrentExperiences[20]);
         Assert.Equal(new[] { "20:62", "6:250" }, Sent("_addBasicExp", "_ctgNmb", "_ctgExp"));
         Assert.Equal(250, GameSparksManager.instance._ctgdata[6]._skillExp);
-    }
 
-    [Fact]
-    public void G02_BigGainKeepsItsQuarterShare()
-    {
         // 700 knapping exp climb three levels through the self-calls; category 20 still gets 700 / 4.
         World.Room();
         Stats.Experience = 700;

@@ -378,7 +378,7 @@ public class RoomItemJobsTests
     [Fact]
     public void C05_ItemTooltip()
     {
-        World.Room(SaveWith("Wolf Chest Piece I.,1;Flint,2;" + Card));
+        World.Room(SaveWith("Wolf Chest Piece I.,1;Flint,2;" + Card + ";Boar Card,1,Boar Card,Old,500000,4,3,8,4,3,3,2,50"));
         Inventory_Script bag = Open(Inventory_Script.Instance);
         InventoryManager im = InventoryManager.Instance;
 
@@ -402,25 +402,13 @@ public class RoomItemJobsTests
         _calculatePet pet = im._petToolTip.GetComponent<_calculatePet>();
         Assert.Equal("Tusk", pet._gameName.text);
         Assert.StartsWith("exp : 120  /", pet._exp.text);
-        bag.HideToolTip();
-        Assert.False(im._petToolTip.activeSelf);
-    }
-
-    [Fact]
-    public void C05_PetCardTooltipLevel()
-    {
-        // 120 exp is level 2, and the stats are those of level 2; 500000 exp, past the last threshold, is the top level.
-        World.Room(SaveWith(Card + ";Boar Card,1,Boar Card,Old,500000,4,3,8,4,3,3,2,50"));
-        Inventory_Script bag = Open(Inventory_Script.Instance);
-        _calculatePet pet = InventoryManager.Instance._petToolTip.GetComponent<_calculatePet>();
-
-        bag.ShowToolTip(BagSlot(0).gameObject);
-        Assert.Equal("Lv. 2", pet._lv.text);
+        Assert.Equal("Lv. 2", pet._lv.text);   // 120 exp is level 2, and the stats are those of level 2
         Assert.Equal("6\n5\n10\n6\n5\n5\n4", pet._statText.text);
         bag.HideToolTip();
+        Assert.False(im._petToolTip.activeSelf);
 
-        bag.ShowToolTip(BagSlot(1).gameObject);
-        Assert.True(InventoryManager.Instance._petToolTip.activeSelf);
+        bag.ShowToolTip(BagSlot(3).gameObject);  // 500000 exp, past the last threshold: the top level
+        Assert.True(im._petToolTip.activeSelf);
         Assert.Equal("Lv. 98", pet._lv.text);
         Assert.Equal("Wild Boar Adult Pet", pet._status.text);
     }
