@@ -134,6 +134,7 @@ public class Player : MonoBehaviour {
                     if (_currentUnitHealth <= _maxHp)
                     {
                         _currentUnitHealth = _currentUnitHealth + _effectsAmount;
+                        if (_currentUnitHealth > _maxHp) { _currentUnitHealth = _maxHp; }
                         _unitHealthText.text = "HP " + (_currentUnitHealth).ToString("0") + " / " + (_maxHp).ToString("0");
                         _lerpLayer.fillAmount = _unitHealthSlider.value;
                         _unitHealthSlider.value = _currentUnitHealth / _maxHp;
@@ -163,7 +164,7 @@ public class Player : MonoBehaviour {
             {
                 _lerpLayer.enabled = true;
                 _lerpLayer.fillAmount = Mathf.Lerp(_lerpLayer.fillAmount, _unitHealthSlider.value, _lerpSpeed);
-                if (_lerpLayer.fillAmount < _unitHealthSlider.value)
+                if (_lerpLayer.fillAmount < _unitHealthSlider.value + 0.001f)
                 {
                     _lerpNeeded = false;
                     _lerpLayer.enabled = false;
@@ -2603,8 +2604,9 @@ public class Player : MonoBehaviour {
 
     public IEnumerator _applyEffect(int _type)
     {
+        int _index = Coroutines.Count; // where _passEffect keeps this coroutine once started
         yield return new WaitForSeconds(0);
-        _currentstatus.Add(new _currentStatus(_routine,
+        _currentstatus.Add(new _currentStatus(Coroutines[_index],
             _harperScript.instance._effects[_type]._effectName,
             _harperScript.instance._effects[_type]._effectPriority,
             _harperScript.instance._effects[_type]._effectColor,

@@ -243,6 +243,18 @@ public class CombatPetJobsTests
         Assert.False(strength.GetComponent<Button>().enabled);
         StandInHost.RunSeconds(1.1f);
         Assert.True(strength.GetComponent<Button>().enabled);
+
+        // Strength and regeneration begun in one frame at full health, strength passed again: the player stays at its
+        // maximum, and each effect ends in its time, none left on.
+        StandInHost.RunSeconds(10f);
+        p._passEffect(1);
+        p._passEffect(4);
+        StandInHost.RunSeconds(1f);
+        p._passEffect(1);
+        StandInHost.RunSeconds(11f);
+        Assert.Equal(p._maxHp, p._currentUnitHealth);
+        Assert.Empty(p._currentstatus);
+        Assert.Equal(atk, p._atk);
     }
 
     [Fact]
