@@ -213,8 +213,8 @@ public class PlayerStats : MonoBehaviour
 
         float _exp;
         // Threshold one level ahead, used as a cap on how much of Experience is credited in this
-        // pass; anything above it stays in Experience for the nested call.
-        float _nextLv = LvData[CurrentLevelsI[Category] + 1];
+        // pass; anything above it stays in Experience for the nested call. The last level has no cap.
+        float _nextLv = CurrentLevelsI[Category] + 1 < LvData.Length ? LvData[CurrentLevelsI[Category] + 1] : Experience;
 
         // Example: Experience 120 against a cap of 250 credits all 120 and leaves 0; Experience
         // 300 credits 250 and keeps 50.
@@ -241,7 +241,7 @@ public class PlayerStats : MonoBehaviour
 
 
         // At most one level is gained per call; further levels come from the self-call below.
-        if (ExpBar >= ExpReq)                                                  // jak wiekszy od wymaganego exp
+        if (ExpBar >= ExpReq && CurrentLevelsI[Category] + 1 < LvData.Length)                                                  // jak wiekszy od wymaganego exp
         {
             // popup info
             if (!_gameStart)                   // nie dzialaj na initcie
@@ -305,10 +305,10 @@ public class PlayerStats : MonoBehaviour
         CurrentLevelsT[Category].text = "Lv. " + CurrentLevelsI[Category];                      // stany 
 
         // Calls itself while the total still reaches the threshold and stops once LvData outgrows
-        // it. Each nested call also runs the send block below, so a gain across several levels can
+        // it, or at the last level of LvData. Each nested call also runs the send block below, so a gain across several levels can
         // send more than once. The self-call takes a quarter of the leftover as its own share, so
         // this call keeps the rest of its share for category 20.
-        if (CurrentExperiences[Category] >= EndExp)
+        if (CurrentExperiences[Category] >= EndExp && CurrentLevelsI[Category] + 1 < LvData.Length)
         {
             float _share = _inventionExp - Experience / 4;
             AddExperience(Category);
@@ -366,8 +366,8 @@ public class PlayerStats : MonoBehaviour
         EndExp = LvData[CurrentLevelsI[Category]];                 // sprawdz level exp energy np. od 100 do 200 w gore
         StartExp = LvData[CurrentLevelsI[Category] - 1];
         float _exp;
-        // Cap for this pass; a larger _inventionExp keeps the excess.
-        float _nextLv = LvData[CurrentLevelsI[Category] + 1];
+        // Cap for this pass; a larger _inventionExp keeps the excess. The last level has no cap.
+        float _nextLv = CurrentLevelsI[Category] + 1 < LvData.Length ? LvData[CurrentLevelsI[Category] + 1] : _inventionExp;
 
 
         // Example: Experience 120 gave _inventionExp 30; with category 20 at level 1 and a cap of
@@ -394,7 +394,7 @@ public class PlayerStats : MonoBehaviour
 
 
         // Only one level per call here as well.
-        if (ExpBar >= ExpReq)   // jesli wiecej niż ksiązkowy
+        if (ExpBar >= ExpReq && CurrentLevelsI[Category] + 1 < LvData.Length)   // jesli wiecej niż ksiązkowy
         {
             /* wyslij wiadomosc po levelupie skilla */
             if (!_gameStart)                   // nie dzialaj na initcie
@@ -437,7 +437,7 @@ public class PlayerStats : MonoBehaviour
         CurrentLevelsT[Category].text = "Lv. " + CurrentLevelsI[Category];
 
         // The continuation credits what is left of _inventionExp.
-        if (CurrentExperiences[Category] >= EndExp)
+        if (CurrentExperiences[Category] >= EndExp && CurrentLevelsI[Category] + 1 < LvData.Length)
         {
             AddInventionExperience(Category);
         }

@@ -28,6 +28,11 @@ public class ProgressMarketMiscJobsTests
         Assert.True(Unlocked(RoomScene.Gui._knappingBtn));
         Assert.False(Unlocked(RoomScene.Gui._fishingBtn));
         Assert.False(Unlocked(RoomScene.Gui._craftingBtn));
+
+        // Knapping exp past the level table's last threshold loads as the last level, with all its exp.
+        World.Room(Save(("_KNA", 500000)));
+        Assert.Equal(98, Stats.CurrentLevelsI[6]);
+        Assert.Equal("500000  /  485100", Stats.States[6].text);
     }
 
     // The shown (active) children of an object, e.g. pooled copies under their controller.
