@@ -26,6 +26,14 @@ public class CraftingJobsTests
         Assert.True(RoomScene.Gui._buipanel[building]._intBtn.activeSelf);
     }
 
+    // Enters the fireplace of `save` with a fire of 180 s lit `secondsAgo` before now.
+    static void EnterByFire(Dictionary<string, object> save, int secondsAgo)
+    {
+        save["FIRE"] = "2/0,0,0/0/1-0-180/2";
+        save["_FIRESET"] = ServerData.Now() - secondsAgo * 1000;
+        Enter(1, save);
+    }
+
     static void Start(int building, string bag, params (string key, int level)[] levels) { Enter(building, Save(bag, levels)); }
 
     static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
@@ -135,9 +143,7 @@ public class CraftingJobsTests
     public void D03_KeepFeedClearFire()
     {
         Dictionary<string, object> save = Save("Oak Wood,5;Fire Plow,1", ("_FIR", 6));
-        save["FIRE"] = "2/0,0,0/0/1-0-180/2";
-        save["_FIRESET"] = ServerData.Now() - 170000;
-        Enter(1, save);
+        EnterByFire(save, 170);
         int exp = SkillExp(2);
         _fireplaceScript f = _fireplaceScript.instance;
         Assert.True(f._usingFire && f._fireGO.activeSelf && f._firetype[0]._typeGOVisual.activeSelf);
@@ -175,10 +181,7 @@ public class CraftingJobsTests
     [Fact]
     public void D04_Cook()
     {
-        Dictionary<string, object> save = Save("Raw Boar Meat,3;Raw Wolf Meat,1", ("_COO", 1));
-        save["FIRE"] = "2/0,0,0/0/1-0-180/2";
-        save["_FIRESET"] = ServerData.Now() - 10000;
-        Enter(1, save);
+        EnterByFire(Save("Raw Boar Meat,3;Raw Wolf Meat,1", ("_COO", 1)), 10);
         Random.InitState(1);
         _fireplaceScript f = _fireplaceScript.instance;
         f._openWindow();
@@ -201,10 +204,7 @@ public class CraftingJobsTests
         Assert.True(f._amountToCookSlider.enabled);   // done: the player stepped out
 
         // cooking level 6, five above the trout's 1: a turn less for every trout (two and a finish), not fewer and fewer
-        save = Save("Raw Trout,2", ("_COO", 6));
-        save["FIRE"] = "2/0,0,0/0/1-0-180/2";
-        save["_FIRESET"] = ServerData.Now() - 10000;
-        Enter(1, save);
+        EnterByFire(Save("Raw Trout,2", ("_COO", 6)), 10);
         f = _fireplaceScript.instance;
         f._openWindow();
         f._openCookPanel();
