@@ -29,7 +29,7 @@ public class _dmgParticlesController : MonoBehaviour {
         _pooledObjects = new List<GameObject>();
         for (int i = 0; i < _pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject, transform);
+            GameObject obj = Instantiate(_pooledObject, transform);
             obj.SetActive(false);
             _pooledObjects.Add(obj);
         }
@@ -37,7 +37,7 @@ public class _dmgParticlesController : MonoBehaviour {
         _pooledObjects_02 = new List<GameObject>();
         for (int i = 0; i < _pooledAmount_02; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject_02, transform);
+            GameObject obj = Instantiate(_pooledObject_02, transform);
             obj.SetActive(false);
             _pooledObjects_02.Add(obj);
         }

@@ -26,7 +26,7 @@ public class _dmgTextController : MonoBehaviour {
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject, transform);
+            GameObject obj = Instantiate(_pooledObject, transform);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -34,7 +34,7 @@ public class _dmgTextController : MonoBehaviour {
         pooledObjects_02 = new List<GameObject>();
         for (int i = 0; i < pooledAmount_02; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject_02, transform);
+            GameObject obj = Instantiate(_pooledObject_02, transform);
             obj.SetActive(false);
             pooledObjects_02.Add(obj);
         }
@@ -42,7 +42,7 @@ public class _dmgTextController : MonoBehaviour {
         pooledObjects_03 = new List<GameObject>();
         for (int i = 0; i < pooledAmount_03; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject_03, transform);
+            GameObject obj = Instantiate(_pooledObject_03, transform);
             obj.SetActive(false);
             pooledObjects_03.Add(obj);
         }
@@ -50,7 +50,7 @@ public class _dmgTextController : MonoBehaviour {
         pooledObjects_04 = new List<GameObject>();
         for (int i = 0; i < pooledAmount_04; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject_04, transform);
+            GameObject obj = Instantiate(_pooledObject_04, transform);
             obj.SetActive(false);
             pooledObjects_04.Add(obj);
         }

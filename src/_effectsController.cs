@@ -18,7 +18,7 @@ public class _effectsController : MonoBehaviour {
 
         for (int i = 0; i < _pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject, _effectsPanel.transform);
+            GameObject obj = Instantiate(_pooledObject, _effectsPanel.transform);
             obj.SetActive(false);
             _pooledObjects.Add(obj);
         }

@@ -25,7 +25,7 @@ public class _hostileCursorScript : MonoBehaviour
         _pooledObjectsLEFT = new List<GameObject>();
         for (int i = 0; i < _pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObjectLEFT, _leftPanel.transform);
+            GameObject obj = Instantiate(_pooledObjectLEFT, _leftPanel.transform);
             obj.SetActive(false);
             _pooledObjectsLEFT.Add(obj);
         }
@@ -33,7 +33,7 @@ public class _hostileCursorScript : MonoBehaviour
         _pooledObjectsRIGHT = new List<GameObject>();
         for (int i = 0; i < _pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObjectRIGHT, _rightPanel.transform);
+            GameObject obj = Instantiate(_pooledObjectRIGHT, _rightPanel.transform);
             obj.SetActive(false);
             _pooledObjectsRIGHT.Add(obj);
         }

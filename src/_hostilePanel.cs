@@ -27,8 +27,7 @@ public class _hostilePanel : MonoBehaviour
 
     public GameObject GetPooledObject()
     {
-        GameObject obj = (GameObject)Instantiate(_pooledObject, this.transform);
-        return obj;
+        return Instantiate(_pooledObject, this.transform);
     }
 
     public void _linkAI()
