@@ -701,8 +701,7 @@ public class AI : MonoBehaviour
     //======================================================================
     public void _changeMovSpeed(float _change)
     {
-        float _speedSaved = _navAgent.speed;
-        _navAgent.speed = _speedSaved + _change;
+        _navAgent.speed += _change;
     }
 
 
@@ -1456,8 +1455,6 @@ public class AI : MonoBehaviour
 
     public void _eat(float _hp,string _itemName)
     {
-        float _saveHP = _hp;
-
         for (int i = 0; i < Inventory_Script.Instance.inventorySlots.Length; i++)
         {
             if (!Inventory_Script.Instance.inventorySlots[i].IsEmpty)
@@ -1473,7 +1470,7 @@ public class AI : MonoBehaviour
 
             }
         }
-        IncreaseHealth((int)_saveHP);
+        IncreaseHealth((int)_hp);
         Inventory_Script.Instance.SaveInventory();
     }
 

@@ -14,8 +14,7 @@ public class _inactiveScript : MonoBehaviour
         {
             _deathTime = Mathf.Max(0, _deathTime - Time.deltaTime);
             TimeSpan time = TimeSpan.FromSeconds(_deathTime);
-            string _finaltime = string.Format("{0}:{1}:{2}", (int)time.TotalHours, time.Minutes, time.Seconds);
-            _timeText.text = _finaltime.ToString();
+            _timeText.text = string.Format("{0}:{1}:{2}", (int)time.TotalHours, time.Minutes, time.Seconds);
             if (_deathTime == 0)
             {
                 _usingDeath = false;

@@ -167,8 +167,7 @@ public class _naomiScript : MonoBehaviour
 
 		_currentUnitHealth -= dmg;
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = _unitMaxHealth;
-		_unitHealthSlider.value = (_currentUnitHealth / health);
+		_unitHealthSlider.value = (_currentUnitHealth / _unitMaxHealth);
 
 		_lerpNeeded = true;
 	}
@@ -183,8 +182,7 @@ public class _naomiScript : MonoBehaviour
 		}
 
 		_unitHealthText.text = "HP " + _currentUnitHealth.ToString ("0") + " / " + _unitMaxHealth.ToString ("0");
-		var health = _unitMaxHealth;
-		_unitHealthSlider.value = (_currentUnitHealth / health);
+		_unitHealthSlider.value = (_currentUnitHealth / _unitMaxHealth);
 		_lerpNeeded = true;
 	}
 

@@ -660,9 +660,7 @@ public class _rex : MonoBehaviour
 
     public void _changeMovSpeed(float _change)
     {
-        float _temp = _navAgent.speed;
-
-        _navAgent.speed = _temp + _change;
+        _navAgent.speed += _change;
     }
 
     public void _calculateStats()
