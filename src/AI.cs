@@ -526,19 +526,19 @@ public class AI : MonoBehaviour
                     _attackTarget.GetComponent<_rex>().DecreaseHealth(damage1, 20);
                     _dmgTextController.instance._dmgToEnemyCrit(damage1, _attackTarget.transform);
 
-                    int _dmg01 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg02 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg03 = UnityEngine.Random.Range(1, 1000);
+                    int _effect0Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect2Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect3Roll = UnityEngine.Random.Range(1, 1000);
 
-                    if (_dmg01 < 50)
+                    if (_effect0Roll < 50)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(0);
                     }
-                    if (_dmg02 < 10)
+                    if (_effect2Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(2);
                     }
-                    if (_dmg03 < 10)
+                    if (_effect3Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(3);
                     }
@@ -556,19 +556,19 @@ public class AI : MonoBehaviour
                     }
                     _attackTarget.GetComponent<_rex>().DecreaseHealth(damage2, 20);
                     _dmgTextController.instance._dmgToEnemyCrit(damage2, _attackTarget.transform);
-                    int _dmg04 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg05 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg06 = UnityEngine.Random.Range(1, 1000);
+                    int _effect0Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect2Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect3Roll = UnityEngine.Random.Range(1, 1000);
 
-                    if (_dmg04 < 50)
+                    if (_effect0Roll < 50)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(0);
                     }
-                    if (_dmg05 < 10)
+                    if (_effect2Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(2);
                     }
-                    if (_dmg06 < 10)
+                    if (_effect3Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(3);
                     }
@@ -594,19 +594,19 @@ public class AI : MonoBehaviour
                     _attackTarget.GetComponent<_rex>().DecreaseHealth(damage2, 20);
                     _dmgTextController.instance._dmgToEnemy(damage2, _attackTarget.transform);
 
-                    int _dmg01 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg02 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg03 = UnityEngine.Random.Range(1, 1000);
+                    int _effect0Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect2Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect3Roll = UnityEngine.Random.Range(1, 1000);
 
-                    if (_dmg01 < 50)
+                    if (_effect0Roll < 50)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(0);
                     }
-                    if (_dmg02 < 10)
+                    if (_effect2Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(2);
                     }
-                    if (_dmg03 < 10)
+                    if (_effect3Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(3);
                     }
@@ -625,19 +625,19 @@ public class AI : MonoBehaviour
                     }
                     _attackTarget.GetComponent<_rex>().DecreaseHealth(damage2, 20);
                     _dmgTextController.instance._dmgToEnemy(damage2, _attackTarget.transform);
-                    int _dmg04 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg05 = UnityEngine.Random.Range(1, 1000);
-                    int _dmg06 = UnityEngine.Random.Range(1, 1000);
+                    int _effect0Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect2Roll = UnityEngine.Random.Range(1, 1000);
+                    int _effect3Roll = UnityEngine.Random.Range(1, 1000);
 
-                    if (_dmg04 < 50)
+                    if (_effect0Roll < 50)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(0);
                     }
-                    if (_dmg05 < 10)
+                    if (_effect2Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(2);
                     }
-                    if (_dmg06 < 10)
+                    if (_effect3Roll < 10)
                     {
                         _attackTarget.GetComponent<_rex>()._passEffect(3);
                     }

@@ -494,16 +494,16 @@ public class _rex : MonoBehaviour
                     _dmgTextController.instance._dmgToAllyCrit(Dmg, _rexTarget.transform);
                     _dmgParticlesController.instance.Hit_02(_rexTarget.transform.position);
 
-                    int _wpnCheck02 = Random.Range(1, 1000);
+                    int _effect0Roll = Random.Range(1, 1000);
 
-                    int _tempEffect_aux = Random.Range(1, 1000);
-                    int _crturedEffect_aux = Random.Range(1, 1000);
+                    int _effect2Roll = Random.Range(1, 1000);
+                    int _effect3Roll = Random.Range(1, 1000);
 
-                    if (_wpnCheck02 < 50) _rexTarget.GetComponent<Player>()._passEffect(0);
+                    if (_effect0Roll < 50) _rexTarget.GetComponent<Player>()._passEffect(0);
 
-                    if (_tempEffect_aux < 10) _rexTarget.GetComponent<Player>()._passEffect(2);
+                    if (_effect2Roll < 10) _rexTarget.GetComponent<Player>()._passEffect(2);
 
-                    if (_crturedEffect_aux < 10) _rexTarget.GetComponent<Player>()._passEffect(3);
+                    if (_effect3Roll < 10) _rexTarget.GetComponent<Player>()._passEffect(3);
 
                 }
                 else
@@ -520,16 +520,16 @@ public class _rex : MonoBehaviour
                     _dmgTextController.instance._dmgToAlly(Dmg, _rexTarget.transform);
                     _dmgParticlesController.instance.Hit(_rexTarget.transform.position);
 
-                    int _wpnCheck02 = Random.Range(1, 1000);
+                    int _effect0Roll = Random.Range(1, 1000);
 
-                    int _tempEffect_aux = Random.Range(1, 1000);
-                    int _crturedEffect_aux = Random.Range(1, 1000);
+                    int _effect2Roll = Random.Range(1, 1000);
+                    int _effect3Roll = Random.Range(1, 1000);
 
-                    if (_wpnCheck02 < 50) _rexTarget.GetComponent<Player>()._passEffect(0);
+                    if (_effect0Roll < 50) _rexTarget.GetComponent<Player>()._passEffect(0);
 
-                    if (_tempEffect_aux < 10) _rexTarget.GetComponent<Player>()._passEffect(2);
+                    if (_effect2Roll < 10) _rexTarget.GetComponent<Player>()._passEffect(2);
 
-                    if (_crturedEffect_aux < 10) _rexTarget.GetComponent<Player>()._passEffect(3);
+                    if (_effect3Roll < 10) _rexTarget.GetComponent<Player>()._passEffect(3);
                 }
             }
         }
@@ -582,16 +582,16 @@ public class _rex : MonoBehaviour
                     _dmgTextController.instance._dmgToAllyCrit(Dmg, _rexTarget.transform);
                     _dmgParticlesController.instance.Hit_02(_rexTarget.transform.position);
 
-                    int _wpnCheck02 = Random.Range(1, 1000);
+                    int _effect0Roll = Random.Range(1, 1000);
 
-                    int _tempEffect_aux = Random.Range(1, 1000);
-                    int _crturedEffect_aux = Random.Range(1, 1000);
+                    int _effect2Roll = Random.Range(1, 1000);
+                    int _effect3Roll = Random.Range(1, 1000);
 
-                    if (_wpnCheck02 < 50) _rexTarget.GetComponent<AI>()._passEffect(0);
+                    if (_effect0Roll < 50) _rexTarget.GetComponent<AI>()._passEffect(0);
 
-                    if (_tempEffect_aux < 10) _rexTarget.GetComponent<AI>()._passEffect(2);
+                    if (_effect2Roll < 10) _rexTarget.GetComponent<AI>()._passEffect(2);
 
-                    if (_crturedEffect_aux < 10) _rexTarget.GetComponent<AI>()._passEffect(3);
+                    if (_effect3Roll < 10) _rexTarget.GetComponent<AI>()._passEffect(3);
                 }
                 else
                 {
@@ -613,16 +613,16 @@ public class _rex : MonoBehaviour
                     _dmgTextController.instance._dmgToAlly(Dmg, _rexTarget.transform);
                     _dmgParticlesController.instance.Hit(_rexTarget.transform.position);
 
-                    int _wpnCheck02 = Random.Range(1, 1000);
+                    int _effect0Roll = Random.Range(1, 1000);
 
-                    int _tempEffect_aux = Random.Range(1, 1000);
-                    int _crturedEffect_aux = Random.Range(1, 1000);
+                    int _effect2Roll = Random.Range(1, 1000);
+                    int _effect3Roll = Random.Range(1, 1000);
 
-                    if (_wpnCheck02 < 50) _rexTarget.GetComponent<AI>()._passEffect(0);
+                    if (_effect0Roll < 50) _rexTarget.GetComponent<AI>()._passEffect(0);
 
-                    if (_tempEffect_aux < 10) _rexTarget.GetComponent<AI>()._passEffect(2);
+                    if (_effect2Roll < 10) _rexTarget.GetComponent<AI>()._passEffect(2);
 
-                    if (_crturedEffect_aux < 10) _rexTarget.GetComponent<AI>()._passEffect(3);
+                    if (_effect3Roll < 10) _rexTarget.GetComponent<AI>()._passEffect(3);
                 }
             }
         }
