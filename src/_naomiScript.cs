@@ -239,9 +239,9 @@ public class _naomiScript : MonoBehaviour
 
 		if (_conditionActive) {
 			_stopCondition (_stringcondition);
-			Coroutine _stopcoroutine = StartCoroutine (_applyEffect (_type));
-			Coroutines.Add (_stopcoroutine);
-			_routine = _stopcoroutine;
+			Coroutine _startcoroutine = StartCoroutine (_applyEffect (_type));
+			Coroutines.Add (_startcoroutine);
+			_routine = _startcoroutine;
 		} else {
 			Coroutine _startcoroutine = StartCoroutine (_applyEffect (_type));
 			Coroutines.Add (_startcoroutine);

@@ -941,11 +941,11 @@ public class _rex : MonoBehaviour
     {
         bool _enabled = false;
 
-        string _compare01 = _harperScript.instance._effects[_type]._effectName;
+        string _effectName = _harperScript.instance._effects[_type]._effectName;
 
         for (int j = 0; j < _currentstatus.Count; j++)
         {
-            if (_currentstatus[j].Effect.Contains(_compare01))
+            if (_currentstatus[j].Effect.Contains(_effectName))
             {
                 _enabled = true;
                 break;
@@ -954,7 +954,7 @@ public class _rex : MonoBehaviour
 
         if (_enabled)
         {
-            _stopCondition(_compare01);
+            _stopCondition(_effectName);
             Coroutine _rutina = StartCoroutine(_applyEffect(_type));
             Coroutines.Add(_rutina);
             _routine = _rutina;
