@@ -468,10 +468,8 @@ public class Inventory : MonoBehaviour
 
 
         //dump items on the mouse over floor
-        Slot temp2 = clicked.GetComponent<Slot>(); //this is a redundant use could just say clicked.
-        if (mouseInside == false && temp2.IsEmpty == false && InventoryManager.Instance.From != null)
+        if (mouseInside == false && clicked.GetComponent<Slot>().IsEmpty == false && InventoryManager.Instance.From != null)
         {
-            temp2 = InventoryManager.Instance.From;
             InventoryManager.Instance.From.GetComponent<Image>().color = Color.white;
 
             for (int j = 0; j < InventoryManager.Instance.From.Items.Count; j++)
@@ -680,8 +678,7 @@ public class Inventory : MonoBehaviour
             }
             if (temp.CurrentItem.Item.ItemName == "Wood")
             {
-                int compare = temp.Items.Count;
-                w = w + compare;
+                w = w + temp.Items.Count;
             }
         }
 
@@ -700,8 +697,7 @@ public class Inventory : MonoBehaviour
             }
             if (temp.CurrentItem.Item.ItemName == "Stone")
             {
-                int compare = temp.Items.Count;
-                s = s + compare;
+                s = s + temp.Items.Count;
             }
         }
 
@@ -921,8 +917,7 @@ public class Inventory : MonoBehaviour
 
             if (temp.IsEmpty)
             {
-                int compare = 1;
-                k = k + compare;
+                k = k + 1;
             }
         }
 
@@ -979,16 +974,12 @@ public class Inventory : MonoBehaviour
                 //if mouse is inside but market tabs open, sell the item only if its meant to be sold and not equipment
                 if (mouseInside == true && _marketTest.instance.GetComponent<_marketInv>().canvasGroup.alpha != 0 && _marketTest.instance.GetComponent<_marketInv>()._mouseMarketTest == true)
                 {
-                    Slot temp2 = clicked.GetComponent<Slot>(); //this is redundant
-                    temp2 = InventoryManager.Instance.From;
                     if (InventoryManager.Instance.From == null) { return; }
                     if (InventoryManager.Instance.From.GetComponent<Image>() == null) { return; }
 
                     InventoryManager.Instance.From.GetComponent<Image>().color = Color.white;
-                    int count = 1;
-                    count = InventoryManager.Instance.From.Items.Count;
-                    String _sellName = "Maple Wood";
-                    _sellName = InventoryManager.Instance.From.CurrentItem.Item.ItemName;
+                    int count = InventoryManager.Instance.From.Items.Count;
+                    String _sellName = InventoryManager.Instance.From.CurrentItem.Item.ItemName;
                     Sprite _sellImage = InventoryManager.Instance.From.CurrentItem.spriteNeutral;
 
                     if (_sellName.Contains("Card") || _sellName.Contains("Chopper") || _sellName.Contains("I.") ||
