@@ -28,7 +28,7 @@ public class _actionsScript : MonoBehaviour {
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(_pooledObject, transform);
+            GameObject obj = Instantiate(_pooledObject, transform);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
