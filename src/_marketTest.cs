@@ -627,8 +627,6 @@ public class _marketTest : MonoBehaviour
 
 		string _name = _self.name;
 
-		string _current = _name;
-
 
 
 
@@ -650,7 +648,7 @@ public class _marketTest : MonoBehaviour
 
 
 
-				_setBuyItem(_current, _minValue, _maxValue, _itemQty, _self.GetComponent<Image>().sprite);
+				_setBuyItem(_name, _minValue, _maxValue, _itemQty, _self.GetComponent<Image>().sprite);
 
 			}
 			else
