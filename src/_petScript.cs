@@ -112,7 +112,7 @@ public class _petScript : MonoBehaviour
             {
                 if (cardName.Contains(_spawningScript.instance._animals[i]._Name))
                 {
-                    float _dirNmb = UnityEngine.Random.Range(0f, 6.2831855f);
+                    float _dirNmb = UnityEngine.Random.Range(0f, 2.0f * Mathf.PI);
 
                     Vector3 _dirVct = new Vector3(Mathf.Sin(_dirNmb), 0f, Mathf.Cos(_dirNmb));
                     _dirVct *= 2;

@@ -51,7 +51,7 @@ public class _player : MonoBehaviour {
     private void Move()
     {
         transform.Translate(Vector3.forward * moveSpeed * PoolInput().magnitude * Time.deltaTime);
-        transform.eulerAngles = new Vector3(0, Mathf.Atan2(joystick.Horizontal(), joystick.Vertical()) * 180 / 3.1415927f,0);
+        transform.eulerAngles = new Vector3(0, Mathf.Atan2(joystick.Horizontal(), joystick.Vertical()) * 180 / Mathf.PI,0);
     }
     
     public void _startCast()

@@ -36,7 +36,7 @@ public class trevor : MonoBehaviour
             transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
            
 
-            transform.eulerAngles = new Vector3(0, Mathf.Atan2(joystick.Horizontal(), joystick.Vertical()) * 180 / 3.1415927f, 0);
+            transform.eulerAngles = new Vector3(0, Mathf.Atan2(joystick.Horizontal(), joystick.Vertical()) * 180 / Mathf.PI, 0);
         }
         else
         {
