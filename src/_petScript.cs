@@ -118,7 +118,7 @@ public class _petScript : MonoBehaviour
                     _dirVct *= 2;
 
                     Vector3 _posVct = new Vector3(Player.instance.transform.position.x, 0.31f, Player.instance.transform.position.z);
-                    GameObject _GO = (GameObject)Instantiate(_spawningScript.instance._animals[i]._animalGO, _posVct - _dirVct, Quaternion.identity);
+                    GameObject _GO = Instantiate(_spawningScript.instance._animals[i]._animalGO, _posVct - _dirVct, Quaternion.identity);
                     _GO.name = _GO.name.Replace("(Clone)", string.Empty);
 
                     _GO.AddComponent<AI>();
