@@ -1391,13 +1391,7 @@ public class Player : MonoBehaviour {
 
     public void CalculateExp()
     {
-        int sentExep = _baseExperience;
-        int testI = 0;
-
-        int newExp;
-        newExp = sentExep + testI;
-
-        thePlayerStats.Experience = newExp;
+        thePlayerStats.Experience = _baseExperience;
         thePlayerStats.AddExperience(_categoryType);
     }
 
@@ -1490,8 +1484,7 @@ public class Player : MonoBehaviour {
         int rndHit = UnityEngine.Random.Range(0, 100);
         if (rndHit <= affinityTest)
         {
-            int rndCrit = 0;
-            rndCrit = UnityEngine.Random.Range(0, 100);
+            int rndCrit = UnityEngine.Random.Range(0, 100);
             if(rndCrit <= _critRate)
             {
                 int dmgR = UnityEngine.Random.Range((_critDmg * _atk) - _dmgVar, (_critDmg * _atk) + _dmgVar);
