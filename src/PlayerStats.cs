@@ -316,8 +316,7 @@ public class PlayerStats : MonoBehaviour
         }
 
         // The backend receives the running total truncated to an int.
-        float _expN = CurrentExperiences[Category];
-        int _exp_t = (int)_expN;
+        int _exp_t = (int)CurrentExperiences[Category];
 
         // Categories 10 to 17 stop here, with no category 20 share and no backend send.
         if (Category == 10 || Category == 11 || Category == 12 || Category == 13 || Category == 14 || Category == 15 || Category == 16 || Category == 17)
@@ -444,8 +443,7 @@ public class PlayerStats : MonoBehaviour
 
 
         // Truncated to an int for the send.
-        float _expN = CurrentExperiences[Category];
-        int _exp_t = (int)_expN;
+        int _exp_t = (int)CurrentExperiences[Category];
 
         // With category 20 this never returns early; only direct callers that pass 10 to 17 skip
         // the send.
