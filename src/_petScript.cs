@@ -252,8 +252,7 @@ public class _petScript : MonoBehaviour
 
         _maxHp = (int)(_statFormula.instance._maxHpAtt * _vit + _statFormula.instance._maxHpLv * lv);
 
-        string _checkStats = string.Empty;
-        _checkStats = _str + "\n" +
+        string _checkStats = _str + "\n" +
                       _qui + "\n" +
                       _vit + "\n" +
                       _tou + "\n" +
