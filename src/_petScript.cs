@@ -112,13 +112,13 @@ public class _petScript : MonoBehaviour
             {
                 if (cardName.Contains(_spawningScript.instance._animals[i]._Name))
                 {
-                    float _dirNmb = UnityEngine.Random.Range(0f, 6.2831855f);
+                    float _dirNmb = UnityEngine.Random.Range(0f, 2.0f * Mathf.PI);
 
                     Vector3 _dirVct = new Vector3(Mathf.Sin(_dirNmb), 0f, Mathf.Cos(_dirNmb));
                     _dirVct *= 2;
 
                     Vector3 _posVct = new Vector3(Player.instance.transform.position.x, 0.31f, Player.instance.transform.position.z);
-                    GameObject _GO = (GameObject)Instantiate(_spawningScript.instance._animals[i]._animalGO, _posVct - _dirVct, Quaternion.identity);
+                    GameObject _GO = Instantiate(_spawningScript.instance._animals[i]._animalGO, _posVct - _dirVct, Quaternion.identity);
                     _GO.name = _GO.name.Replace("(Clone)", string.Empty);
 
                     _GO.AddComponent<AI>();
@@ -252,8 +252,7 @@ public class _petScript : MonoBehaviour
 
         _maxHp = (int)(_statFormula.instance._maxHpAtt * _vit + _statFormula.instance._maxHpLv * lv);
 
-        string _checkStats = string.Empty;
-        _checkStats = _str + "\n" +
+        string _checkStats = _str + "\n" +
                       _qui + "\n" +
                       _vit + "\n" +
                       _tou + "\n" +
