@@ -406,7 +406,7 @@ public class FarmingScript : MonoBehaviour {
 		// destroyed, then the inventory is saved and a popup shown.
 		for (int a = 0; a < 10; a++) 
 		{
-			GameObject obj = Instantiate (InventoryManager.Instance.itemObject) as GameObject;
+			GameObject obj = Instantiate (InventoryManager.Instance.itemObject);
 			obj.AddComponent<ItemScript> ();
 			ItemScript Item = obj.GetComponent<ItemScript> ();
 			Item.Item = InventoryManager.Instance.ItemContainer.Resources.Find (x => x.ItemName == _productGoal);

@@ -513,7 +513,7 @@ public class _fireplaceScript : MonoBehaviour {
 			}
 		}
 		_itemsPopUpController.instance.SetPopUpItemBasic(_cooked,0);
-		GameObject go = Instantiate(InventoryManager.Instance.itemObject) as GameObject;
+		GameObject go = Instantiate(InventoryManager.Instance.itemObject);
         go.AddComponent<ItemScript>();
         ItemScript script = go.GetComponent<ItemScript>();
         script.Item = InventoryManager.Instance.ItemContainer.Resources.Find(x => x.ItemName == _cooked );
@@ -547,8 +547,8 @@ public class _fireplaceScript : MonoBehaviour {
 		for(int i = 0;i < _materialsList.instance._fooddata.Count;i++){
 			if(_selFoodTypeName.Contains(_materialsList.instance._fooddata[i]._foodName)){
 				_foodCookChance = (int)_materialsList.instance._fooddata[i]._cookingChance;
-				_cookExp = (int)_materialsList.instance._fooddata[i]._cookExp;
-				_cookCycles = (int)_materialsList.instance._fooddata[i]._cookCycles;
+				_cookExp = _materialsList.instance._fooddata[i]._cookExp;
+				_cookCycles = _materialsList.instance._fooddata[i]._cookCycles;
 				_reqCookLv = _materialsList.instance._fooddata[i]._reqLvCook;
 				_cookCycles = _cookCycles * _cookCycleCoeff;
 				_cookCyclesSize = _cookCycles;

@@ -134,7 +134,7 @@ public class _housePanel : MonoBehaviour {
 		}
 
 		for (int i = 0; i < Inventory_Script.Instance.inventorySlots.Length; i++) {
-			Slot _slot = ((Component)Inventory_Script.Instance.inventorySlots[i]).GetComponent<Slot>();
+			Slot _slot = Inventory_Script.Instance.inventorySlots[i].GetComponent<Slot>();
 
 			if (_slot.IsEmpty) {
 
@@ -365,8 +365,8 @@ public class _housePanel : MonoBehaviour {
 				return;
 			} 
 			bool _hashook = false;
-			for (int i = 0; i < ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
-				Slot _slot = ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots[i];
+			for (int i = 0; i < DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
+				Slot _slot = DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots[i];
 				if (_slot.IsEmpty) {
 					
 				} else {
@@ -431,8 +431,8 @@ public class _housePanel : MonoBehaviour {
 				return;
 			} 
 			bool _hashook = false;
-			for (int i = 0; i < ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
-				Slot _slot = ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots[i];
+			for (int i = 0; i < DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
+				Slot _slot = DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots[i];
 				if (_slot.IsEmpty) {
 					
 				} else {
@@ -479,8 +479,8 @@ public class _housePanel : MonoBehaviour {
 			string _stylename = words[3];
 
 			//removes the wood and the head
-			for (int i = 0; i < ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
-				Slot _slot = ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots[i];
+			for (int i = 0; i < DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
+				Slot _slot = DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots[i];
 				if (_slot.IsEmpty) {
 
 				} else {
@@ -490,8 +490,8 @@ public class _housePanel : MonoBehaviour {
 					}
 				}
 			}
-			for (int i = 0; i < ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
-				Slot _slot = ((Component)DeluxeInventory).GetComponent<Inventory_Script>().inventorySlots[i];
+			for (int i = 0; i < DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots.Length; i++) {
+				Slot _slot = DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots[i];
 				if (_slot.IsEmpty) {
 
 				} else {

@@ -595,7 +595,7 @@ public class _knapping : MonoBehaviour
 			}
 		}
 		
-		float _expGivenByMaterial = (float)_levelObtained / (float)_materialsList.instance._rockdata[0]._rockKnappExpGain * (float)_rockBaseExpGet * (float)_materialsList.instance._knappExpCOEFF;
+		float _expGivenByMaterial = (float)_levelObtained / _materialsList.instance._rockdata[0]._rockKnappExpGain * _rockBaseExpGet * _materialsList.instance._knappExpCOEFF;
 		_experienceKnapp = (int)_expGivenByMaterial;
 		_rockChance = _rockChance + _bonusKnappChance;
 		_reqKnappLv = _reqLvItm + _reqLvMat;

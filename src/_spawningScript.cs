@@ -185,7 +185,7 @@ public class _spawningScript : MonoBehaviour
                     return;
 
                 position = new Vector3(x, y, z);
-                GameObject _object = Instantiate(objecttospawn, position, Quaternion.identity) as GameObject;
+                GameObject _object = Instantiate(objecttospawn, position, Quaternion.identity);
 
                 string[] lvstring = _iconlv.Split('-');
                 int len = lvstring.Length;
@@ -342,7 +342,7 @@ public class _spawningScript : MonoBehaviour
         }
 
         float _py = _obj.transform.position.y;
-        GameObject _gamObj = Instantiate(_obj, new Vector3(_px, _py, _pz), Quaternion.identity) as GameObject;
+        GameObject _gamObj = Instantiate(_obj, new Vector3(_px, _py, _pz), Quaternion.identity);
         int _ro = UnityEngine.Random.Range(0, 360);
         _gamObj.GetComponent<ObjectScript>()._randomRotation = _ro;
         _gamObj.GetComponent<ObjectScript>()._rotateObject();
@@ -367,7 +367,7 @@ public class _spawningScript : MonoBehaviour
                 Vector3 _offsetvalue = new Vector3((float)Math.Sin(_spawnx), 0f, (float)Math.Cos(_spawnx)) * 2;
 
                 Vector3 _rexPos = new Vector3(_gamObj.transform.position.x, _obj.transform.position.y, _gamObj.transform.position.z);
-                GameObject _gamObj2 = Instantiate(_obj, (_rexPos - (_offsetvalue)), Quaternion.identity) as GameObject;
+                GameObject _gamObj2 = Instantiate(_obj, (_rexPos - (_offsetvalue)), Quaternion.identity);
 
                 int _rot = UnityEngine.Random.Range(0, 360);
                 _gamObj2.GetComponent<ObjectScript>()._randomRotation = _rot;

@@ -228,7 +228,7 @@ public class _tanningScript : MonoBehaviour {
 		}
 
 
-		GameObject itemObject = (GameObject)Instantiate(InventoryManager.Instance.itemObject);
+		GameObject itemObject = Instantiate(InventoryManager.Instance.itemObject);
 		itemObject.AddComponent<ItemScript>();
 		ItemScript script = itemObject.GetComponent<ItemScript>();
 		script.Item = InventoryManager.Instance.ItemContainer.Equipment.Find(x => x.ItemName == _craftedItem);
