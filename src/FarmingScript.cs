@@ -514,8 +514,7 @@ public class FarmingScript : MonoBehaviour {
 						_seedsamount[_seedsType].plantLV2.SetActive(true);
 					}
 					_growingPanel.SetActive (true);
-					int _timeWithoutStraining = _durationTime - _timeDifferenceInSeconds;
-					_growingTime = _timeWithoutStraining;
+					_growingTime = _durationTime - _timeDifferenceInSeconds;
 					_infoText.text = "planted and slowly growing";
 					System.TimeSpan _gt = System.TimeSpan.FromSeconds (_growingTime);
 					string _timePlants = string.Format ("{0}:{1}:{2}", (int) _gt.TotalHours, _gt.Minutes, _gt.Seconds);

@@ -44,7 +44,6 @@ public class Gradient : BaseMeshEffect
         }
         UIVertex uiVertex = vertexList[0];
         float bottomY = uiVertex.position.y;
-        uiVertex = vertexList[0];
         float topY = uiVertex.position.y;
         // Both bounds start at the first vertex, so topY never drops below bottomY and one else-if
         // is enough.

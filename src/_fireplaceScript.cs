@@ -1080,8 +1080,7 @@ public class _fireplaceScript : MonoBehaviour {
 				_addFireText.text = "I will need to clear the ash.";
 				_addWoodBtn.SetActive(false);
 				_ashGO.SetActive(true);
-				var duration = String.Empty;
-				_fireDurTime.text = duration.ToString();
+				_fireDurTime.text = String.Empty;
 				_cookButton.GetComponent<Button>().enabled = false;
 				_cookButton.GetComponent<Image>().color = Color.gray;
 				_usingFire = false;

@@ -604,8 +604,7 @@ public class _housePanel : MonoBehaviour {
 		_craftedItem = "Einkorn Wheat Flour";
 
 		//check if crafting grinding stone
-		bool _grind = false;
-		_grind = Inventory_Script.Instance._grindringStone();
+		bool _grind = Inventory_Script.Instance._grindringStone();
 
 		if (!_grind) {
 			_errorScript.instance._sendError("Requires grinding stone set");
@@ -632,8 +631,7 @@ public class _housePanel : MonoBehaviour {
 		_craftedItem = "Barley Flour";
 
 		//check if crafting grinding stone
-		bool _grind = false;
-		_grind = Inventory_Script.Instance._grindringStone();
+		bool _grind = Inventory_Script.Instance._grindringStone();
 
 		if (!_grind) {
 			_errorScript.instance._sendError("Requires grinding stone set");

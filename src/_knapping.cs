@@ -171,8 +171,7 @@ public class _knapping : MonoBehaviour
 
 		_self_01.SetActive (true);
 
-		Transform _childedAct2 = _self_01.transform.GetChild (0);
-		_childedAct2.gameObject.SetActive (true);
+		_self_01.transform.GetChild (0).gameObject.SetActive (true);
 	}
 
 	public void _markSelButton (GameObject _selfBtn)
