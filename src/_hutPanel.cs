@@ -634,11 +634,11 @@ public class _hutPanel : MonoBehaviour
         {
             string _selectedWood = _self.name;
             string _woodType = _selectedWood.Replace(" Wood", string.Empty);
-            string[] firstToLastName = _selectedHead.Split(' ');
-            string _spearty = firstToLastName[0];
-            string _barrel = firstToLastName[1];
-            string _otherSpearty = firstToLastName[2];
-            string _staty = firstToLastName[3];
+            string[] _headSplit = _selectedHead.Split(' ');
+            string _material = _headSplit[0];
+            string _toolType = _headSplit[1];
+            string _type = _headSplit[2];
+            string _tier = _headSplit[3];
 
             for (int i = 0; i < DeluxeInventory.GetComponent<Inventory_Script>().inventorySlots.Length; i++)
             {
@@ -665,7 +665,7 @@ public class _hutPanel : MonoBehaviour
                 }
             }
 
-            string _tool = _spearty + " " + _woodType + " " + _barrel + " " + _staty;
+            string _tool = _material + " " + _woodType + " " + _toolType + " " + _tier;
 
             if (_selectedHead.Contains("Mallet") || _selectedHead.Contains("Spear") || _selectedHead.Contains("Club") || _selectedHead.Contains("Knife"))
             {

@@ -566,7 +566,7 @@ public class _knapping : MonoBehaviour
 	public void _preCalReqLv ()
 	{
 		float _rockBaseExpGet = 0;
-		int _levelObtained = 0;
+		int _productExpGet = 0;
 		_rockChance = 0;
 		int _reqLvItm = 0;
 		int _reqLvMat = 0;
@@ -575,7 +575,7 @@ public class _knapping : MonoBehaviour
 		for (int i = 0; i < _materialsList.instance._knappingproduct.Count; i++) {
 			if (_materialsList.instance._knappingproduct [i]._productName.Contains (_rockForm)) {
 				_reqLvItm = _materialsList.instance._knappingproduct [i]._reqLvKnapp;
-				_levelObtained = (int)_materialsList.instance._knappingproduct [i]._knappExpGain;
+				_productExpGet = (int)_materialsList.instance._knappingproduct [i]._knappExpGain;
 				_bonusKnappChance = (int)_materialsList.instance._knappingproduct [i]._KnappChance;
 				break;
 			}
@@ -594,7 +594,7 @@ public class _knapping : MonoBehaviour
 			}
 		}
 		
-		float _expGivenByMaterial = (float)_levelObtained / _materialsList.instance._rockdata[0]._rockKnappExpGain * _rockBaseExpGet * _materialsList.instance._knappExpCOEFF;
+		float _expGivenByMaterial = (float)_productExpGet / _materialsList.instance._rockdata[0]._rockKnappExpGain * _rockBaseExpGet * _materialsList.instance._knappExpCOEFF;
 		_experienceKnapp = (int)_expGivenByMaterial;
 		_rockChance = _rockChance + _bonusKnappChance;
 		_reqKnappLv = _reqLvItm + _reqLvMat;
