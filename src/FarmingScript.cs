@@ -406,7 +406,7 @@ public class FarmingScript : MonoBehaviour {
 		// destroyed, then the inventory is saved and a popup shown.
 		for (int a = 0; a < 10; a++) 
 		{
-			GameObject obj = Instantiate (InventoryManager.Instance.itemObject) as GameObject;
+			GameObject obj = Instantiate (InventoryManager.Instance.itemObject);
 			obj.AddComponent<ItemScript> ();
 			ItemScript Item = obj.GetComponent<ItemScript> ();
 			Item.Item = InventoryManager.Instance.ItemContainer.Resources.Find (x => x.ItemName == _productGoal);
@@ -514,8 +514,7 @@ public class FarmingScript : MonoBehaviour {
 						_seedsamount[_seedsType].plantLV2.SetActive(true);
 					}
 					_growingPanel.SetActive (true);
-					int _timeWithoutStraining = _durationTime - _timeDifferenceInSeconds;
-					_growingTime = _timeWithoutStraining;
+					_growingTime = _durationTime - _timeDifferenceInSeconds;
 					_infoText.text = "planted and slowly growing";
 					System.TimeSpan _gt = System.TimeSpan.FromSeconds (_growingTime);
 					string _timePlants = string.Format ("{0}:{1}:{2}", (int) _gt.TotalHours, _gt.Minutes, _gt.Seconds);
