@@ -2083,7 +2083,7 @@ public class Player : MonoBehaviour {
     {
         if (_fireplaceScript.instance._cookCycles == 0)
         {
-            bool _gotResToKappAgain = false;
+            bool _gotFoodToCook = false;
             string _chosenFood = string.Empty;
             bool _skipRaw = false;
             if (_fireplaceScript.instance._selFoodTypeName.Contains("Boar") || _fireplaceScript.instance._selFoodTypeName.Contains("Glyptodon")
@@ -2120,25 +2120,25 @@ public class Player : MonoBehaviour {
                     if (_inventory.GetComponent<Inventory_Script>().inventorySlots[j].CurrentItem.Item.ItemName == _chosenFood)
                     {
                         _inventory.GetComponent<Inventory_Script>().inventorySlots[j].RemoveItem();
-                        _gotResToKappAgain = true;
+                        _gotFoodToCook = true;
                         break;
                     }
                 }
             }
 
-            if (_gotResToKappAgain)
+            if (_gotFoodToCook)
             {
-                float rndKnapp = UnityEngine.Random.Range(0, 100);
+                float rndCook = UnityEngine.Random.Range(0, 100);
                 int lvlBonus = 0;
                 if (TEST.instance.GamesparksLive)
                     lvlBonus = PlayerStats.instance._returnLv(GameSparksManager.instance._ctgdata[1]._skillExp) - _fireplaceScript.instance._reqCookLv;
                 else
                     lvlBonus = TEST.instance._cookingLevel - _fireplaceScript.instance._reqCookLv;
 
-                int knappChance = _fireplaceScript.instance._foodCookChance + lvlBonus;
+                int cookChance = _fireplaceScript.instance._foodCookChance + lvlBonus;
                 _fireplaceScript.instance._refreshResource();
 
-                if (rndKnapp < knappChance)
+                if (rndCook < cookChance)
                 {
                     _fireplaceScript.instance._cookSelected();
                     Inventory_Script.Instance.SaveInventory();
