@@ -590,12 +590,12 @@ public class _tyrell : MonoBehaviour {
 		{
 			_deathActive = true;
 			//-- figure out the time difference...
-			DateTime _dateDeparture = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddMilliseconds((double)_deathTime);
+			DateTime _dateDeath = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddMilliseconds((double)_deathTime);
 			DateTime _dateCurrent = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddMilliseconds((double)_serverTime);
-			TimeSpan _timeDifference = _dateCurrent - _dateDeparture;
-			int _retrieveTimeTravelledInt = (int)_timeDifference.TotalSeconds;
-			GameSparksManager.instance._deathLapse = _retrieveTimeTravelledInt;
-			if (_deathTimeSec < _retrieveTimeTravelledInt)
+			TimeSpan _timeDifference = _dateCurrent - _dateDeath;
+			int _timeSinceDeath = (int)_timeDifference.TotalSeconds;
+			GameSparksManager.instance._deathLapse = _timeSinceDeath;
+			if (_deathTimeSec < _timeSinceDeath)
 			{
 				GameSparksManager.instance._deathStatus = 1;
 				GUIManager.instance.EnterRoom();
