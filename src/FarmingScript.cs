@@ -500,11 +500,11 @@ public class FarmingScript : MonoBehaviour {
 				else 
 				{
 					//lets grow
-					int _quater1 = _durationTime / 5;
+					int _fifth = _durationTime / 5;
 					int _half = _durationTime / 2;
 					//to make visibility change
 					//turn on planting lvl 1
-					if (_timeDifferenceInSeconds > _quater1)
+					if (_timeDifferenceInSeconds > _fifth)
 					{
 						_seedsamount[_seedsType].plantLV1.SetActive(true);
 					}
@@ -568,11 +568,11 @@ public class FarmingScript : MonoBehaviour {
 			int _seedsType = int.Parse(_splitcreatestring[1]);
 			_selectedSeeds = _seedsamount [_seedsType]._seedsName;
 			int _durationTime = int.Parse(_splitcreatestring[2]);
-			int _quater1 = _durationTime / 5;
+			int _fifth = _durationTime / 5;
 			int _half = _durationTime / 2;
 			//to make visibility change
 			//turn on planting lvl 1
-			if (_timeDifferenceInSeconds > _quater1)
+			if (_timeDifferenceInSeconds > _fifth)
 			{
 				_seedsamount[_seedsType].plantLV1.SetActive(true);
 			}

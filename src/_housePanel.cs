@@ -692,8 +692,8 @@ public class _housePanel : MonoBehaviour {
 
 	public void _craftEinkornWheatFlour() {
 		//check for wheat
-		int _hasbarley = Inventory_Script.Instance.countEinkornWheat();
-		if (_hasbarley < 1) {
+		int _haseinkorn = Inventory_Script.Instance.countEinkornWheat();
+		if (_haseinkorn < 1) {
 			_errorScript.instance._sendError("Requires einkorn wheat to grind it into flour");
 			//abort
 			_craftingBar.SetActive(false);

@@ -1143,8 +1143,8 @@ public class _shelterScript : MonoBehaviour
 
     public void _prepareString ()
     {
-        int _stringAmount = Inventory_Script.Instance.countFiber();
-        if(_stringAmount < 3)
+        int _fiberAmount = Inventory_Script.Instance.countFiber();
+        if(_fiberAmount < 3)
         {
             _errorScript.instance._sendError("Requires 3x fiber to make a string");
             return;
