@@ -475,17 +475,13 @@ public class _rex : MonoBehaviour
 
             if (Accurate <= _overallAccuracy)
             {
-                int _critcheck = 0;
-
-                _critcheck = Random.Range(0, 100);
+                int _critcheck = Random.Range(0, 100);
 
                 if (_critcheck <= _critRate)
                 {
                     int _dmg = Random.Range((_critDmg * _atk) - _dmgVar, (_critDmg * _atk) + _dmgVar);
 
-                    int Dmg = 0;
-
-                    Dmg = _dmg - _rexTarget.GetComponent<Player>()._def;
+                    int Dmg = _dmg - _rexTarget.GetComponent<Player>()._def;
 
                     if (Dmg < 0) Dmg = 0;
                     else Player.instance._shakeCamera();
@@ -510,9 +506,7 @@ public class _rex : MonoBehaviour
                 {
                     int _dmg = Random.Range(_atk - _dmgVar, _atk + _dmgVar);
 
-                    int Dmg = 0;
-
-                    Dmg = _dmg - _rexTarget.GetComponent<Player>()._def;
+                    int Dmg = _dmg - _rexTarget.GetComponent<Player>()._def;
 
                     if (Dmg < 0) Dmg = 0;
 
@@ -555,17 +549,13 @@ public class _rex : MonoBehaviour
 
             if (Accurate <= _overallAccuracy)
             {
-                int _critcheck = 0;
-
-                _critcheck = Random.Range(0, 100);
+                int _critcheck = Random.Range(0, 100);
 
                 if (_critcheck <= _critRate)
                 {
                     int _dmg = Random.Range((_critDmg * _atk) - _dmgVar, (_critDmg * _atk) + _dmgVar);
 
-                    int Dmg = 0;
-
-                    Dmg = _dmg - _rexTarget.GetComponent<AI>()._def;
+                    int Dmg = _dmg - _rexTarget.GetComponent<AI>()._def;
 
                     if (Dmg < 0)
                         Dmg = 0;
@@ -597,9 +587,7 @@ public class _rex : MonoBehaviour
                 {
                     int _dmg = Random.Range(_atk - _dmgVar, _atk + _dmgVar);
 
-                    int Dmg = 0;
-
-                    Dmg = _dmg - _rexTarget.GetComponent<AI>()._def;
+                    int Dmg = _dmg - _rexTarget.GetComponent<AI>()._def;
 
                     if (Dmg < 0) Dmg = 0;
 
